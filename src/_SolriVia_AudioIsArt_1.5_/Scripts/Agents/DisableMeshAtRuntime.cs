@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DisableMeshAtRuntime : MonoBehaviour
+{
+
+	void Awake() {
+		MeshRenderer renderer = GetComponent<MeshRenderer>();
+		if (renderer) {
+			renderer.enabled = false;
+		}
+	}
+}

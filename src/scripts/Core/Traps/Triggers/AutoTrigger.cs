@@ -1,0 +1,10 @@
+using UnityEngine;
+using VellaDex;
+
+public class AutoTrigger : TrapTrigger
+{
+	void Start()
+	{
+		ActivateTraps();
+	}
+}

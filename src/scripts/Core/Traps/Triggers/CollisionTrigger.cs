@@ -1,0 +1,32 @@
+using UnityEngine;
+using VellaDex;
+
+public class CollisionTrigger : TrapTrigger
+{
+	public bool triggerOnlyOnce;
+	
+	bool hasActivated;
+	
+	void Start()
+	{
+		if (!transform.GetComponent<Collider>() && !transform.GetComponent<Rigidbody>())
+		{
+			Debug.Log("No collider or rigidbody attached!");
+		}
+	}
+	
+	void OnCollisionEnter()
+	{
+		if (!hasActivated)
+		{
+			ActivateTraps();
+		}
+		
+		hasActivated = true;
+		
+		if (triggerOnlyOnce)
+		{
+			transform.GetComponent<Collider>().enabled = false;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using VellaDex.DataStructures;
+
+public class OnDisableTrigger : TrapTrigger
+{
+	void OnDisable()
+	{
+		ActivateTraps();
+	}
+}
