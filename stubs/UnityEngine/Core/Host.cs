@@ -1,0 +1,37 @@
+// Stand-in only (no Unity counterpart): what the host program and the tests need to play Unity's part —
+// register scene builders and Resources objects, hold keys, start at build index 0 and run frames.
+using System;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public const float FrameTime = 1f / 60f;
+
+        // A scene that SceneManager can load by name or build index; build creates its objects.
+        public static void AddScene(string name, int buildIndex, Action build)
+        {
+            SceneManagement.Scenes.Add(name, buildIndex, build);
+        }
+
+        // An asset that Resources.Load finds under path; it leaves the scene and never receives messages.
+        public static void AddResource(string path, Object asset) { Resources.Add(path, asset); }
+
+        public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }
+
+        // Clears every object (also those kept by DontDestroyOnLoad) and loads build index 0, as a fresh start does.
+        public static void Boot()
+        {
+            Application.quitRequested = false;
+            Engine.Reset();
+            Engine.LoadScene(SceneManagement.Scenes.Get(0));
+        }
+
+        public static void RunFrames(int count)
+        {
+            for (int i = 0; i < count && !Application.quitRequested; i++) Engine.Frame(FrameTime);
+        }
+
+        public static bool QuitRequested { get { return Application.quitRequested; } }
+    }
+}
