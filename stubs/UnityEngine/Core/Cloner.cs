@@ -92,7 +92,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!engineType && ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || !Serializable(f.FieldType))) continue;
                     f.SetValue(to, Copy(f.GetValue(from), map, depth));
                 }
@@ -105,7 +105,7 @@ namespace UnityEngine
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (t.IsGenericType || t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
-            return t.IsSerializable || t.Assembly == typeof(Object).Assembly && t.IsValueType;
+            return t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(Object).Assembly && t.IsValueType;
         }
 
         static object Copy(object value, Dictionary<object, object> map, int depth)
@@ -130,7 +130,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) copy.Add(Copy(item, map, depth));
                 return copy;
             }
-            if (t.IsSerializable && depth < 10 && !typeof(Delegate).IsAssignableFrom(t))
+            if (t.IsDefined(typeof(SerializableAttribute), false) && depth < 10 && !typeof(Delegate).IsAssignableFrom(t))
             {
                 object copy = New(t);
                 CopyFields(value, copy, t, map, depth + 1);
