@@ -29,7 +29,11 @@ namespace UnityEngine
 
             List<(Component from, Component to)> pairs = new List<(Component, Component)>();
             GameObject clone = CloneObject(source, map, pairs);
-            foreach (var p in pairs) CopyFields(p.from, p.to, p.from.GetType(), map, 0);
+            foreach (var p in pairs)
+            {
+                CopyFields(p.from, p.to, p.from.GetType(), map, 0);
+                FillSerialized(p.to);
+            }
             clone.name = source.name + "(Clone)";
 
             Transform t = clone.transform;
@@ -77,6 +81,29 @@ namespace UnityEngine
                 go.transform.children.Add(childCopy.transform);
             }
             return go;
+        }
+
+        // As Unity's serializer leaves them: serialized strings, arrays, lists and plain serializable objects are never null.
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Fields))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(target) != null) continue;
+                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || !Serializable(f.FieldType)) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (!ft.IsValueType && !typeof(Object).IsAssignableFrom(ft) && depth < 10)
+                    {
+                        object value = New(ft);
+                        FillSerialized(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
+            }
         }
 
         static object New(Type type)

@@ -83,6 +83,7 @@ namespace UnityEngine
                 return rt;
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.FillSerialized(c);
             Attach(c);
             c.OnAttached();
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
