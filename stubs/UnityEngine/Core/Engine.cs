@@ -201,6 +201,20 @@ namespace UnityEngine
                 if (!g.destroyed && !g.isAsset && g.transform.parent == null) ActivateTree(g);
         }
 
+        internal static Object CreateAsset(Func<Object> create)
+        {
+            SceneData outer = building;
+            building = new SceneData { name = "", buildIndex = -1 };
+            try
+            {
+                Object asset = create();
+                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+                if (go != null) go.transform.root.gameObject.sceneData = null;
+                return asset;
+            }
+            finally { building = outer; }
+        }
+
         internal static void Reset()
         {
             foreach (GameObject g in gameObjects.ToArray())

@@ -14,8 +14,9 @@ namespace UnityEngine
             SceneManagement.Scenes.Add(name, buildIndex, build);
         }
 
-        // An asset that Resources.Load finds under path; it leaves the scene and never receives messages.
-        public static void AddResource(string path, Object asset) { Resources.Add(path, asset); }
+        // An asset (a prefab, a mixer…) that Resources.Load finds under path: create makes it outside every scene, and it
+        // never receives messages.
+        public static void AddResource(string path, Func<Object> create) { Resources.Add(path, Engine.CreateAsset(create)); }
 
         public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }
 

@@ -9,12 +9,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        internal static void Add(string path, Object asset)
-        {
-            if (asset is GameObject go) go.transform.root.gameObject.sceneData = null;
-            else if (asset is Component c) c.transform.root.gameObject.sceneData = null;
-            assets[path] = asset;
-        }
+        internal static void Add(string path, Object asset) { assets[path] = asset; }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
