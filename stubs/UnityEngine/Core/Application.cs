@@ -12,6 +12,7 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
+        public static int targetFrameRate { get; set; } = -1;
 
         public static string persistentDataPath
         {
