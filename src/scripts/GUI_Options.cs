@@ -1,6 +1,6 @@
 using System.Linq;
 using UnityEngine;
-using static SaveSystem;
+using static WitchThief.SaveSystem;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -221,7 +221,7 @@ namespace WitchThief
             pcRevive_Witch.Play();
         }
 
-        public void PlaySFX(AudioSource sfx, bool is3D, Transform sfxPosition, float pitchRange)
+        public void PlaySFX(AudioSource sfx, bool is3D, Transform sfxPosition, float pitchRange = 0f)
         {
             if (SFXSources.Length <= 0)
             {
@@ -262,7 +262,7 @@ namespace WitchThief
             }
         }
 
-        public void PlaySFX(AudioSource sfx, float pitchRange)
+        public void PlaySFX(AudioSource sfx, float pitchRange = 0f)
         {
             if (SFXSources.Length <= 0)
             {
@@ -326,7 +326,7 @@ namespace WitchThief
             }
         }
 
-        public IEnumerator PlaySFXDelay(AudioSource sfx, float pitchRange, AudioClip customClip, float delay)
+        public IEnumerator PlaySFXDelay(AudioSource sfx, float pitchRange, AudioClip customClip, float delay = 1f)
         {
             float t = delay;
             while (t > 0)

@@ -31,7 +31,7 @@ namespace WitchThief {
 			yield return null;
 		}
 
-		public IEnumerator Order_MoveToPositionFlat (Vector3 targetPosition, float moveSpeed) {
+		public IEnumerator Order_MoveToPositionFlat (Vector3 targetPosition, float moveSpeed = 25f) {
 			if (debugThis) { Debug.Log ("ORDER: Move to Position FLAT"); }
 			targetPosition.y = myBoss.transform.position.y;
 			float currentDistanceToPosition = 0f;
@@ -160,12 +160,12 @@ namespace WitchThief {
 			yield return null;
 		}
 
-		public IEnumerator Order_FaceDirectionRoutine (Transform transformDirection, float rotateSpeed) {
+		public IEnumerator Order_FaceDirectionRoutine (Transform transformDirection, float trackingSpeed) {
 			if (debugThis) { Debug.Log ("ORDER: Face Direction"); }
 			Vector3 direction = transformDirection.forward;
 			while (Vector3.Angle (myBoss.fwd, direction) > 2.5f)
 			{
-				myBoss.fwd = Vector3.Lerp (myBoss.fwd, direction, Time.deltaTime * gameTimeScalar * myBoss.facingSpeed * (rotateSpeed * 10f));
+				myBoss.fwd = Vector3.Lerp (myBoss.fwd, direction, Time.deltaTime * gameTimeScalar * myBoss.facingSpeed * (trackingSpeed * 10f));
 				yield return null;
 			}
 			myBoss.fwd = direction;

@@ -11,7 +11,7 @@ namespace WitchThief
         [Tooltip("Can this weapon be dropped etc;")]
         public bool basicWeapon;
 
-        public enum WeaponClass { MagicShot, ArcaneMissiles, Fireballs, LightningBolts, LaserBeam, IceShards, SwordSlash }
+        public enum WeaponClass { MagicShot, ArcaneMissiles, Fireballs, LightningBolts, LaserBeam, IceShards, SwordSlash, Orbs }
         [Tooltip("Which kind of weapon does this belong too")]
         public WeaponClass weaponClass;
 

@@ -12,7 +12,7 @@ using UnityEngine;
         {
             base.Activate();
 
-            if (WitchThief.WitchThiefBehaviour.currentPlayerSelection == WitchThief.WitchThiefBehaviour.PlayerSelection.WitchThief)
+            if (WitchThief.WitchThiefBehaviour.currentPlayerSelection == WitchThief.WitchThiefBehaviour.PlayerSelection.Witch)
             {
                 foreach (Trap t in playigWitchTraps)
                 {

@@ -191,7 +191,7 @@ namespace WitchThief
 				yield return null;
 			}
 
-			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(modeString + "PATTERN_TITLE_WitchSage1_p1", modeString + "PATTERN_SUBTITLE_WitchSage1_p1", modeString + "PATTERN_TYPE_WitchSage1_p1", 2f, 0.5f);
+			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WitchSage1_p1", I2SaP + "PATTERN_SUBTITLE_WitchSage1_p1", I2SaP + "PATTERN_TYPE_WitchSage1_p1", 2f, 0.5f);
 			StartCoroutine(WitchThiefBehaviour.audioController.PlaySFXDelay(WitchThiefBehaviour.audioController.sfx_BossSpellShout, 0.05f, WitchThiefBehaviour.audioController.ssDollMakerA01, 1f));
 
 			SpellCard(45f);
@@ -220,7 +220,7 @@ namespace WitchThief
 			StopCoroutine(pattern01);
 			runningAPattern = false;
 
-			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(modeString + "PATTERN_TITLE_WitchSage1_p2", modeString + "PATTERN_SUBTITLE_WitchSage1_p2", modeString + "PATTERN_TYPE_WitchSage1_p2", 2f, 0.5f);
+			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WitchSage1_p2", I2SaP + "PATTERN_SUBTITLE_WitchSage1_p2", I2SaP + "PATTERN_TYPE_WitchSage1_p2", 2f, 0.5f);
 			StartCoroutine(WitchThiefBehaviour.audioController.PlaySFXDelay(WitchThiefBehaviour.audioController.sfx_BossSpellShout, 0.05f, WitchThiefBehaviour.audioController.ssDollMakerA02, 1f));
 			SpellCard(45f);
 
@@ -248,7 +248,7 @@ namespace WitchThief
 			StopCoroutine(pattern02);
 			runningAPattern = false;
 
-			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(modeString + "PATTERN_TITLE_WitchSage1_p3", modeString + "PATTERN_SUBTITLE_WitchSage1_p3", modeString + "PATTERN_TYPE_WitchSage1_p3", 2f, 0.5f);
+			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WitchSage1_p3", I2SaP + "PATTERN_SUBTITLE_WitchSage1_p3", I2SaP + "PATTERN_TYPE_WitchSage1_p3", 2f, 0.5f);
 			StartCoroutine(WitchThiefBehaviour.audioController.PlaySFXDelay(WitchThiefBehaviour.audioController.sfx_BossSpellShout, 0.05f, WitchThiefBehaviour.audioController.ssDollMakerA03, 1f));
 			SpellCard(45f);
 
@@ -276,7 +276,7 @@ namespace WitchThief
 			StopCoroutine(pattern03);
 			runningAPattern = false;
 
-			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(modeString + "PATTERN_TITLE_WitchSage1_p4", modeString + "PATTERN_SUBTITLE_WitchSage1_p4", modeString + "PATTERN_TYPE_WitchSage1_p4", 2f, 0.5f);
+			WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WitchSage1_p4", I2SaP + "PATTERN_SUBTITLE_WitchSage1_p4", I2SaP + "PATTERN_TYPE_WitchSage1_p4", 2f, 0.5f);
 			StartCoroutine(WitchThiefBehaviour.audioController.PlaySFXDelay(WitchThiefBehaviour.audioController.sfx_BossSpellShout, 0.05f, WitchThiefBehaviour.audioController.ssDollMakerA04, 1f));
 			SpellCard(45f);
 

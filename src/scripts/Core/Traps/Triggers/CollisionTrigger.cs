@@ -1,5 +1,4 @@
 using UnityEngine;
-using VellaDex;
 
 public class CollisionTrigger : TrapTrigger
 {

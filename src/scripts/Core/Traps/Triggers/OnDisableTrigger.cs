@@ -1,5 +1,4 @@
 using UnityEngine;
-using VellaDex.DataStructures;
 
 public class OnDisableTrigger : TrapTrigger
 {

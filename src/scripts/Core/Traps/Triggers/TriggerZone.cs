@@ -1,5 +1,4 @@
 using UnityEngine;
-using VellaDex.DataStructures;
 
 [AddComponentMenu("Warden/Trigger/Trigger Zone")]
 public class TriggerZone : TrapTrigger
