@@ -1,0 +1,53 @@
+// The assets that the game loads from Resources or that scenes hand to it (prefabs, the mixer, sprites); no art:
+// sprites are blank placeholders.
+using ControllerMap = Rewired.ControllerMap;
+using Pole = Rewired.Pole;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using WitchThief;
+
+namespace GameHost
+{
+    public static class Prefabs
+    {
+        public static void Register()
+        {
+            UnityEngine.Host.AddResource("SteamManager", () => new GameObject("SteamManager").AddComponent<SteamManager>());
+            UnityEngine.Host.AddResource("GameMixer", () => new AudioMixer { name = "GameMixer" });
+            UnityEngine.Host.AddResource("UI-CursorHighlight", () =>
+            {
+                GameObject go = new GameObject("UI-CursorHighlight", typeof(RectTransform));
+                go.AddComponent<Image>();
+                return go.AddComponent<UICursorHighlight>();
+            });
+            foreach (string sprite in new[] { "Sprites/", "Sprites/SwordMaidenBase", "Sprites/BishopBase", "Sprites/DollMaker-Base", "Sprites/GrimoireBook-Base" })
+                UnityEngine.Host.AddResource(sprite, () => new Sprite { name = sprite });
+            foreach (string character in new[] { "Witch", "Wizard", "SwordMaiden", "DollMaker" })
+                UnityEngine.Host.AddResource("Characters/" + character, () => Character(character));
+        }
+
+        static Player Character(string name)
+        {
+            GameObject go = new GameObject(name) { tag = "Player" };
+            go.AddComponent<CharacterController>();
+            return go.AddComponent<Player>();
+        }
+
+        // The keyboard bindings that the Rewired Input Manager holds as its defaults.
+        public static ControllerMap DefaultKeyboardMap()
+        {
+            return new ControllerMap("Default", "Default")
+                .Add("MoveHorizontal", KeyCode.D).Add("MoveHorizontal", KeyCode.A, Pole.Negative)
+                .Add("MoveVertical", KeyCode.W).Add("MoveVertical", KeyCode.S, Pole.Negative)
+                .Add("LookHorizontal", KeyCode.RightArrow).Add("LookHorizontal", KeyCode.LeftArrow, Pole.Negative)
+                .Add("LookVertical", KeyCode.UpArrow).Add("LookVertical", KeyCode.DownArrow, Pole.Negative)
+                .Add("ZoomCamera", KeyCode.PageUp).Add("ZoomCamera", KeyCode.PageDown, Pole.Negative)
+                .Add("Shoot", KeyCode.J).Add("Focus", KeyCode.LeftShift).Add("Dodge", KeyCode.Space)
+                .Add("Bomb", KeyCode.K).Add("Spell", KeyCode.K).Add("Menu", KeyCode.Escape).Add("Tutorial", KeyCode.Tab)
+                .Add("UISubmit", KeyCode.Return).Add("UICancel", KeyCode.Backspace)
+                .Add("UITabLeft", KeyCode.Q).Add("UITabRight", KeyCode.E)
+                .Add("UIHorizontal", KeyCode.RightArrow).Add("UIHorizontal", KeyCode.LeftArrow, Pole.Negative);
+        }
+    }
+}
