@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using GameHost;
+using UnityEngine;
+using WitchThief.Options;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WitchThief.Tests
+{
+    // Every test starts the game afresh, as `dotnet run --project host` does, on its own data folder.
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "witchthief-tests", Guid.NewGuid().ToString("N"));
+
+        protected GameTest()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        }
+
+        protected void Boot(int frames = 5)
+        {
+            Game.Boot();
+            Game.Execute("frames " + frames);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dataPath, true);
+        }
+    }
+
+    public class Boot : GameTest
+    {
+        [Fact]
+        public void FirstBootWritesTheSettingsFileAndAppliesIt()
+        {
+            Boot();
+            string prefs = File.ReadAllText(Path.Combine(dataPath, "prefs"));
+            Assert.Contains("FirstTimeSetup\tint\t1", prefs);
+            Assert.Contains("ToggleCamShake\tint\t1", prefs);
+            Assert.True(OptionsInterface.camShakeOn);
+            Assert.Equal(OptionsInterface.AutoAimMode.Soft, OptionsInterface.currentAutoAim);
+            Assert.Contains("[Text] play", Game.Show());
+        }
+
+        [Fact]
+        public void LaterBootsKeepTheSettingsAndFixABadResolution()
+        {
+            Directory.CreateDirectory(dataPath);
+            PlayerPrefs.SetInt("FirstTimeSetup", 1);
+            PlayerPrefs.SetInt("ToggleCamShake", 0);
+            PlayerPrefs.SetInt("ResolutionX", 40);
+            Boot();
+            Assert.False(OptionsInterface.camShakeOn);
+            Assert.Equal(1920, PlayerPrefs.GetInt("ResolutionX"));
+            Assert.Equal(1920, OptionsInterface.applicationResolution.width);
+        }
+    }
+}
