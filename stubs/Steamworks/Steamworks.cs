@@ -28,8 +28,6 @@ namespace Steamworks
         static readonly HashSet<string> achievements = new HashSet<string>();
         static readonly Dictionary<string, int> stats = new Dictionary<string, int>();
 
-        public static bool RequestCurrentStats() { return true; }
-
         public static bool SetAchievement(string pchName)
         {
             achievements.Add(pchName);

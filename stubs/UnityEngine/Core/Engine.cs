@@ -24,7 +24,7 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal string method;
-            internal float time, repeat;
+            internal float time;
         }
 
         internal static void Register(GameObject go) { gameObjects.Add(go); }
@@ -158,7 +158,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 b.StopAllCoroutines();
-                CancelInvoke(b, null);
+                invokes.RemoveAll(i => i.owner == (object)b);
                 if (b.awoken) Messages.Call(b, "OnDestroy");
             }
             c.OnDetached();
@@ -167,19 +167,9 @@ namespace UnityEngine
 
         // ---- invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && i.method == method);
+            invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + delay });
         }
 
         // ---- scenes ----
@@ -255,7 +245,6 @@ namespace UnityEngine
                 {
                     fixedAccumulator -= Time.fixedDeltaTime;
                     Time.inFixedStep = true;
-                    Time.fixedTime += Time.fixedDeltaTime;
                     CallAll("FixedUpdate");
                     Time.inFixedStep = false;
                     Physics.Simulate();
@@ -317,10 +306,7 @@ namespace UnityEngine
         {
             foreach (Invocation i in invokes.ToArray())
             {
-                if (i.time > Time.time || !invokes.Contains(i)) continue;
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (i.repeat > 0f) i.time += i.repeat;
-                else invokes.Remove(i);
+                if (i.time > Time.time || !invokes.Remove(i) || i.owner.destroyed) continue;
                 Messages.Call(i.owner, i.method);
             }
         }

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static int width { get { return s_Current.width; } }
         public static int height { get { return s_Current.height; } }
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
         public static Resolution currentResolution { get { return s_Current; } }
         public static Resolution[] resolutions
         {
@@ -23,15 +22,7 @@ namespace UnityEngine
             s_Current = new Resolution { width = width, height = height, refreshRate = s_Current.refreshRate };
             fullScreen = fullscreen;
         }
-
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
-        {
-            SetResolution(width, height, fullscreenMode != FullScreenMode.Windowed);
-            fullScreenMode = fullscreenMode;
-        }
     }
-
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
     public enum CursorLockMode { None, Locked, Confined }
 

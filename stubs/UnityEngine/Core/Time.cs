@@ -7,10 +7,8 @@ namespace UnityEngine
         internal static bool inFixedStep;
 
         public static float deltaTime { get { return inFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; private set; }
@@ -19,7 +17,6 @@ namespace UnityEngine
 
         internal static void BeginFrame(float dt)
         {
-            unscaledDeltaTime = dt;
             s_DeltaTime = dt * s_TimeScale;
             time += s_DeltaTime;
             unscaledTime += dt;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AnimationCurve and Keyframe (UnityEngine): keyed float curve, linear between keys (smooth for EaseInOut).
+// Stand-in for Unity's AnimationCurve and Keyframe (UnityEngine): keyed float curve, linear between keys.
 using System;
 
 namespace UnityEngine
@@ -8,14 +8,11 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        // Set by AnimationCurve.EaseInOut: the segment starting at this key is eased instead of linear.
-        internal bool easeOut;
 
         public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            easeOut = false;
         }
     }
 
@@ -44,21 +41,9 @@ namespace UnityEngine
                 float span = b.time - a.time;
                 if (span <= 0f) return b.value;
                 float t = (time - a.time) / span;
-                return a.easeOut ? Mathf.SmoothStep(a.value, b.value, t) : Mathf.LerpUnclamped(a.value, b.value, t);
+                return Mathf.LerpUnclamped(a.value, b.value, t);
             }
             return last.value;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            Keyframe start = new Keyframe(timeStart, valueStart);
-            start.easeOut = true;
-            return new AnimationCurve(start, new Keyframe(timeEnd, valueEnd));
         }
 
         private Keyframe[] SortedKeys()

@@ -6,11 +6,6 @@ namespace UnityEngine
         private static System.Random s_Rng = new System.Random();
         private static readonly object s_Lock = new object();
 
-        public static void InitState(int seed)
-        {
-            lock (s_Lock) s_Rng = new System.Random(seed);
-        }
-
         // [0, 1] inclusive at both ends, like Unity.
         public static float value
         {
@@ -53,18 +48,6 @@ namespace UnityEngine
                     Vector3 v = insideUnitSphere;
                     float sqr = v.sqrMagnitude;
                     if (sqr > 1e-4f) return v / Mathf.Sqrt(sqr);
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.x * v.x + v.y * v.y <= 1f) return v;
                 }
             }
         }

@@ -13,13 +13,11 @@ namespace UnityEngine
         Vector3 m_Center;
         float m_Radius = 0.5f;
         float m_Height = 2f;
-        [NonSerialized] bool m_IsGrounded;
         const float Skin = 0.01f;
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
-        public bool isGrounded { get { return m_IsGrounded; } }
 
         internal override Shape WorldShape()
         {
@@ -35,7 +33,6 @@ namespace UnityEngine
         // rest of the motion that goes into them. Ending within Skin of a surface while moving into it also counts as a hit.
         public CollisionFlags Move(Vector3 motion)
         {
-            m_IsGrounded = false;
             if (!Physics.Takes(this)) return CollisionFlags.None;
             Transform t = transform;
             Shape me = WorldShape();
@@ -66,12 +63,11 @@ namespace UnityEngine
                             if (into < 0f) step -= normal * into;
                         }
                         flags |= normal.y > 0.5f ? CollisionFlags.Below : normal.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
-                        if (!hits.Exists(h => h.collider == solid.collider)) hits.Add(new ControllerColliderHit(solid.collider, point, normal, motion));
+                        if (!hits.Exists(h => h.collider == solid.collider)) hits.Add(new ControllerColliderHit(solid.collider));
                     }
                     if (!pushed) break;
                 }
             }
-            m_IsGrounded = (flags & CollisionFlags.Below) != 0;
             foreach (ControllerColliderHit hit in hits)
                 if (!destroyed) Messages.Send(gameObject, "OnControllerColliderHit", hit, false);
             return flags;
@@ -80,20 +76,9 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        internal ControllerColliderHit(Collider collider, Vector3 point, Vector3 normal, Vector3 motion)
-        {
-            this.collider = collider;
-            this.point = point;
-            this.normal = normal;
-            moveDirection = motion.normalized;
-            moveLength = motion.magnitude;
-        }
+        internal ControllerColliderHit(Collider collider) { this.collider = collider; }
 
         public Collider collider { get; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Vector3 point { get; }
-        public Vector3 normal { get; }
-        public Vector3 moveDirection { get; }
-        public float moveLength { get; }
     }
 }

@@ -49,14 +49,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return data?.name; } }
         public int buildIndex { get { return data?.buildIndex ?? -1; } }
-        public bool isLoaded { get { return data != null; } }
-        public bool IsValid() { return data != null; }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            SceneData d = data;
-            return Engine.LiveGameObjects().Where(g => g.transform.parent == null && g.sceneData == d).ToArray();
-        }
 
         public static bool operator ==(Scene lhs, Scene rhs) { return lhs.data == rhs.data; }
         public static bool operator !=(Scene lhs, Scene rhs) { return lhs.data != rhs.data; }

@@ -48,21 +48,17 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         [NonSerialized] readonly SliderEvent m_OnValueChanged = new SliderEvent();
-        float m_MinValue, m_MaxValue = 1f, m_Value;
-        bool m_WholeNumbers;
+        float m_MaxValue = 1f, m_Value;
         RectTransform m_FillRect;
 
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } }
         public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; } }
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
         public float value { get { return m_Value; } set { Set(value); } }
 
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
+            float v = Mathf.Clamp(input, 0f, m_MaxValue);
             if (v == m_Value) return;
             m_Value = v;
             m_OnValueChanged.Invoke(v);
