@@ -3,6 +3,7 @@ using InputManager = Rewired.InputManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.PostProcessing;
+using UnityEngine.UI;
 using WitchThief;
 using WitchThief.Options;
 
@@ -40,9 +41,21 @@ namespace GameHost
             GUI_GUIManager gui = ui.AddComponent<GUI_GUIManager>();
             Placeholders.Fill(gui);
             gui.gameUI.gameObject.AddComponent<Canvas>();
+            SliderRanges(gui.pauseUI.optionsUI);
             foreach (Component page in new Component[] { gui.pauseUI, gui.screenshotUI, gui.tutorialUI, gui.pauseUI.optionsUI })
                 page.gameObject.SetActive(false);
             return gui;
+        }
+
+        // The ranges the options sliders were given in the editor.
+        static void SliderRanges(GUI_Options options)
+        {
+            foreach (Slider s in new[] { options.renderScaleSlider, options.volMasterSlider, options.volAmbienceSlider, options.volMusicSlider,
+                                         options.volSfxSlider, options.volUiSlider, options.volVoicesSlider })
+                s.maxValue = 100f;
+            options.targetFrameSlider.maxValue = 144f;
+            options.mouseSensitivitySlider.maxValue = 10f;
+            options.c_LookSensitivitySlider.maxValue = 10f;
         }
 
         static void MainMenu()
@@ -52,6 +65,7 @@ namespace GameHost
             canvas.AddComponent<Canvas>();
             GUI_MainMenuManager menu = canvas.AddComponent<GUI_MainMenuManager>();
             Placeholders.Fill(menu);
+            SliderRanges(menu.guiOptions);
             foreach (Component page in new Component[] { menu.guiOptions, menu.guiCharacterSelect, menu.guiStats, menu.guiCredits })
                 page.gameObject.SetActive(false);
             menu.curtain.gameObject.SetActive(false);

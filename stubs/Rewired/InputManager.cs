@@ -10,10 +10,22 @@ namespace Rewired
         // editor data). A public field, so Instantiate gives a clone its own deep copy.
         public List<ControllerMap> defaultKeyboardMaps = new List<ControllerMap>();
 
-        // The first InputManager to wake sets up ReInput; a later one (say a duplicate in a reloaded scene) does nothing.
+        // As Rewired's own (Don't Destroy On Load): the first one sets up ReInput and stays across scene loads; a duplicate in
+        // a later scene destroys itself.
         void Awake()
         {
+            if (ReInput.manager != null)
+            {
+                Destroy(gameObject);
+                return;
+            }
+            DontDestroyOnLoad(gameObject);
             ReInput.Initialize(this);
+        }
+
+        void OnDestroy()
+        {
+            if (ReInput.manager == this) ReInput.manager = null;
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for Rewired (input): ReInput, the entry point. It holds the game's actions, the one player, the default keyboard
-// maps taken from the first InputManager, and samples every action once per frame at the frame start.
+// maps taken from the live InputManager, and samples every action once per frame at the frame start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +38,7 @@ namespace Rewired
         internal static readonly Dictionary<int, float> hostAxes = new Dictionary<int, float>();
         internal static readonly List<InputMapper> listeningMappers = new List<InputMapper>();
         internal static List<ControllerMap> defaultKeyboardMaps = new List<ControllerMap>();
-        static bool initialized;
+        internal static InputManager_Base manager;
 
         public static PlayerHelper players { get; } = new PlayerHelper();
         public static ControllerHelper controllers { get; } = new ControllerHelper();
@@ -76,13 +76,13 @@ namespace Rewired
             return action;
         }
 
-        // The first InputManager to wake gives the defaults and the player's starting maps; later ones change nothing.
-        internal static void Initialize(InputManager_Base manager)
+        // The InputManager gives the defaults and the player's starting maps, then the saved bindings are loaded.
+        internal static void Initialize(InputManager_Base inputManager)
         {
-            if (initialized) return;
-            initialized = true;
-            defaultKeyboardMaps = (manager.defaultKeyboardMaps ?? new List<ControllerMap>()).Where(m => m != null).Select(m => m.Copy()).ToList();
+            manager = inputManager;
+            defaultKeyboardMaps = inputManager.defaultKeyboardMaps.Where(m => m != null).Select(m => m.Copy()).ToList();
             player.keyboardMaps = defaultKeyboardMaps.Select(m => m.Copy()).ToList();
+            userDataStore.Load();
         }
 
         static void OnFrameStarted()
