@@ -24,6 +24,5 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object[] FindObjectsOfTypeAll(Type type) { return Object.Typed(type, Engine.LiveObjects(true)); }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
     }
 }
