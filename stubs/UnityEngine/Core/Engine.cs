@@ -248,13 +248,12 @@ namespace UnityEngine
                     CallAll("FixedUpdate");
                     Time.inFixedStep = false;
                     Physics.Simulate();
-                    ResumeCoroutines(c => c.WaitsForFixedUpdate);
                 }
             }
 
             RunStarts();
             CallAll("Update");
-            ResumeCoroutines(c => !c.WaitsForEndOfFrame && !c.WaitsForFixedUpdate && c.Ready);
+            ResumeCoroutines(c => !c.WaitsForEndOfFrame);
             RunInvokes();
             CallAll("LateUpdate");
             ResumeCoroutines(c => c.WaitsForEndOfFrame);

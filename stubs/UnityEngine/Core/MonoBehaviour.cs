@@ -77,8 +77,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         readonly float until;
@@ -111,7 +109,6 @@ namespace UnityEngine
         }
 
         internal bool WaitsForEndOfFrame { get { return waitingFor is WaitForEndOfFrame; } }
-        internal bool WaitsForFixedUpdate { get { return waitingFor is WaitForFixedUpdate; } }
 
         internal bool Ready
         {
