@@ -50,12 +50,24 @@ namespace GameHost
                     UnityEngine.Host.RunFrames(1);
                     UnityEngine.Host.SetKey(key, false);
                     break;
+                case "spawn": return Spawn(w[1], new Vector3(F(w[2]), F(w[3]), F(w[4])));
                 case "click": return Click(w[1]);
                 case "set": return Set(w[1], w[2]);
                 case "show": return Show();
                 case "quit": Application.Quit(); break;
                 default: return "Unknown command: " + w[0] + "\n";
             }
+            return "";
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        // Places a prefab registered in Prefabs at a point, as the editor places a piece in a scene.
+        static string Spawn(string name, Vector3 at)
+        {
+            UnityEngine.Object prefab = Resources.Load(Prefabs.Path + name);
+            if (prefab == null) return "No prefab " + name + "\n";
+            UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
             return "";
         }
 

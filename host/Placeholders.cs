@@ -40,7 +40,7 @@ namespace GameHost
                 Selectable s = (Selectable)go.AddComponent(type);
                 s.targetGraphic = go.AddComponent<Image>();
                 Add<Text>("Text", go.transform).text = name;
-                if (s is Slider slider) slider.fillRect = Ui("Fill", go.transform).GetComponent<RectTransform>();
+                if (s is Slider slider) slider.fillRect = Add<Image>("Fill", go.transform).GetComponent<RectTransform>();
                 return s;
             }
             Component c = type == typeof(CanvasGroup) ? go.GetComponent<CanvasGroup>() : go.AddComponent(type);

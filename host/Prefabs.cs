@@ -9,10 +9,23 @@ using WitchThief;
 
 namespace GameHost
 {
-    public static class Prefabs
+    public static partial class Prefabs
     {
+        // Where the prefabs that `spawn` places are registered under Resources.
+        public const string Path = "Prefabs/";
+
+        public static void Add(string name, System.Func<Object> create) { UnityEngine.Host.AddResource(Path + name, create); }
+
+        // Each area registers its own prefabs in its own file.
+        static partial void RegisterCombat();
+        static partial void RegisterBosses();
+        static partial void RegisterStagePieces();
+
         public static void Register()
         {
+            RegisterCombat();
+            RegisterBosses();
+            RegisterStagePieces();
             UnityEngine.Host.AddResource("SteamManager", () => new GameObject("SteamManager").AddComponent<SteamManager>());
             UnityEngine.Host.AddResource("GameMixer", () => new AudioMixer { name = "GameMixer" });
             UnityEngine.Host.AddResource("UI-CursorHighlight", () =>

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 using WitchThief;
 using WitchThief.Options;
 
@@ -15,6 +16,14 @@ namespace GameHost
         {
             UnityEngine.Host.AddScene("MainMenu", 0, MainMenu);
             UnityEngine.Host.AddScene("BlankLoadScreen", 1, () => { });
+            UnityEngine.Host.AddScene("StoryIntroSequence", 2, () => Story("Stage01-Forest"));
+            UnityEngine.Host.AddScene("Stage01-Forest", 3, () => Stage(EndStageTrap.UnlockableLevel.Castle, "Stage02-CastleGrounds").lastDemoLevel = true);
+            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral"));
+            UnityEngine.Host.AddScene("Stage03-Cathedral", 5, () => Stage(EndStageTrap.UnlockableLevel.Library, "Stage04-Library"));
+            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom"));
+            UnityEngine.Host.AddScene("Stage05-ThroneRoom", 7, () => Stage(EndStageTrap.UnlockableLevel.None, "StoryOutroSequence"));
+            UnityEngine.Host.AddScene("StoryOutroSequence", 8, () => Story("ThanksForPlaying"));
+            UnityEngine.Host.AddScene("ThanksForPlaying", 9, () => Story("MainMenu"));
         }
 
         // What every scene starts with: options first (other Awakes read them), the managers that keep themselves
@@ -56,6 +65,82 @@ namespace GameHost
             options.targetFrameSlider.maxValue = 144f;
             options.mouseSensitivitySlider.maxValue = 10f;
             options.c_LookSensitivitySlider.maxValue = 10f;
+        }
+
+        // What every played scene holds: the managers with the HUD on, a main spawn point on a floor, the camera rig and
+        // the screenshot camera, and the stage's music.
+        static void PlayedScene()
+        {
+            Managers();
+            GameObject spawn = new GameObject("PlayerSpawnpoint");
+            spawn.transform.position = new Vector3(0f, 1f, 0f);
+            spawn.AddComponent<PlayerSpawnpoint>().mainSpawnpoint = true;
+            Box("Floor", new Vector3(0f, -0.5f, 50f), new Vector3(200f, 1f, 200f), false);
+
+            CameraControl rig = new GameObject("CameraRig").AddComponent<CameraControl>();
+            rig.cameraPivot = new GameObject("CameraPivot");
+            rig.cameraPivot.transform.SetParent(rig.transform, false);
+            rig.cameraPivot.transform.localPosition = new Vector3(0f, rig.groundOffset, -rig.distance);
+            rig.theCamera = Camera("PlayerCamera", rig.cameraPivot.transform).gameObject;
+            rig.ssCam = Camera("ScreenshotCamera", null).gameObject.AddComponent<ScreenShotCameraControl>();
+            rig.ssCam.gameObject.SetActive(false);
+            new GameObject("StageAudio").AddComponent<StageAudioController>();
+        }
+
+        static Camera Camera(string name, Transform parent)
+        {
+            GameObject go = new GameObject(name, typeof(PostProcessingBehaviour), typeof(GlobalFog));
+            go.transform.SetParent(parent, false);
+            go.GetComponent<PostProcessingBehaviour>().profile = ScriptableObject.CreateInstance<PostProcessingProfile>();
+            return go.AddComponent<Camera>();
+        }
+
+        public static GameObject Box(string name, Vector3 position, Vector3 size, bool trigger)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.position = position;
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.size = size;
+            box.isTrigger = trigger;
+            return go;
+        }
+
+        // A stage: the played scene, the way ahead (the boss fights stand between z 20 and 50) and its end at z 60, a zone
+        // that leads to the EndStageTrap with the stage's unlock and the next stage; an EndStageZone off to the side.
+        static EndStageTrap Stage(EndStageTrap.UnlockableLevel unlock, string nextStageName)
+        {
+            PlayedScene();
+            EndStageTrap end = new GameObject("EndStageTrap").AddComponent<EndStageTrap>();
+            end.unlock = unlock;
+            end.nextStageName = nextStageName;
+            Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(20f, 4f, 2f), true).AddComponent<TriggerZone>().traps = new Trap[] { end };
+            Box("EndStageZone", new Vector3(60f, 1f, 0f), new Vector3(2f, 4f, 20f), true).AddComponent<EndStageZone>();
+            return end;
+        }
+
+        // The story scenes: a cutscene of a few lines, started as the scene loads, that leads on to the next scene.
+        static void Story(string nextStageName)
+        {
+            PlayedScene();
+            Cutscene cutscene = new GameObject("Cutscene").AddComponent<Cutscene>();
+            cutscene.firstLine = Line("Witch", "The night is quiet. Too quiet.", true,
+                Line("Wizard", "Then let us be the ones to break it.", false, null));
+            EndStageTrap end = new GameObject("EndStageTrap").AddComponent<EndStageTrap>();
+            end.nextStageName = nextStageName;
+            cutscene.completedCutsceneTrap = end;
+            StartCutsceneTrap start = new GameObject("StartCutsceneTrap").AddComponent<StartCutsceneTrap>();
+            start.witchCutscene = cutscene;
+            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { start };
+        }
+
+        static Dialogue Line(string speaker, string text, bool left, Dialogue next)
+        {
+            Dialogue line = new GameObject("Dialogue").AddComponent<Dialogue>();
+            line.speakerTitle = speaker;
+            line.dialogueLine = text;
+            line.speakingCharacterOnLeft = left;
+            line.nextLine = next;
+            return line;
         }
 
         static void MainMenu()

@@ -25,6 +25,19 @@ namespace WitchThief.Tests
             Game.Execute("frames " + frames);
         }
 
+        // Starts a stage from the main menu's character select, as a player who has seen the story intro does.
+        protected void Play(string character = "buttonWitch", string difficulty = "buttonNormal", string stage = "buttonStage01")
+        {
+            Boot();
+            SaveSystem.saveFile.FirstTimePlay = 1;
+            foreach (string button in new[] { "play", character, difficulty, stage, "startButton" })
+            {
+                Assert.Equal("", Game.Execute("click " + button));
+                Game.Execute("frames 30");
+            }
+            Game.Execute("seconds 8");
+        }
+
         public void Dispose()
         {
             Directory.Delete(dataPath, true);
