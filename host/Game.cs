@@ -89,6 +89,8 @@ namespace GameHost
             Toggle t = Active<Toggle>(name);
             Slider s = Active<Slider>(name);
             Dropdown d = Active<Dropdown>(name);
+            LangaugeSetter l = Active<LangaugeSetter>(name); // its inspector field
+            if (l != null) { l.currentSelectedLanguage = (LangaugeSetter.AvailableLanguages)Enum.Parse(typeof(LangaugeSetter.AvailableLanguages), value, true); return ""; }
             if (t != null) t.isOn = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase) || value.Equals("on", StringComparison.OrdinalIgnoreCase);
             else if (s != null) s.value = float.Parse(value, CultureInfo.InvariantCulture);
             else if (d != null) d.value = int.Parse(value, CultureInfo.InvariantCulture);

@@ -154,6 +154,7 @@ namespace GameHost
             foreach (Component page in new Component[] { menu.guiOptions, menu.guiCharacterSelect, menu.guiStats, menu.guiCredits })
                 page.gameObject.SetActive(false);
             menu.curtain.gameObject.SetActive(false);
+            new GameObject("LangaugeSetter").AddComponent<LangaugeSetter>();
         }
     }
 }
