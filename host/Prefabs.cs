@@ -40,13 +40,6 @@ namespace GameHost
                 UnityEngine.Host.AddResource("Characters/" + character, () => Character(character));
         }
 
-        static Player Character(string name)
-        {
-            GameObject go = new GameObject(name) { tag = "Player" };
-            go.AddComponent<CharacterController>();
-            return go.AddComponent<Player>();
-        }
-
         // The keyboard bindings that the Rewired Input Manager holds as its defaults.
         public static ControllerMap DefaultKeyboardMap()
         {

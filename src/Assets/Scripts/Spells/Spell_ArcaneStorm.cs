@@ -53,7 +53,7 @@ namespace WitchThief
                     if (missileTotal > 0)
                     {
                         tempStormBullet = Instantiate(stormBullet,transform.position + Vector3.up, Quaternion.identity);
-                        Vector3 direction = Flatten(Enemy.allEnemies[Random.Range(0, Enemy.allEnemies.Count)].transform.position - pos);
+                        Vector3 direction = Enemy.allEnemies.Count > 0 ? Flatten(Enemy.allEnemies[Random.Range(0, Enemy.allEnemies.Count)].transform.position - pos) : fwd;
                         tempStormBullet.transform.forward = direction;
                         tempStormBullet.GetComponent<Bullet>().damageDealt += damageMultiplier;
                     }
