@@ -67,7 +67,7 @@ namespace GameHost
         {
             UnityEngine.Object prefab = Resources.Load(Prefabs.Path + name);
             if (prefab == null) return "No prefab " + name + "\n";
-            UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
+            Inspector.Placed(UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity));
             return "";
         }
 
@@ -111,6 +111,7 @@ namespace GameHost
             if (boss != null) sb.AppendLine("boss: " + boss.entityName + "  HP " + boss.HP + "  stage " + boss.currentBossStage);
             foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (t.enabled && !string.IsNullOrEmpty(t.text) && Visible(t.transform)) sb.AppendLine("  [" + t.name + "] " + t.text);
+            sb.Append(Inspector.Show());
             return sb.ToString();
         }
 

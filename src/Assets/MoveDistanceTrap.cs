@@ -28,7 +28,7 @@ public class MoveDistanceTrap : Trap
 	    endingPos = targetPosition.position;
 
 		float t = 0;
-		while ( Vector3.Distance(currentPos, endingPos) > 0.1f || t > 1f)
+		while ( Vector3.Distance(currentPos, endingPos) > 0.1f || t < 1f)
 		{
             currentPos = Vector3.Lerp(currentPos, endingPos, Time.deltaTime * WitchThiefBehaviour.gameTimeScalar * moveSpeed);
             currentPos = Vector3.MoveTowards(currentPos, endingPos, Time.deltaTime * WitchThiefBehaviour.gameTimeScalar * moveSpeed);

@@ -75,7 +75,7 @@ namespace Rewired
                 maps = new MapHelper(player);
             }
 
-            public Controller GetLastActiveController() { return ReInput.keyboard; }
+            public Controller GetLastActiveController() { return ReInput.lastActive; }
 
             public Controller GetController(ControllerType controllerType, int controllerId)
             {

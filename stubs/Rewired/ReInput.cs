@@ -1,5 +1,7 @@
 // Stand-in for Rewired (input): ReInput, the entry point. It holds the game's actions, the one player, the default keyboard
-// maps taken from the live InputManager, and samples every action once per frame at the frame start.
+// maps taken from the live InputManager, and samples every action once per frame at the frame start. The last active
+// controller is the one whose input last went down: the keyboard (also the host's actions), the mouse or a gamepad
+// (Unity's joystick buttons).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +35,10 @@ namespace Rewired
         };
 
         internal static readonly Controller keyboard = new Controller(0, "Keyboard", ControllerType.Keyboard);
+        internal static readonly Controller mouse = new Controller(0, "Mouse", ControllerType.Mouse);
+        internal static readonly Controller gamepad = new Controller(0, "XInput Gamepad 1", ControllerType.Joystick);
+        internal static Controller lastActive = keyboard;
+        static readonly KeyCode[] keyCodes = (KeyCode[])Enum.GetValues(typeof(KeyCode));
         internal static readonly Player player = new Player();
         internal static readonly HashSet<int> hostButtons = new HashSet<int>();
         internal static readonly Dictionary<int, float> hostAxes = new Dictionary<int, float>();
@@ -56,12 +62,14 @@ namespace Rewired
             int id = RequireAction(actionName).id;
             if (held) hostButtons.Add(id);
             else hostButtons.Remove(id);
+            if (held) lastActive = keyboard;
         }
 
         // Stand-in only: an axis value set by the host; it wins over the keyboard while nonzero.
         public static void SetAxis(string actionName, float value)
         {
             hostAxes[RequireAction(actionName).id] = Mathf.Clamp(value, -1f, 1f);
+            if (value != 0f) lastActive = keyboard;
         }
 
         internal static InputAction FindAction(string name)
@@ -80,6 +88,7 @@ namespace Rewired
         internal static void Initialize(InputManager_Base inputManager)
         {
             manager = inputManager;
+            lastActive = keyboard;
             defaultKeyboardMaps = inputManager.defaultKeyboardMaps.Where(m => m != null).Select(m => m.Copy()).ToList();
             player.keyboardMaps = defaultKeyboardMaps.Select(m => m.Copy()).ToList();
             userDataStore.Load();
@@ -87,6 +96,9 @@ namespace Rewired
 
         static void OnFrameStarted()
         {
+            foreach (KeyCode key in keyCodes)
+                if (key != KeyCode.None && Input.GetKeyDown(key))
+                    lastActive = key >= KeyCode.JoystickButton0 ? gamepad : key >= KeyCode.Mouse0 ? mouse : keyboard;
             player.Sample();
             foreach (InputMapper mapper in listeningMappers.ToArray()) mapper.Update();
         }
@@ -102,7 +114,7 @@ namespace Rewired
         {
             internal ControllerHelper() { }
 
-            public Controller GetLastActiveController() { return keyboard; }
+            public Controller GetLastActiveController() { return lastActive; }
         }
 
         public sealed class MappingHelper

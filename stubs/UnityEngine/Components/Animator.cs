@@ -46,6 +46,11 @@ namespace UnityEngine
         public void SetLookAtWeight(float weight) { }
         public void SetLookAtPosition(Vector3 lookAtPosition) { }
 
+        internal string Describe()
+        {
+            return (m_State ?? "no state") + (m_Speed != 1f ? " speed " + m_Speed : "") + (m_Triggers.Count > 0 ? " triggers " + string.Join(",", m_Triggers) : "");
+        }
+
         void Note(string name)
         {
             if (!m_ParameterNames.Contains(name)) m_ParameterNames.Add(name);

@@ -7,6 +7,8 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
 
+        internal IReadOnlyDictionary<string, object> values { get { return m_Values; } }
+
         internal Material() { }
 
         internal Material(Material source)

@@ -1,5 +1,6 @@
 // Stand-in for Unity's renderers (Renderer, MeshRenderer, SkinnedMeshRenderer, TrailRenderer, LineRenderer, ParticleSystemRenderer): they keep their settings and draw nothing.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering
@@ -47,6 +48,11 @@ namespace UnityEngine
                 }
                 return false;
             }
+        }
+
+        internal IReadOnlyDictionary<string, object> MaterialValues
+        {
+            get { return m_Material != null ? m_Material.values : new Dictionary<string, object>(); }
         }
 
         // Property blocks only change how a renderer draws.

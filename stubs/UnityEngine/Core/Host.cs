@@ -1,6 +1,7 @@
 // Stand-in only (no Unity counterpart): what the host program and the tests need to play Unity's part —
 // register scene builders and Resources objects, hold keys, start at build index 0 and run frames.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -24,6 +25,7 @@ namespace UnityEngine
         public static void Boot()
         {
             Application.quitRequested = false;
+            Time.timeScale = 1f;
             Engine.Reset();
             Engine.LoadScene(SceneManagement.Scenes.Get(0));
         }
@@ -34,5 +36,11 @@ namespace UnityEngine
         }
 
         public static bool QuitRequested { get { return Application.quitRequested; } }
+
+        // What the editor's inspector shows: a renderer's own material values (none until the material is used), an
+        // animator's state, speed and the triggers still set, and the lines Debug drew this frame.
+        public static IReadOnlyDictionary<string, object> MaterialValues(Renderer renderer) { return renderer.MaterialValues; }
+        public static string AnimatorState(Animator animator) { return animator.Describe(); }
+        public static int DebugLinesDrawn { get { return Debug.lines; } }
     }
 }
