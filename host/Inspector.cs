@@ -1,5 +1,6 @@
 // What the Unity editor's inspector shows of the pieces placed with `spawn` (for `show`): each object of a placed piece with
-// its position, turn, size, whether it is off, its animator, the shader values of its material and its sound; and the stage
+// its position, turn, size, whether it is off, its animator, the shader values of its material, its sound and the mesh its
+// particles take the shape of; and the stage
 // around them: the camera rig, time, the player's engaged flag and the music.
 using System.Collections.Generic;
 using System.Text;
@@ -59,6 +60,7 @@ namespace GameHost
             }
             if (t.GetComponent<Animator>() is Animator anim) sb.Append(" anim " + UnityEngine.Host.AnimatorState(anim));
             if (t.GetComponent<AudioSource>() is AudioSource audio && audio.clip != null) sb.Append(" sound " + audio.clip.name);
+            if (t.GetComponent<ParticleSystem>() is ParticleSystem ps && ps.shape.meshRenderer != null) sb.Append(" shaped as " + ps.shape.meshRenderer.name);
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++) Describe(sb, t.GetChild(i), indent + "  ");
         }

@@ -496,7 +496,7 @@ namespace GameHost
                 });
             }
 
-            // ---- a conversation and a cutscene (J32), each started once by walking in ----
+            // ---- a conversation and a cutscene (J32), started by walking in (once: walking in again does nothing) ----
 
             internal static void Talks()
             {
@@ -511,7 +511,7 @@ namespace GameHost
                     talk.dollMakerDialogue = Lines(DialogueLine.SpeakingCharacter.DollMaker);
                     talk.customLookAtPoint = Part<Transform>("LookHere", root, new Vector3(0f, 2f, 6f));
                     talk.postConvoTrap = Lamp("LampTalked", root, new Vector3(6f, 0f, 0f));
-                    Zone(root, Vector3.zero, start).oneTime = true;
+                    Zone(root, Vector3.zero, start);
                 });
 
                 // Every character but the Witch falls back on the Witch's cutscene.
@@ -522,9 +522,10 @@ namespace GameHost
                         Line(root, "The Grimoire", "It opens for thieves only. Lucky you.", false,
                             Line(root, "The Witch", "Then let's not keep it waiting.", true, null)));
                     cutscene.completedCutsceneTrap = Lamp("LampCutsceneDone", root, new Vector3(6f, 0f, 0f));
+                    cutscene.debugThis = true;
                     StartCutsceneTrap start = Part<StartCutsceneTrap>("StartCutsceneTrap", root, new Vector3(4f, 0f, 0f));
                     start.witchCutscene = cutscene;
-                    Zone(root, Vector3.zero, start).oneTime = true;
+                    Zone(root, Vector3.zero, start);
                 });
             }
 

@@ -71,7 +71,7 @@ namespace GameHost
         // the screenshot camera, and the stage's music.
         static void PlayedScene()
         {
-            Managers();
+            Managers().gameUI.pickupPip = Prefabs.CollectedIco;
             GameObject spawn = new GameObject("PlayerSpawnpoint");
             spawn.transform.position = new Vector3(0f, 1f, 0f);
             spawn.AddComponent<PlayerSpawnpoint>().mainSpawnpoint = true;
@@ -82,7 +82,10 @@ namespace GameHost
             rig.cameraPivot.transform.SetParent(rig.transform, false);
             rig.cameraPivot.transform.localPosition = new Vector3(0f, rig.groundOffset, -rig.distance);
             rig.theCamera = Camera("PlayerCamera", rig.cameraPivot.transform).gameObject;
+            rig.theCamera.tag = "MainCamera";
+            rig.shakeStrBig = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f)); // no curve in the code: a shake dies away
             rig.ssCam = Camera("ScreenshotCamera", null).gameObject.AddComponent<ScreenShotCameraControl>();
+            rig.ssCam.fxAdjustmentSpeed = 1f; // no default: as its other sensitivities
             rig.ssCam.gameObject.SetActive(false);
             new GameObject("StageAudio").AddComponent<StageAudioController>();
         }
