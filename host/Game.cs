@@ -23,6 +23,9 @@ namespace GameHost
                 registered = true;
                 Prefabs.Register();
                 SceneBuilders.Register();
+                // Project Settings > Script Execution Order: the screenshot camera runs after the player, who would otherwise
+                // read the L that leaves screenshot mode again in that frame and enter it anew.
+                UnityEngine.Host.SetExecutionOrder(typeof(ScreenShotCameraControl), 100);
             }
             UnityEngine.Host.Boot();
         }

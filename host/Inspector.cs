@@ -1,7 +1,7 @@
 // What the Unity editor's inspector shows of the pieces placed with `spawn` (for `show`): each object of a placed piece with
 // its position, turn, size, whether it is off, its animator, the shader values of its material, its sound and the mesh its
 // particles take the shape of; and the stage
-// around them: the camera rig, time, the player's engaged flag and the music.
+// around them: the camera rig (and the screenshot camera while it is on), time, the player's engaged flag and the music.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -31,6 +31,9 @@ namespace GameHost
                 Camera cam = rig.theCamera.GetComponent<Camera>();
                 sb.AppendLine("camera: rig " + rig.transform.position + " yaw " + rig.transform.eulerAngles.y.ToString("0") + "  height " + rig.groundOffset.ToString("0.0")
                     + "  fov " + cam.fieldOfView.ToString("0.0") + "  shake " + rig.theCamera.transform.localRotation.eulerAngles + (rig.theCamera.activeSelf ? "" : "  off"));
+                ScreenShotCameraControl free = WitchThiefBehaviour.screenshotCamera;
+                if (free != null && free.gameObject.activeSelf)
+                    sb.AppendLine("screenshot camera: " + free.transform.position + " turned " + free.transform.eulerAngles + "  fov " + free.GetComponent<Camera>().fieldOfView.ToString("0.0"));
             }
             AudioController audio = WitchThiefBehaviour.audioController;
             sb.AppendLine("time: scale " + Time.timeScale.ToString("0.00") + "  game " + WitchThiefBehaviour.gameTimeScalar.ToString("0.00") + "  engaged " + WitchThiefBehaviour.playerEngaged

@@ -284,8 +284,23 @@ namespace UnityEngine
             }
         }
 
+        // Scripts run in the order their objects came, except where the project's Script Execution Order puts a class
+        // before (negative) or after (positive) the others.
+        internal static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
+
         static void CallAll(string method)
         {
+            if (executionOrder.Count > 0)
+            {
+                List<MonoBehaviour> due = new List<MonoBehaviour>();
+                foreach (GameObject g in gameObjects.ToArray())
+                    if (!g.destroyed && g.activeInHierarchy && !g.isAsset)
+                        foreach (Component c in g.components) if (c is MonoBehaviour b) due.Add(b);
+                foreach (MonoBehaviour b in due.OrderBy(b => executionOrder.TryGetValue(b.GetType(), out int order) ? order : 0).ToArray())
+                    if (b.started && b.enabled && !b.destroyed && b.gameObject != null && b.gameObject.activeInHierarchy)
+                        Messages.Call(b, method);
+                return;
+            }
             foreach (GameObject g in gameObjects.ToArray())
             {
                 if (g.destroyed || !g.activeInHierarchy || g.isAsset) continue;

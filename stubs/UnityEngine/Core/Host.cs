@@ -21,6 +21,10 @@ namespace UnityEngine
 
         public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }
 
+        // The project's Script Execution Order: the class's Update, LateUpdate and FixedUpdate run before (negative) or
+        // after (positive) those of the others (0).
+        public static void SetExecutionOrder(Type script, int order) { Engine.executionOrder[script] = order; }
+
         // Clears every object (also those kept by DontDestroyOnLoad) and loads build index 0, as a fresh start does.
         public static void Boot()
         {

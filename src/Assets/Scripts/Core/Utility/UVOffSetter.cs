@@ -13,8 +13,8 @@ public class UVOffSetter : MonoBehaviour {
 		newOffset.x = Random.Range(0,XOffset);
 		newOffset.y = Random.Range(0,YOffset);
 		
-		if(transform.GetComponent<Material>())
-			mat = transform.GetComponent<Material>();
+		if(transform.GetComponent<MeshRenderer>())
+			mat = transform.GetComponent<MeshRenderer>().material;
 		else if(transform.GetComponent<ParticleSystemRenderer>())
 			mat = transform.GetComponent<ParticleSystemRenderer>().material;
 		else if(transform.GetComponent<LineRenderer>())
