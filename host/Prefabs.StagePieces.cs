@@ -251,11 +251,11 @@ namespace GameHost
                     Zone(root, Vector3.zero, byCharacter);
                 });
 
-                // Walking in sends the barrier ahead "BarrierDown".
+                // Walking in sends the barrier beside the way "BarrierDown".
                 Piece("SendMessageTrap", root =>
                 {
                     SendMessageTrap send = Part<SendMessageTrap>("SendMessageTrap", root, new Vector3(4f, 0f, 0f));
-                    send.sendTarget = Block("Barrier", root, new Vector3(0f, 0f, 6f), new Vector3(4f, 3f, 0.5f));
+                    send.sendTarget = Block("Barrier", root, new Vector3(4f, 0f, 0f), new Vector3(0.5f, 3f, 4f));
                     send.sendTarget.AddComponent<MagicBarrier>();
                     send.functionName = "BarrierDown";
                     send.debugThis = true;
@@ -672,7 +672,7 @@ namespace GameHost
                     info.gameDebugPanel = panel;
                 });
 
-                Piece("GameCharacterSetter", root => root.gameObject.AddComponent<GameCharacterSetter>().forcedCharacter = WitchThiefBehaviour.PlayerSelection.Wizard);
+                Piece("GameCharacterSetter", root => root.gameObject.AddComponent<GameCharacterSetter>());
 
                 Piece("GameStateSetter", root =>
                 {

@@ -1,0 +1,294 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+namespace WitchThief.Tests
+{
+    // The stage pieces placed with `spawn` in Stage01 and walked through as the Witch (the player starts at the origin
+    // facing +z; the stage ends at z 60, so every piece stands before it).
+    public class StagePieces : GameTest
+    {
+        static Transform Player { get { return UnityEngine.Object.FindObjectOfType<Player>().transform; } }
+
+        static void Run(string command) { Assert.Equal("", Game.Execute(command)); }
+
+        static GameObject Spawn(string piece, float x, float z, float y = 0f)
+        {
+            Run(FormattableString.Invariant($"spawn {piece} {x} {y} {z}"));
+            Vector3 at = new Vector3(x, y, z);
+            return UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == piece + "(Clone)" && t.position == at).gameObject;
+        }
+
+        static GameObject Part(GameObject piece, string path) { return piece.transform.Find(path).gameObject; }
+
+        static bool Lit(GameObject piece, string lamp) { return Part(piece, lamp + "/Light").activeSelf; }
+
+        // Walks (camera-relative, as the player does) until the player stands at x, z, or is sent elsewhere at a stroke.
+        static void WalkTo(float z, float x = 0f)
+        {
+            Transform player = Player;
+            Vector3 last = player.position;
+            for (int i = 0; i < 1200; i++)
+            {
+                Vector3 p = player.position;
+                float dx = x - p.x, dz = z - p.z;
+                if (Math.Abs(dx) < 0.3f && Math.Abs(dz) < 0.3f || Vector3.Distance(p, last) > 2f) break;
+                last = p;
+                Run("axis MoveHorizontal " + (Math.Abs(dx) < 0.3f ? 0 : Math.Sign(dx)));
+                Run("axis MoveVertical " + (Math.Abs(dz) < 0.3f ? 0 : Math.Sign(dz)));
+                Run("frames 1");
+            }
+            Run("axis MoveHorizontal 0");
+            Run("axis MoveVertical 0");
+        }
+
+        // What the game logs while act runs.
+        static string Logged(Action act)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { act(); }
+            finally { Console.SetOut(console); }
+            return log.ToString();
+        }
+
+        static int Count(string log, string line) { return log.Split('\n').Count(l => l.Trim() == line); }
+
+        // J28: each trigger fires its traps on its own condition; a tripwire crossed again does nothing, a tile stepped on
+        // twice breaks the maze for 5 s.
+        [Fact]
+        public void J28_EachTriggerFiresItsTrapsOnItsOwnCondition()
+        {
+            Play();
+            GameObject auto = Spawn("AutoTrigger", -10f, -10f);
+            GameObject crate = Spawn("CollisionTrigger", -10f, 0f);
+            GameObject zone = Spawn("TriggerZone", 0f, 6f);
+            GameObject wire = Spawn("Tripwire", 0f, 11f);
+            GameObject plate = Spawn("PressureSwitch", 0f, 15f);
+            GameObject guard = Spawn("OnDisableTrigger", 0f, 20f);
+            GameObject lever = Spawn("GenericUseTrigger", 0f, 26f);
+            GameObject maze = Spawn("TileMaze", 0f, 31.5f);
+            GameObject statue = Spawn("LookAwayTrigger", 0f, 42f);
+            GameObject cart = Spawn("TravelTrigger", 0f, 47f);
+            GameObject arena = Spawn("ConquestTrigger", 0f, 47f);
+            Run("seconds 1.5");
+            Assert.True(Lit(auto, "LampAtStart"));
+            Assert.True(Lit(crate, "LampLanded"));
+            Assert.True(Lit(statue, "LampSeen"));
+
+            WalkTo(6f);
+            Run("frames 2");
+            Assert.True(Lit(zone, "LampInside"));
+            Assert.False(Lit(zone, "LampOutside"));
+            WalkTo(12f);
+            Run("seconds 2");
+            Assert.False(Lit(zone, "LampInside"));
+            Assert.True(Lit(zone, "LampOutside"));
+            Assert.Null(wire.transform.Find("Tripwire"));
+            WalkTo(9f);
+            Run("seconds 1");
+            Assert.Equal(-2f, Part(wire, "TrapDoor").transform.position.y, 1);
+
+            WalkTo(15f);
+            Run("frames 2");
+            Assert.True(Part(plate, "Bridge").activeSelf);
+            WalkTo(17.5f);
+            Assert.False(Part(plate, "Bridge").activeSelf);
+
+            WalkTo(20f);
+            Run("frames 2");
+            Assert.False(Part(guard, "Guard").activeSelf);
+            Assert.True(Lit(guard, "LampGuardGone"));
+
+            WalkTo(26f);
+            Run("frames 2");
+            Assert.True(Lit(lever, "LampUsed"));
+
+            TileMazeTile[] tiles = maze.GetComponentsInChildren<TileMazeTile>();
+            WalkTo(34f);
+            WalkTo(32f);
+            Assert.All(tiles, t => Assert.True(t.broken));
+            Run("seconds 5.5");
+            Assert.All(tiles, t => Assert.False(t.broken));
+            WalkTo(29f);
+            WalkTo(38.5f);
+            Assert.True(Lit(maze, "LampSolved"));
+
+            WalkTo(47f);
+            Run("hold Shoot");
+            Run("seconds 3");
+            Run("release Shoot");
+            Assert.False(Lit(statue, "LampSeen"));
+            Assert.Null(arena.transform.Find("EnemyA"));
+            Assert.Null(arena.transform.Find("EnemyB"));
+            Run("seconds 6");
+            Assert.True(Lit(cart, "LampMilestone"));
+            Assert.True(Lit(cart, "LampArrived"));
+            Assert.True(Part(arena, "ArenaGate").transform.position.y > 3f);
+        }
+
+        // J29: each chain piece passes activation on as its name says; a delayer left empty fills itself (and warns), a key
+        // plate stepped on twice counts once, a stepper past its last step does nothing.
+        [Fact]
+        public void J29_EachChainPiecePassesActivationOn()
+        {
+            Play();
+            string log = Logged(() =>
+            {
+                GameObject split = Spawn("TrapSplitter", 0f, 6f);
+                GameObject delay = Spawn("TrapDelayer", 0f, 13f);
+                GameObject step = Spawn("TrapEventStepper", 0f, 20f);
+                GameObject keys = Spawn("MultiKeySwitch", 0f, 28f);
+                GameObject repeat = Spawn("RepeatingTrap", 0f, 40f);
+                GameObject ray = Spawn("RayCheckTrap", 0f, 48f);
+                GameObject chance = Spawn("RandomChanceTrap", 0f, -8f);
+                GameObject random = Spawn("RandomTriggerTrap", 0f, -15f);
+                GameObject character = Spawn("CharacterSwitch", 0f, -22f);
+                GameObject send = Spawn("SendMessageTrap", 0f, -29f);
+
+                WalkTo(6f);
+                Run("frames 2");
+                Assert.True(Lit(split, "LampA") && Lit(split, "LampB"));
+                WalkTo(10f);
+                Assert.False(Lit(split, "LampA") || Lit(split, "LampB"));
+
+                WalkTo(13f);
+                Run("frames 2");
+                Assert.False(Lit(delay, "LampDelayed"));
+                Run("seconds 1");
+                Assert.True(Lit(delay, "LampDelayed"));
+                Assert.True(Lit(delay, "TrapDelayerUnfilled/LampChild"));
+
+                foreach (float z in new[] { 20f, 16.5f, 20f, 23.5f, 20f })
+                {
+                    WalkTo(z);
+                    Run("frames 2");
+                }
+                Assert.False(Lit(step, "LampStep1") || Lit(step, "LampStep2"));
+                Assert.True(Lit(step, "LampStep3"));
+
+                MultiKeySwitch multi = keys.GetComponentInChildren<MultiKeySwitch>();
+                WalkTo(28f);
+                WalkTo(25.5f);
+                WalkTo(28f);
+                Assert.Equal(1, multi.currentState);
+                WalkTo(32f);
+                Run("seconds 1");
+                Assert.Equal(2, multi.currentState);
+                Assert.True(Part(keys, "KeyDoor").transform.position.y > 1f);
+
+                WalkTo(40f);
+                Run("seconds 10.5");
+                WalkTo(44.5f);
+                Run("seconds 5");
+
+                WalkTo(48f);
+                Run("frames 2");
+                Assert.True(Lit(ray, "LampHit"));
+                Assert.True(Lit(ray, "LampMiss"));
+
+                RandomChanceTrap luck = chance.GetComponentInChildren<RandomChanceTrap>();
+                luck.chance = 0f;
+                WalkTo(-8f);
+                Run("frames 2");
+                Assert.False(Lit(chance, "LampLucky"));
+                WalkTo(-11.5f);
+                luck.chance = 100f;
+                WalkTo(-8f);
+                Run("frames 2");
+                Assert.True(Lit(chance, "LampLucky"));
+
+                foreach (float z in new[] { -15f, -11.5f, -15f, -18.5f, -15f })
+                    WalkTo(z);
+
+                WalkTo(-22f);
+                Run("frames 2");
+                Assert.True(Lit(character, "LampWitch"));
+                Assert.False(Lit(character, "LampWizard") || Lit(character, "LampSwordMaiden") || Lit(character, "LampDollMaker"));
+
+                WalkTo(-29f);
+                Run("frames 2");
+                Assert.False(Part(send, "Barrier").activeSelf);
+            });
+            Assert.Contains("TrapDelayerUnfilled TrapDelayer is auto filling, please fill manually", log);
+            Assert.Equal(3, Count(log, "LampRepeated On1 True"));
+            Assert.Equal(3, log.Split('\n').Count(l => l.StartsWith("LampRandom") && l.Contains("On1 True")));
+            Assert.Contains("SendMessageTrap has sent a message to Barrier", log);
+        }
+
+        static string Anim(GameObject piece, string part) { return UnityEngine.Host.AnimatorState(Part(piece, part).GetComponent<Animator>()); }
+
+        static float Y(GameObject piece, string part) { return Part(piece, part).transform.position.y; }
+
+        // J30: each world piece, placed ahead, does its work while the player stands in its zone (after the first wait) and
+        // comes back as far as its code lets it once the player has left (after the second wait). The summoned enemy is handed
+        // to a conquest trigger; a summoning circle set so low that the ground is within its check fails and is removed.
+        [Fact]
+        public void J30_EachWorldPieceDoesItsWorkAndComesBack()
+        {
+            var pieces = new (string name, float inside, Action<GameObject> there, float after, Action<GameObject> back)[]
+            {
+                ("TrapDoor", 2f, p => Assert.Equal(-2f, Y(p, "TrapDoor"), 1), 2f, p => Assert.Equal(0f, Y(p, "TrapDoor"), 1)),
+                ("VerticalDoor", 4f, p => Assert.True(Y(p, "VerticalDoor") > 3.5f), 4f, p => Assert.True(Y(p, "VerticalDoor") < 0.5f)),
+                ("MovingPlatform", 3f, p => Assert.InRange(Y(p, "Lift"), 0.5f, 2.5f), 1f, p => Assert.InRange(Y(p, "Lift"), 0.5f, 2.5f)),
+                ("RotatingPlatform", 0.1f, p => Assert.Equal(90f, Part(p, "Turntable").transform.eulerAngles.y, 1), 0.1f,
+                    p => Assert.True(Part(p, "Turntable").transform.rotation == Quaternion.identity)),
+                ("MoveDistanceTrap", 3f, p => Assert.Equal(12f, Part(p, "Slider").transform.position.z, 0), 1f,
+                    p => Assert.Equal(6f, Part(p, "Slider").transform.position.z, 1)),
+                ("ShrinkTrap", 1.5f, p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.zero), 1.5f,
+                    p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.one)),
+                ("RigidBodyManipulationTrap", 1.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1), 0.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1)),
+                ("MecanimTrap", 0.1f, p => Assert.Equal("no state triggers Open", Anim(p, "Gate")), 0.1f,
+                    p => Assert.Equal("no state triggers Open,Close", Anim(p, "Gate"))),
+                ("MecanimListTrap", 0.1f, p => Assert.Equal("Open", Anim(p, "GateA") + Anim(p, "GateB").Substring(4)), 0f, p => { }),
+                ("MecanimSetAnimatorSpeedTrap", 0.1f, p => Assert.Equal("no state speed 0.5", Anim(p, "Wheel")), 0f, p => { }),
+                ("SetObjectsActiveTrap", 0.1f, p => Assert.True(Part(p, "Bridge").activeSelf && !Part(p, "Wall").activeSelf), 0.1f,
+                    p => Assert.True(!Part(p, "Bridge").activeSelf && Part(p, "Wall").activeSelf)),
+                ("TrapWireHandler", 1.5f, p => Assert.True((float)UnityEngine.Host.MaterialValues(Part(p, "TrapWireHandler/Wire1").GetComponent<Renderer>())["_DRange"] >= 1f), 1.5f,
+                    p => Assert.True((float)UnityEngine.Host.MaterialValues(Part(p, "TrapWireHandler/Wire2").GetComponent<Renderer>())["_DRange"] <= 0f)),
+                ("PSCustomMeshTrap", 0.1f, p => Assert.Same(Part(p, "Statue").GetComponent<MeshRenderer>(),
+                    Part(p, "PSCustomMeshTrap/Sparks").GetComponent<ParticleSystem>().shape.meshRenderer), 0f, p => { }),
+                ("BarrierUpTrap", 0.1f, p => Assert.True(Part(p, "MagicBarrier").activeSelf), 0.1f, p => Assert.False(Part(p, "MagicBarrier").activeSelf)),
+                ("SlowTimeTrap", 0.5f, p => Assert.True(Time.timeScale < 0.9f), 4f, p => Assert.True(Time.timeScale > 0.95f)),
+                ("EnemyDoorZone", 0.6f, p => Assert.Equal("no state triggers Open", Anim(p, "EnemyDoorZone/EnemyDoor")), 2f,
+                    p => Assert.Equal("no state triggers Open,Close", Anim(p, "EnemyDoorZone/EnemyDoor"))),
+                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(4f, 0f, 14f)), 0f, p => { }),
+                ("TeleportPlayerXUnits", 0.1f, p => Assert.InRange(Player.position.z, 13f, 15f), 0f, p => { }),
+            };
+            Play();
+            foreach (var piece in pieces)
+            {
+                GameObject p = Spawn(piece.name, 0f, 6f);
+                WalkTo(6f);
+                Run(FormattableString.Invariant($"seconds {piece.inside}"));
+                piece.there(p);
+                WalkTo(0f);
+                Run(FormattableString.Invariant($"seconds {piece.after}"));
+                piece.back(p);
+                UnityEngine.Object.Destroy(p);
+            }
+
+            GameObject summon = Spawn("SummonObjectTrap", 0f, 6f);
+            WalkTo(6f);
+            Run("seconds 3");
+            Assert.NotNull(summon.GetComponentInChildren<Enemy>());
+            Run("hold Shoot");
+            Run("seconds 2");
+            Run("release Shoot");
+            Assert.True(Lit(summon, "LampSummonKilled"));
+            WalkTo(0f);
+            GameObject grounded = Spawn("SummonObjectTrap", 0f, 6f, -1.5f);
+            string log = Logged(() =>
+            {
+                WalkTo(6f);
+                Run("frames 2");
+            });
+            Assert.Contains("Error: Summon object at failed spawn check! It really probably should not be here!", log);
+            Assert.Null(grounded.transform.Find("SummonObjectTrap"));
+        }
+    }
+}
