@@ -26,16 +26,18 @@ namespace WitchThief.Tests
 
         static bool Lit(GameObject piece, string lamp) { return Part(piece, lamp + "/Light").activeSelf; }
 
-        // Walks (camera-relative, as the player does) until the player stands at x, z, or is sent elsewhere at a stroke.
+        // Walks (camera-relative, as the player does) until the player stands at x, z, is sent elsewhere at a stroke or is
+        // stopped (by a cutscene).
         static void WalkTo(float z, float x = 0f)
         {
             Transform player = Player;
             Vector3 last = player.position;
-            for (int i = 0; i < 1200; i++)
+            for (int i = 0, still = 0; i < 1200 && still < 30; i++)
             {
                 Vector3 p = player.position;
                 float dx = x - p.x, dz = z - p.z;
                 if (Math.Abs(dx) < 0.3f && Math.Abs(dz) < 0.3f || Vector3.Distance(p, last) > 2f) break;
+                still = i > 0 && p == last ? still + 1 : 0;
                 last = p;
                 Run("axis MoveHorizontal " + (Math.Abs(dx) < 0.3f ? 0 : Math.Sign(dx)));
                 Run("axis MoveVertical " + (Math.Abs(dz) < 0.3f ? 0 : Math.Sign(dz)));
@@ -289,6 +291,109 @@ namespace WitchThief.Tests
             });
             Assert.Contains("Error: Summon object at failed spawn check! It really probably should not be here!", log);
             Assert.Null(grounded.transform.Find("SummonObjectTrap"));
+        }
+
+        // J31: the stage flow traps: engaged while in the zone, the title and the info on the HUD for their time (the title's
+        // zone fires once: walking in again shows nothing), the boss theme while in the music zone and the stage theme after.
+        [Fact]
+        public void J31_StageFlowTrapsEngageAnnounceAndChangeTheMusic()
+        {
+            Play();
+            GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
+            AudioController audio = WitchThiefBehaviour.audioController;
+            Spawn("EngagedTrap", 0f, 6f);
+            Spawn("TitleAnnoucementTrap", 0f, 14f);
+            Spawn("InfoAnnoucementTrap", 0f, 22f);
+            Spawn("TransitionMusicTrap", 0f, 30f);
+
+            WalkTo(6f);
+            Assert.True(WitchThiefBehaviour.playerEngaged);
+            WalkTo(14f);
+            Assert.False(WitchThiefBehaviour.playerEngaged);
+            Run("seconds 1");
+            Assert.Equal("The Old Forest", hud.titleMain.text);
+            Assert.Equal("Where the trees remember", hud.titleSub.text);
+            Assert.Equal("Stage 1", hud.titleOver.text);
+            Assert.True(hud.titlePanel.alpha > 0.3f);
+            Run("seconds 6");
+            Assert.Equal(0f, hud.titlePanel.alpha);
+            WalkTo(10.5f);
+            WalkTo(14f);
+            Run("seconds 1");
+            Assert.Equal(0f, hud.titlePanel.alpha);
+
+            WalkTo(22f);
+            Run("seconds 1");
+            Assert.Equal("Hold Focus to slip through bullets", hud.infoPrimary.text);
+            Assert.Equal("Tip", hud.infoSecondary.text);
+            Assert.True(hud.InfoPanel.alpha > 0.5f);
+            Run("seconds 4");
+            Assert.Equal(0f, hud.InfoPanel.alpha);
+
+            WalkTo(30f);
+            Run("seconds 1");
+            Assert.Equal("BossTheme", audio.bossMusic.clip.name);
+            WalkTo(34.5f);
+            Run("seconds 1");
+            Assert.Equal("StageTheme", audio.stageMusic.clip.name);
+        }
+
+        // J32: a conversation and a cutscene type their lines on the HUD's dialogue panel while the game is stopped; Shoot,
+        // Dodge, Focus, Spell and Bomb finish a line being typed, then go on to the next; the end fires the completed trap and
+        // play resumes. Walking in again starts neither again (the cutscene says it has fired already).
+        [Fact]
+        public void J32_ConversationAndCutsceneTypeTheirLinesAndResume()
+        {
+            Play();
+            GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
+            GameObject talk = Spawn("StartConversationTrap", 0f, 6f);
+            GameObject scene = Spawn("StartCutsceneTrap", 0f, 16f);
+
+            WalkTo(6f);
+            Run("frames 3");
+            Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
+            Assert.Equal("Witch", hud.leftTitle.text);
+            Assert.Equal("Forest Wolf", hud.rightTitle.text);
+            string[] lines = { "Something is moving between the trees.", "These woods are mine, little thief. Turn back.",
+                               "Then I will pass through them quickly." };
+            string[] buttons = { "Shoot", "Dodge", "Focus", "Spell", "Bomb", "Shoot" };
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.NotEqual(lines[i], hud.dialogueText.text);
+                Assert.StartsWith(hud.dialogueText.text, lines[i]);
+                Run("press " + buttons[2 * i]);
+                Run("frames 2");
+                Assert.Equal(lines[i], hud.dialogueText.text);
+                Assert.False(Lit(talk, "LampTalked"));
+                Run("press " + buttons[2 * i + 1]);
+                Run("frames 2");
+            }
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.True(Lit(talk, "LampTalked"));
+
+            WalkTo(16f);
+            Run("seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
+            Assert.Equal(0f, WitchThiefBehaviour.gameTimeScalar);
+            Assert.Equal("The Witch", hud.leftTitle.text);
+            foreach (string button in new[] { "Bomb", "Bomb", "Shoot", "Shoot", "Dodge", "Dodge" })
+            {
+                Run("press " + button);
+                Run("seconds 1"); // a line being typed stops at the next letter, up to a second after a stop
+            }
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.Equal(1f, WitchThiefBehaviour.gameTimeScalar);
+            Assert.True(Lit(scene, "LampCutsceneDone"));
+
+            string log = Logged(() =>
+            {
+                WalkTo(11.5f);
+                WalkTo(6f);
+                WalkTo(16f);
+                Run("frames 2");
+            });
+            Assert.Contains("The cutscene has already fired.", log);
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
         }
     }
 }
