@@ -395,5 +395,75 @@ namespace WitchThief.Tests
             Assert.Contains("The cutscene has already fired.", log);
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
         }
+
+        // J33: the camera rig follows the player, LookHorizontal turns it and ZoomCamera raises and lowers it (within its
+        // limits); a CamShakeZone shakes it, but not with the cam-shake option off; a CamHeightZone lifts it while the player
+        // is inside; meshes the camera comes close to hide; a DisableZones zone hides its roof while the player is inside.
+        [Fact]
+        public void J33_CameraFollowsTurnsZoomsShakesAndHidesWhatItClips()
+        {
+            Play();
+            CameraControl rig = WitchThiefBehaviour.camRig;
+            Transform cam = rig.theCamera.transform;
+            GameObject tree = Spawn("DisableMeshIfClipping", 0f, -5f);
+            Spawn("CamShakeZone", 0f, 8f);
+            Spawn("CamHeightZone", 0f, 20f);
+            GameObject hut = Spawn("DisableZones", 0f, 32f);
+            Run("seconds 1.5");
+            Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.ShadowsOnly, Part(tree, "DisableMeshIfClipping/Trunk").GetComponent<MeshRenderer>().shadowCastingMode);
+            Assert.False(Part(tree, "DisableMeshIfClipping/Leaves").GetComponent<MeshRenderer>().enabled);
+
+            Run("axis LookHorizontal 1");
+            Run("seconds 1");
+            Run("axis LookHorizontal 0");
+            Assert.InRange(rig.transform.eulerAngles.y, 1f, 90f);
+            Run("axis LookHorizontal -1");
+            Run("seconds 1");
+            Run("axis LookHorizontal 0");
+            Assert.InRange(Mathf.DeltaAngle(0f, rig.transform.eulerAngles.y), -1f, 1f);
+            Run("axis ZoomCamera 1");
+            Run("seconds 1");
+            Assert.Equal(rig.groundOffsetMin, rig.groundOffsetTarget);
+            Assert.True(rig.groundOffset < 1f);
+            Run("axis ZoomCamera -1");
+            Run("seconds 2");
+            Run("axis ZoomCamera 0");
+            Assert.Equal(rig.groundOffsetMax, rig.groundOffsetTarget);
+            Assert.True(rig.groundOffset > 9f);
+
+            WalkTo(4f);
+            Run("seconds 1.5");
+            Assert.True(Part(tree, "DisableMeshIfClipping/Leaves").GetComponent<MeshRenderer>().enabled);
+            Assert.InRange(rig.transform.position.z, 2.5f, 4f);
+            WalkTo(8f);
+            Run("seconds 0.5");
+            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) > 0.5f);
+            Run("seconds 3");
+            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) < 0.5f);
+
+            Run("press Menu");
+            Run("frames 30");
+            Run("click optionsButton");
+            Run("frames 30");
+            Run("set toggleCamShake 0");
+            Run("press Menu");
+            Run("frames 30");
+            WalkTo(12.5f);
+            WalkTo(8f);
+            Run("seconds 0.5");
+            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) < 0.1f);
+
+            WalkTo(20f);
+            Run("seconds 3");
+            Assert.True(rig.groundOffset > 12f);
+            WalkTo(25f);
+            Run("seconds 3");
+            Assert.Equal(5f, rig.groundOffset, 0);
+
+            WalkTo(32f);
+            Assert.False(Part(hut, "DisableZones/Roof").activeSelf);
+            WalkTo(36f);
+            Assert.True(Part(hut, "DisableZones/Roof").activeSelf);
+        }
     }
 }
