@@ -465,5 +465,72 @@ namespace WitchThief.Tests
             WalkTo(36f);
             Assert.True(Part(hut, "DisableZones/Roof").activeSelf);
         }
+
+        static void Keys(string key, int frames)
+        {
+            for (int i = 0; i < frames; i++) Run("key " + key);
+        }
+
+        // J34: L enters screenshot mode (the game almost stops, the player camera gives way to a free one); its axes move and
+        // turn the free camera, R/F change its field of view, T/G and Y/H the fog, U/J, I/K and N/M the depth of field, all
+        // shown on the screenshot UI; C hides the UI and C again shows it; Return writes a capture; L leaves.
+        [Fact]
+        public void J34_ScreenshotModeMovesTheFreeCameraAdjustsAndCaptures()
+        {
+            Play();
+            GUI_ScreenshotUI ui = WitchThiefBehaviour.guiManager.screenshotUI;
+            GameObject hut = Spawn("DisableZones", 0f, -8f);
+            Run("key L");
+            Run("frames 2");
+            ScreenShotCameraControl free = WitchThiefBehaviour.screenshotCamera;
+            Assert.Equal(WitchThiefBehaviour.gameState.Screenshot, WitchThiefBehaviour.currentState);
+            Assert.True(free.gameObject.activeSelf);
+            Assert.False(WitchThiefBehaviour.camRig.theCamera.activeSelf);
+            Assert.Equal(0.01f, Time.timeScale, 3);
+            Assert.Equal("60", ui.fovValue.text);
+            Assert.False(Part(hut, "DisableZones/Roof").activeSelf);
+
+            Vector3 start = free.transform.position;
+            Run("axis MoveVertical 1");
+            Run("axis LookHorizontal 1");
+            Run("seconds 1");
+            Run("axis MoveVertical 0");
+            Run("axis LookHorizontal 0");
+            Assert.True(free.transform.position.z > start.z + 0.5f);
+            Assert.InRange(free.transform.eulerAngles.y, 0.5f, 5f);
+            Keys("R", 60);
+            Keys("T", 60);
+            Keys("Y", 60);
+            Keys("U", 60);
+            Keys("I", 60);
+            Keys("N", 60);
+            Assert.Equal(59f, float.Parse(ui.fovValue.text), 1);
+            Assert.Equal(2f, float.Parse(ui.fogHeightValue.text), 1);
+            Assert.Equal(3f, float.Parse(ui.fogDensityValue.text), 1);
+            Assert.Equal(11f, float.Parse(ui.dofFocusDist.text), 1);
+            Assert.Equal(51f, float.Parse(ui.dofFocalLength.text), 1);
+            Assert.Equal(6.6f, float.Parse(ui.dofAperture.text), 1);
+            Assert.Equal(59f, free.GetComponent<Camera>().fieldOfView, 1);
+            Assert.True(Part(hut, "DisableZones/Roof").activeSelf);
+
+            Run("key C");
+            Run("frames 2");
+            Assert.False(ui.gameObject.activeSelf);
+            Run("key C");
+            Run("frames 2");
+            Assert.True(ui.gameObject.activeSelf);
+
+            Run("key Return");
+            Run("frames 5");
+            string capture = Assert.Single(Directory.GetFiles(Path.Combine(dataPath, "Screenshots"), "WTScreen-*.png"));
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(capture).Take(4).ToArray());
+
+            Run("key L");
+            Run("frames 2");
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.False(free.gameObject.activeSelf);
+            Assert.True(WitchThiefBehaviour.camRig.theCamera.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+        }
     }
 }
