@@ -532,5 +532,119 @@ namespace WitchThief.Tests
             Assert.True(WitchThiefBehaviour.camRig.theCamera.activeSelf);
             Assert.Equal(1f, Time.timeScale);
         }
+
+        // J35: a tutorial zone shows its prompt for the controller used last and hides it on leaving; a ForceOff zone puts it
+        // out at once. The effects and utilities do their work (a second sparkler manager is refused agent by agent); the
+        // debug panel shows the session; the cheat keys work only after Backslash.
+        [Fact]
+        public void J35_TutorialZonesUtilitiesDebugPanelAndCheats()
+        {
+            Play();
+            GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
+            string log = Logged(() =>
+            {
+                Spawn("SparklerManager", 0f, 0f, -100f);
+                Spawn("SparklerManager", 0f, 0f, -100f);
+                Spawn("TutorialZone", 0f, 6f);
+                Spawn("TutorialZoneForceOff", 0f, 14f);
+                Spawn("TutorialZone", 0f, 22f);
+                GameObject plate = Spawn("PressureSwitch", 0f, 30f);
+                GameObject effect = Spawn("DestroyAfterDelay", -10f, 0f);
+                GameObject wall = Spawn("DisableMeshAtRuntime", -10f, 4f);
+                GameObject drop = Spawn("DropToGroundAtStart", -10f, 8f, 5f);
+                GameObject uv = Spawn("UVOffSetter", -10f, 12f);
+                GameObject windmill = Spawn("PlayTargetAnim", -10f, 16f);
+                GameObject speck = Spawn("CollectibleSpeckScript", -10f, 20f);
+                GameObject sound = Spawn("RandomSoundClipOnStart", -10f, 24f);
+                Spawn("VFXTestInstantiator", -10f, 28f);
+                Spawn("ObjectSpawnerOnInput", -10f, 28f);
+                GameObject rays = Spawn("DrawRayAtEveryTransform", -10f, 32f);
+                GameObject targets = Spawn("TargetableObjectListTest", -10f, 36f);
+                GameObject session = Spawn("SessionDebugInfo", -10f, 40f);
+                Run("frames 2");
+                Assert.True(wall.GetComponentsInChildren<MeshRenderer>().All(r => !r.enabled));
+                Assert.Equal(0f, drop.transform.position.y, 1);
+                Assert.All(uv.GetComponentsInChildren<Renderer>(), r => Assert.True(UnityEngine.Host.MaterialValues(r).ContainsKey("_MainTex offset")));
+                Assert.Equal("Spin", UnityEngine.Host.AnimatorState(Part(windmill, "Windmill").GetComponent<Animator>()));
+                Assert.StartsWith("Rustle", sound.GetComponent<AudioSource>().clip.name);
+                Assert.Equal(2 * rays.GetComponentsInChildren<Transform>().Length, UnityEngine.Host.DebugLinesDrawn);
+                Assert.Equal(2, targets.GetComponent<TargetableObjectListTest>().targets.Length);
+
+                WalkTo(6f);
+                Run("seconds 1");
+                Assert.Equal("Hold the key shown to see the controls", hud.tutText.text);
+                Assert.Equal("TutorialPC", hud.tutImage.sprite.name);
+                Assert.Equal(1f, hud.tutPanel.alpha);
+                WalkTo(10.5f);
+                Run("seconds 1");
+                Assert.Equal(0f, hud.tutPanel.alpha);
+                Run("axis MoveVertical -1");
+                Run("key JoystickButton0");
+                Run("seconds 0.25");
+                Run("axis MoveVertical 0");
+                Run("seconds 1");
+                Assert.Equal("Hold the button shown to see the controls", hud.tutText.text);
+                Assert.Equal("TutorialXbox", hud.tutImage.sprite.name);
+                WalkTo(22f);
+                Run("seconds 1");
+                Assert.Equal(1f, hud.tutPanel.alpha);
+                WalkTo(14f);
+                Run("frames 2");
+                Assert.Equal(0f, hud.tutPanel.alpha);
+
+                WalkTo(30f);
+                Run("frames 2");
+                Run("seconds 2");
+                Assert.Null(speck.transform.Find("Speck"));
+                Assert.False(Part(speck, "Collector").activeSelf);
+                Assert.True(effect == null);
+
+                Run("key Mouse0");
+                Run("frames 2");
+                Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "FX_Spark(Clone)");
+
+                GUI_GameDebugPanel panel = session.GetComponentInChildren<GUI_GameDebugPanel>();
+                Assert.False(panel.debugInfoPanel.activeSelf);
+                Run("key O");
+                Run("hold Shoot");
+                Run("frames 20");
+                Run("release Shoot");
+                Assert.True(panel.debugInfoPanel.activeSelf);
+                Assert.Equal("Stage01-Forest", panel.gameStageValue.text);
+                Assert.Equal("Playing", panel.gameStateValue.text);
+                Assert.Equal("No Boss", panel.bossName.text);
+                Assert.True(int.Parse(panel.currentBullets.text) > 0);
+
+                Spawn("ConquestTrigger", 0f, 30f);
+                Run("key U");
+                Run("key I");
+                Assert.Equal(1, WitchThiefBehaviour.thePlayer.weaponCurrentGrade);
+                Assert.Equal(4, WitchThiefBehaviour.currentLives);
+                Run("key Backslash");
+                Run("key U");
+                Run("frames 1");
+                Run("key U");
+                Run("key I");
+                Run("key T");
+                Run("key P");
+                Run("key Y");
+                Run("frames 60");
+                Assert.Equal(3, WitchThiefBehaviour.thePlayer.weaponCurrentGrade);
+                Assert.Equal(5, WitchThiefBehaviour.currentLives);
+                Assert.Equal(99999, WitchThiefBehaviour.thePlayer.HP);
+                Assert.Equal(1, SaveSystem.saveFile.StageLock_05);
+                Assert.Empty(Enemy.allEnemies);
+                Run("key Alpha8");
+                Assert.True(WitchThiefBehaviour.guiManager.hideUI);
+                Run("key K");
+                Run("frames 30");
+            });
+            Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("Error: There are multiple Sparkler agents called")));
+            Assert.Equal(4 + 2, log.Split('\n').Count(l => l.StartsWith("Sparkler Agent DustPuff emitting at pos"))); // the plate, the arena gate
+            Assert.Contains("Shoot action fire!", log);
+            foreach (string cheat in new[] { "Upgrade Weapon", "Increase Lives", "Invincible Player", "Unlock All", "Clear Enemies", "Skip Level" })
+                Assert.Contains("CHEAT: " + cheat, log);
+            Assert.Equal("Stage02-CastleGrounds", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        }
     }
 }
