@@ -50,21 +50,40 @@ namespace GameHost
             GUI_GUIManager gui = ui.AddComponent<GUI_GUIManager>();
             Placeholders.Fill(gui);
             gui.gameUI.gameObject.AddComponent<Canvas>();
-            SliderRanges(gui.pauseUI.optionsUI);
+            OptionsPage(gui.pauseUI.optionsUI);
             foreach (Component page in new Component[] { gui.pauseUI, gui.screenshotUI, gui.tutorialUI, gui.pauseUI.optionsUI })
                 page.gameObject.SetActive(false);
             return gui;
         }
 
-        // The ranges the options sliders were given in the editor.
-        static void SliderRanges(GUI_Options options)
+        // What the options page was given in the editor: the sliders' ranges and the dropdowns' choices, one for each value the
+        // code reads (the resolutions it lists itself).
+        static void OptionsPage(GUI_Options o)
         {
-            foreach (Slider s in new[] { options.renderScaleSlider, options.volMasterSlider, options.volAmbienceSlider, options.volMusicSlider,
-                                         options.volSfxSlider, options.volUiSlider, options.volVoicesSlider })
+            foreach (Slider s in new[] { o.renderScaleSlider, o.volMasterSlider, o.volAmbienceSlider, o.volMusicSlider, o.volSfxSlider, o.volUiSlider,
+                                         o.volVoicesSlider })
                 s.maxValue = 100f;
-            options.targetFrameSlider.maxValue = 144f;
-            options.mouseSensitivitySlider.maxValue = 10f;
-            options.c_LookSensitivitySlider.maxValue = 10f;
+            o.targetFrameSlider.maxValue = 144f;
+            o.mouseSensitivitySlider.maxValue = 10f;
+            o.c_LookSensitivitySlider.maxValue = 10f;
+            Choices(o.screenModeDropdown, System.Enum.GetNames(typeof(OptionsInterface.ScreenModes)));
+            Choices(o.texQualityDropdown, "Full", "Half", "Quarter", "Eighth");
+            Choices(o.shadowQualityDropdown, "All", "Hard only", "Off");
+            Choices(o.AADropdown, "Off", "FXAA", "TAA");
+            Choices(o.DoFDropdown, "Off", "Low", "Medium", "High");
+            Choices(o.bulletIndicatorDropdown, "Off", "Low", "Medium", "High");
+            Choices(o.autoAimDropdown, System.Enum.GetNames(typeof(OptionsInterface.AutoAimMode)));
+            Choices(o.setLanguageDropdown, System.Enum.GetNames(typeof(LangaugeSetter.AvailableLanguages)));
+        }
+
+        static void Choices(Dropdown d, params string[] names)
+        {
+            foreach (string n in names) d.options.Add(new Dropdown.OptionData(n));
+        }
+
+        static void Under(Component panel, params Component[] items)
+        {
+            foreach (Component c in items) c.transform.SetParent(panel.transform, false);
         }
 
         // What every played scene holds: the managers with the HUD on, a main spawn point on a floor, the camera rig and
@@ -150,7 +169,9 @@ namespace GameHost
             canvas.AddComponent<Canvas>();
             GUI_MainMenuManager menu = canvas.AddComponent<GUI_MainMenuManager>();
             Placeholders.Fill(menu);
-            SliderRanges(menu.guiOptions);
+            OptionsPage(menu.guiOptions);
+            GUI_Announcement announce = menu.guiAnnounce;
+            Under(announce.announcementPanel, announce.displayPanel, announce.textTitle, announce.textBody, announce.textEvent, announce.artImage);
             foreach (Component page in new Component[] { menu.guiOptions, menu.guiCharacterSelect, menu.guiStats, menu.guiCredits })
                 page.gameObject.SetActive(false);
             menu.curtain.gameObject.SetActive(false);
