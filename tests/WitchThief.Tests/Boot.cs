@@ -17,6 +17,7 @@ namespace WitchThief.Tests
         protected GameTest()
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            SaveSystem.saveFile = null; // nothing of an earlier run stays in memory
         }
 
         protected void Boot(int frames = 5)
