@@ -166,11 +166,11 @@ namespace WitchThief.Tests
             SaveSystem.saveFile.Ann_StoryComplete = 1;
             SaveSystem.Save();
             Restart();
-            foreach ((string body, string close) in new[] { ("Ann_Castle_Body", "UISubmit"), ("Ann_Lib_Body", "UICancel"),
-                                                     ("Ann_SM_Body", "UITabRight"), ("Ann_Story_Body", "UITabLeft") })
+            foreach ((string body, string close) in new[] { ("The Castle Grounds", "UISubmit"), ("The Library", "UICancel"),
+                                                               ("The Sword Maiden", "UITabRight"), ("You have reached", "UITabLeft") })
             {
                 Game.Execute("seconds 2");
-                Assert.Contains("[textBody] MENU_MAIN/" + body, Game.Show());
+                Assert.Contains("[textBody] " + body, Game.Show());
                 Assert.StartsWith("No active button", Click("stats"));
                 Game.Execute("press " + close);
             }
@@ -191,7 +191,7 @@ namespace WitchThief.Tests
             Assert.StartsWith("No active button", Click("buttonSwordMaiden"));
             Assert.StartsWith("No active button", Click("buttonStage03"));
             Assert.Equal("", Click("buttonStage02"));
-            Assert.Contains("[tv_StageName] MENU_MAIN/STAGE_NAME_Stage02", Game.Show());
+            Assert.Contains("[tv_StageName] Castle Grounds", Game.Show());
             Assert.Equal(WitchThiefBehaviour.PlayerSelection.Witch, WitchThiefBehaviour.currentPlayerSelection);
 
             Click("backButton");
