@@ -1,7 +1,7 @@
 // Placeholder scene content: what the Unity editor's scenes held, made from the components' own public fields.
 // Each empty UI, audio or transform field gets a child object named after the field (UI objects carry a CanvasGroup,
 // as the game's panels do); a field of one of the game's GUI classes gets a child carrying that class, filled the same way;
-// an empty list of audio clips gets one blank clip.
+// an empty sprite field a blank sprite named after it; an empty list of audio clips gets one blank clip.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +70,8 @@ namespace GameHost
                     f.SetValue(c, Add(t, f.Name, c.transform));
                 else if (typeof(GUIBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
                     f.SetValue(c, Ancestor(c.transform, t) ?? Add(t, f.Name, c.transform));
+                else if (t == typeof(Sprite))
+                    f.SetValue(c, new Sprite { name = f.Name });
                 else if (t == typeof(AudioClip[]) && ((f.GetValue(c) as AudioClip[])?.Length ?? 0) == 0)
                     f.SetValue(c, new[] { new AudioClip { name = f.Name } });
             }

@@ -50,10 +50,42 @@ namespace GameHost
             GUI_GUIManager gui = ui.AddComponent<GUI_GUIManager>();
             Placeholders.Fill(gui);
             gui.gameUI.gameObject.AddComponent<Canvas>();
+            GameUiPanels(gui);
+            gui.pauseUI.optionsUI.inGameUI = true;
             OptionsPage(gui.pauseUI.optionsUI);
             foreach (Component page in new Component[] { gui.pauseUI, gui.screenshotUI, gui.tutorialUI, gui.pauseUI.optionsUI })
                 page.gameObject.SetActive(false);
             return gui;
+        }
+
+        // The game UI's panels hold their own pieces, so that what a panel hides or fades goes with it; the bomb pips show
+        // while a bomb is left.
+        static void GameUiPanels(GUI_GUIManager gui)
+        {
+            GUI_GameUI hud = gui.gameUI;
+            Under(hud.livesPanelSymbols.transform, hud.lifeSym01.transform, hud.lifeSym02.transform, hud.lifeSym03.transform,
+                  hud.lifeSym04.transform, hud.lifeSym05.transform, hud.lifeSym06.transform);
+            Under(hud.livesPanelNumbered.transform, hud.lifeCount);
+            Under(hud.TopCenterPanel.transform, hud.bossHPSlider, hud.bossNameText, hud.bossStagePip01, hud.bossStagePip02, hud.bossStagePip03,
+                  hud.bossStagePip04, hud.bossStagePip05);
+            Under(hud.dialoguePanel, hud.dialogueText, hud.leftTitle, hud.rightTitle, hud.leftCharacter, hud.rightCharacter, hud.rightTitleBG);
+            Under(hud.titleTitlePanel, hud.titleMain);
+            Under(hud.titleSubPanel, hud.titleSub);
+            Under(hud.titleOverPanel, hud.titleOver);
+            Under(hud.titlePanel, hud.titleTitlePanel, hud.titleSubPanel, hud.titleOverPanel);
+            Under(hud.announcementPanel, hud.announcementMain, hud.announcementUnder);
+            Under(hud.InfoPanel, hud.infoPrimary, hud.infoSecondary);
+            Under(hud.tutPanel, hud.tutImage, hud.tutText);
+            Under(hud.CenterPanel, hud.hitMarker);
+            hud.bombActiveCol = Color.white;
+            hud.bombDeactiveCol = Color.clear;
+            GUI_DiedUI died = gui.diedUI;
+            Under(died.instructionsPanel, died.continueText, died.returnMenuText, died.continueButton, died.menuButton);
+            GUI_GameOverUI over = gui.gameOverUI;
+            Under(over.gameOverPanel, over.gameOverText, over.toolTipText, over.retryText, over.returnMenuText, over.retryButton, over.menuButton);
+            GUI_StageCompleteV2 complete = gui.stageCompleteUI;
+            Under(complete.stageNameCanvas, complete.stageNameText);
+            Under(complete.stageCompleteCanvas, complete.stageCompletedText);
         }
 
         // What the options page was given in the editor: the sliders' ranges and the dropdowns' choices, one for each value the
@@ -149,7 +181,10 @@ namespace GameHost
             cutscene.completedCutsceneTrap = end;
             StartCutsceneTrap start = new GameObject("StartCutsceneTrap").AddComponent<StartCutsceneTrap>();
             start.witchCutscene = cutscene;
-            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { start };
+            // A second's delay (the delayer's own) lets the loading screen hand the scene over before the cutscene takes it.
+            TrapDelayer delayer = new GameObject("TrapDelayer").AddComponent<TrapDelayer>();
+            delayer.traps = new System.Collections.Generic.List<Trap> { start };
+            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { delayer };
         }
 
         static Dialogue Line(string speaker, string text, bool left, Dialogue next)
