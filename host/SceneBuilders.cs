@@ -1,4 +1,5 @@
 // The scenes of the build, made of plain objects carrying the game's real components (placeholder content, no art).
+using System.Linq;
 using InputManager = Rewired.InputManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -18,9 +19,11 @@ namespace GameHost
             UnityEngine.Host.AddScene("BlankLoadScreen", 1, () => { });
             UnityEngine.Host.AddScene("StoryIntroSequence", 2, () => Story("Stage01-Forest"));
             UnityEngine.Host.AddScene("Stage01-Forest", 3, () => Stage(EndStageTrap.UnlockableLevel.Castle, "Stage02-CastleGrounds").lastDemoLevel = true);
-            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral"));
+            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral",
+                                                                               Unlock(SetSaveLockTrap.SaveLock.charSM)));
             UnityEngine.Host.AddScene("Stage03-Cathedral", 5, () => Stage(EndStageTrap.UnlockableLevel.Library, "Stage04-Library"));
-            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom"));
+            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom",
+                                                                        Unlock(SetSaveLockTrap.SaveLock.charDM)));
             UnityEngine.Host.AddScene("Stage05-ThroneRoom", 7, () => Stage(EndStageTrap.UnlockableLevel.None, "StoryOutroSequence"));
             UnityEngine.Host.AddScene("StoryOutroSequence", 8, () => Story("ThanksForPlaying"));
             UnityEngine.Host.AddScene("ThanksForPlaying", 9, () => Story("MainMenu"));
@@ -156,17 +159,29 @@ namespace GameHost
             return go;
         }
 
-        // A stage: the played scene, the way ahead (the boss fights stand between z 20 and 50) and its end at z 60, a zone
-        // that leads to the EndStageTrap with the stage's unlock and the next stage; an EndStageZone off to the side.
-        static EndStageTrap Stage(EndStageTrap.UnlockableLevel unlock, string nextStageName)
+        // A stage: the played scene, the way ahead (the boss fights stand between z 20 and 50) and its end at z 60 across the
+        // floor, a zone that fires the stage's own traps there (a character it unlocks) and then the EndStageTrap with the
+        // stage's unlock and the next stage; an EndStageZone off to the side.
+        static EndStageTrap Stage(EndStageTrap.UnlockableLevel unlock, string nextStageName, params Trap[] atTheEnd)
         {
             PlayedScene();
             EndStageTrap end = new GameObject("EndStageTrap").AddComponent<EndStageTrap>();
             end.unlock = unlock;
             end.nextStageName = nextStageName;
-            Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(20f, 4f, 2f), true).AddComponent<TriggerZone>().traps = new Trap[] { end };
+            TriggerZone zone = Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(200f, 4f, 2f), true).AddComponent<TriggerZone>();
+            zone.traps = atTheEnd.Concat(new Trap[] { end }).ToArray();
+            zone.oneTime = true;
             Box("EndStageZone", new Vector3(60f, 1f, 0f), new Vector3(2f, 4f, 20f), true).AddComponent<EndStageZone>();
             return end;
+        }
+
+        // A trap that unlocks a character for good.
+        static SetSaveLockTrap Unlock(SetSaveLockTrap.SaveLock character)
+        {
+            SetSaveLockTrap trap = new GameObject("SetSaveLockTrap").AddComponent<SetSaveLockTrap>();
+            trap.targetLock = character;
+            trap.lockState = true;
+            return trap;
         }
 
         // The story scenes: a cutscene of a few lines, started as the scene loads, that leads on to the next scene.
