@@ -266,7 +266,7 @@ namespace WitchThief
             calcuatedScore = WitchThiefBehaviour.accumulatedScore +
                                        WitchThiefBehaviour.enemyScore +
                                        WitchThiefBehaviour.grazeScore +
-                                       WitchThiefBehaviour.pickupScore +
+                                       WitchThiefBehaviour.pickupScore -
                                        WitchThiefBehaviour.reviveScore +
                                        WitchThiefBehaviour.spellCardScore;
 
@@ -390,7 +390,7 @@ namespace WitchThief
             calcuatedScore = WitchThiefBehaviour.accumulatedScore +
                                        WitchThiefBehaviour.enemyScore +
                                        WitchThiefBehaviour.grazeScore +
-                                       WitchThiefBehaviour.pickupScore +
+                                       WitchThiefBehaviour.pickupScore -
                                        WitchThiefBehaviour.reviveScore +
                                        WitchThiefBehaviour.spellCardScore;
 
