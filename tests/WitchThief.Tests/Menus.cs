@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using GameHost;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using WitchThief.Options;
 using Xunit;
 
@@ -15,6 +16,31 @@ namespace WitchThief.Tests
             SaveSystem.saveFile = null;
             Boot(60);
         }
+
+        protected static string Run(params string[] commands)
+        {
+            string output = "";
+            foreach (string c in commands) output += Game.Execute(c);
+            return output;
+        }
+
+        protected static bool Showing(string text) { return Game.Show().Contains(text); }
+
+        // An enemy bullet fired at the player from behind: one that hits, or one that passes by at arm's length (a graze).
+        protected static void Shoot(float aside = 0f)
+        {
+            Vector3 p = WitchThiefBehaviour.thePlayer.transform.position;
+            Run(FormattableString.Invariant($"spawn EnemyBullet {p.x + aside} {p.y + 1f} {p.z - 0.5f}"), "seconds 3");
+        }
+
+        // Walks ahead until past the end of the stage.
+        protected static void WalkToTheEnd() { Run("axis MoveVertical 1", "seconds 5", "axis MoveVertical 0", "seconds 14"); }
+
+        protected void UnlockAll()
+        {
+            Boot(60);
+            Run("click unlockAll", "seconds 1");
+        }
     }
 
     // The menu and meta jobs (J2-J11), each driven through the main menu as a player types it.
@@ -26,8 +52,6 @@ namespace WitchThief.Tests
             Game.Execute("seconds 1");
             return result;
         }
-
-        static bool Showing(string text) { return Game.Show().Contains(text); }
 
 
         [Fact]
@@ -94,52 +118,224 @@ namespace WitchThief.Tests
         }
 
         [Fact]
-        public void J5_RebindingShootKeepsTheNewKeyAfterARestart()
+        public void J3_FirstPlayTellsTheStoryThenCharacterSelectStartsTheStage()
+        {
+            Boot(60);
+            Click("play");
+            Run("seconds 7");
+            Assert.Equal("StoryIntroSequence", SceneManager.GetActiveScene().name);
+            Assert.True(Showing("[dialogueText] The night is quiet."));
+            Run("press Shoot", "frames 5", "press Shoot", "frames 5", "press Shoot", "frames 5", "press Shoot", "seconds 3", "press Shoot", "seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.StageComplete, WitchThiefBehaviour.currentState);
+            Assert.Equal("", Click("continueButton"));
+            Run("seconds 8");
+            Assert.Equal("Stage01-Forest", SceneManager.GetActiveScene().name);
+
+            Play("buttonWizard", "buttonHard");
+            Player player = WitchThiefBehaviour.thePlayer;
+            Assert.Equal(WitchThiefBehaviour.PlayerSelection.Wizard, WitchThiefBehaviour.currentPlayerSelection);
+            Assert.StartsWith("Wizard", player.name);
+            Assert.True(Vector3.Distance(new Vector3(0f, 0f, 0f), player.transform.position) < 0.1f);
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.Equal(2, WitchThiefBehaviour.currentLives);
+            Assert.Equal(2f, WitchThiefBehaviour.currentDifficultyMultiplier);
+            Assert.Equal(1.2f, WitchThiefBehaviour.currentDiffBulletSpeed);
+            GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
+            Assert.True(hud.lifeSym02.activeInHierarchy);
+            Assert.False(hud.lifeSym03.activeInHierarchy);
+            Assert.Equal(hud.bombActiveCol, hud.bombSym03.color);
+            Assert.True(Showing("[lifeTitle] Lives"));
+            Assert.True(Showing("[scoreValue] 0"));
+        }
+
+        [Fact]
+        public void J5_AReboundKeyFiresItsActionInAStageAfterARestart()
         {
             Boot(60);
             Click("options");
             Click("controlsTabButton");
-            Click("k_ShootButton");
+            Click("k_DodgeButton");
             Game.Execute("press UICancel");
-            Assert.True(Showing("[Text] J"));
-            Click("k_ShootButton");
-            Game.Execute("key L");
-            Assert.True(Showing("[Text] L"));
-            Assert.False(Showing("[Text] J"));
+            Assert.True(Showing("[Text] Space"));
+            Click("k_DodgeButton");
+            Game.Execute("key V");
+            Assert.True(Showing("[Text] V"));
+            Assert.False(Showing("[Text] Space"));
 
-            Restart();
-            Click("options");
-            Click("controlsTabButton");
-            Assert.True(Showing("[Text] L"));
+            SaveSystem.saveFile = null;
+            Play();
+            Run("key Space", "frames 5");
+            Assert.True(WitchThiefBehaviour.thePlayer.canDodge);
+            Run("key V", "frames 5");
+            Assert.False(WitchThiefBehaviour.thePlayer.canDodge);
+            Assert.True(Showing("[dodgeCooldownText]"));
         }
 
         [Fact]
         public void J6_TheSaveFileKeepsUnlocksAndStatsAcrossRuns()
         {
-            Boot(60);
-            Click("unlockAll");
-            SaveSystem.saveFile.stat_DeathsPlayerTotal = 7;
-            SaveSystem.Save();
-
+            UnlockAll();
+            SaveSystem.saveFile.DollMakerUnlocked = 0;
+            Play(stage: "buttonStage04");
+            Shoot();
+            Run("click continueButton", "seconds 5");
+            WalkToTheEnd();
             Restart();
-            Assert.Equal(1, SaveSystem.saveFile.SwordMaidenUnlocked);
-            Assert.Equal(1, SaveSystem.saveFile.StageLock_04);
-            Click("stats");
-            Assert.True(Showing("[tv_DeathsPlayerTotal] 7"));
+            Assert.Equal(1, SaveSystem.saveFile.DollMakerUnlocked);
+            Assert.Equal(1, SaveSystem.saveFile.StageLock_05);
+            Run("seconds 1");
+            Assert.True(Showing("[textEvent] Cleared the Library"));
+            Run("press UISubmit", "seconds 2", "press UISubmit", "seconds 1");
+            Assert.Equal("", Click("stats"));
+            Assert.True(Showing("[tv_LibraryLevelStarted] 1"));
+            Assert.True(Showing("[tv_LibraryLevelCompleted] 1"));
+            Assert.True(Showing("[tv_LibraryDeathsPlayer] 1"));
+            Assert.True(Showing("[tv_DeathsPlayerTotal] 1"));
         }
 
         [Fact]
-        public void J11_TheSaveAndStatsBelongToTheSteamUser()
+        public void J7_PauseResumeHideTheHudAndHoldTheTutorial()
+        {
+            Play();
+            Run("press Menu", "seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Paused, WitchThiefBehaviour.currentState);
+            Assert.True(Showing("[Text] resumeButton"));
+            Assert.Equal("", Click("optionsButton"));
+            Click("gameTabButton");
+            Run("set toggleHitbox on");
+            Assert.True(OptionsInterface.showHitbox);
+            Assert.Equal("", Click("backButton"));
+            Assert.True(Showing("[Text] resumeButton"));
+            Assert.Equal("", Click("resumeButton"));
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Run("press Menu", "seconds 1", "press Menu", "seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+
+            Run("key Alpha8", "frames 5");
+            Assert.True(Showing("[scoreValue]"));
+            Run("key Backslash", "key Alpha8", "frames 5");
+            Assert.False(Showing("[scoreValue]"));
+            Run("key Alpha8", "frames 5");
+            Assert.True(Showing("[scoreValue]"));
+
+            Run("hold Tutorial", "seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Tutorial, WitchThiefBehaviour.currentState);
+            Assert.True(Showing("[passiveValue]"));
+            Run("release Tutorial", "seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.False(Showing("[passiveValue]"));
+        }
+
+        [Fact]
+        public void J8_TheHudFollowsTheGame()
+        {
+            Play("buttonWitch", "buttonEasy");
+            GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
+            Assert.True(Showing("[lifeCount] 10"));
+            Assert.Equal("rankF", hud.rankImage.sprite.name);
+
+            Run("press Bomb", "seconds 1");
+            Assert.Equal(hud.bombDeactiveCol, hud.bombSym03.color);
+            Assert.Equal(hud.bombActiveCol, hud.bombSym02.color);
+            Assert.True(Showing("[titleMain] Steal Spell"));
+            Run("seconds 4", "press Dodge", "frames 5");
+            Assert.True(Showing("[dodgeCooldownText]"));
+            Run("seconds 6");
+            Assert.False(Showing("[dodgeCooldownText]"));
+
+            Shoot(1.2f);
+            Assert.True(Showing("[grazeValue] 1"));
+            Assert.True(Showing("[scoreValue] " + WitchThiefBehaviour.currentScore));
+            Assert.True(WitchThiefBehaviour.currentScore > 0);
+
+            Vector3 p = WitchThiefBehaviour.thePlayer.transform.position;
+            Run(FormattableString.Invariant($"spawn EnemyBullet {p.x} {p.y + 1f} {p.z - 0.5f}"), "frames 20");
+            Assert.True(hud.screenFlashPanel.alpha > 0.5f);
+            Run("seconds 3");
+            Assert.True(Showing("[lifeCount] 9"));
+        }
+
+        [Fact]
+        public void J9_DyingContinuesWhileLivesRemainThenTheGameIsOver()
+        {
+            UnlockAll();
+            Play(difficulty: "buttonHard", stage: "buttonStage03");
+            Shoot();
+            Assert.Equal(WitchThiefBehaviour.gameState.Dead, WitchThiefBehaviour.currentState);
+            Assert.StartsWith("No active button", Run("click menuButton"));
+            Assert.Equal("", Click("continueButton"));
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+            Assert.Equal(1, WitchThiefBehaviour.currentLives);
+
+            Run("seconds 5");
+            Shoot();
+            Assert.Equal(0, WitchThiefBehaviour.currentLives);
+            Assert.True(Showing("[Text] retryButton"));
+            Assert.StartsWith("No active button", Run("click continueButton"));
+            Assert.Equal("", Click("retryButton"));
+            Run("seconds 8");
+            Assert.Equal("Stage03-Cathedral", SceneManager.GetActiveScene().name);
+            Assert.Equal(2, WitchThiefBehaviour.currentLives);
+            Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+
+            Shoot();
+            Run("click continueButton", "seconds 5");
+            Shoot();
+            Assert.Equal("", Click("menuButton"));
+            Run("seconds 6");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void J10_TheStageEndTalliesSavesUnlocksAndLeadsOn()
+        {
+            UnlockAll();
+            SaveSystem.saveFile.SwordMaidenUnlocked = 0;
+            Play(stage: "buttonStage02");
+            Shoot(1.2f);
+            int grazed = WitchThiefBehaviour.currentScore;
+            WalkToTheEnd();
+            Assert.Equal(WitchThiefBehaviour.gameState.StageComplete, WitchThiefBehaviour.currentState);
+            Assert.True(Showing("[stageNameText] Castle Grounds"));
+            Assert.True(Showing("[value_TotalScore] " + grazed));
+            Assert.True(Showing("[value_HighScore] " + grazed));
+            Assert.Equal(grazed, SaveSystem.saveFile.castleHighscore);
+            Assert.Equal("rankF", WitchThiefBehaviour.guiManager.stageCompleteUI.scoreRankImage.sprite.name);
+            Assert.Equal(1, SaveSystem.saveFile.SwordMaidenUnlocked);
+            Assert.Equal(1, SaveSystem.saveFile.Ann_CathedralUnlocked);
+            Assert.Equal(1, SaveSystem.saveFile.stat_CastleLevelCompletedTotal);
+            Assert.Equal("", Click("continueButton"));
+            Run("seconds 8");
+            Assert.Equal("Stage03-Cathedral", SceneManager.GetActiveScene().name);
+
+            Run("axis MoveHorizontal 1", "seconds 5", "axis MoveHorizontal 0", "seconds 14");
+            Assert.Equal(WitchThiefBehaviour.gameState.StageComplete, WitchThiefBehaviour.currentState);
+            Assert.Equal(0, SaveSystem.saveFile.stat_CathedralLevelCompletedTotal);
+            Assert.Equal("", Click("continueButton"));
+            Run("seconds 8");
+            Assert.Equal("Stage03-Cathedral", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void J11_AchievementsAndStatsGoToTheSteamUser()
         {
             Environment.SetEnvironmentVariable("STEAM_ID", "76561198000000042");
             try
             {
-                Boot(60);
-                Click("unlockAll");
+                Steamworks.SteamUserStats.GetStat("stat_Deaths", out int deaths);
+                Play();
                 Assert.True(File.Exists(Path.Combine(dataPath, "76561198000000042", "SavedGames.WTsave")));
+                Shoot();
+                Steamworks.SteamUserStats.GetStat("stat_Deaths", out int deathsNow);
+                Assert.Equal(deaths + 1, deathsNow);
+                Run("click continueButton", "seconds 5");
+                WalkToTheEnd();
+                Steamworks.SteamUserStats.GetAchievement("a_ForestComplete", out bool forest);
+                Assert.True(forest);
+
                 Environment.SetEnvironmentVariable("STEAM_ID", "76561198000000043");
                 Restart();
-                Assert.Equal(0, SaveSystem.saveFile.SwordMaidenUnlocked);
+                Assert.Equal(0, SaveSystem.saveFile.StageLock_02);
             }
             finally { Environment.SetEnvironmentVariable("STEAM_ID", null); }
         }
