@@ -177,8 +177,7 @@ namespace WitchThief.Tests
             UnlockAll();
             SaveSystem.saveFile.DollMakerUnlocked = 0;
             Play(stage: "buttonStage04");
-            Shoot();
-            Run("click continueButton", "seconds 5");
+            Shoot(1.2f);
             WalkToTheEnd();
             Restart();
             Assert.Equal(1, SaveSystem.saveFile.DollMakerUnlocked);
@@ -189,8 +188,8 @@ namespace WitchThief.Tests
             Assert.Equal("", Click("stats"));
             Assert.True(Showing("[tv_LibraryLevelStarted] 1"));
             Assert.True(Showing("[tv_LibraryLevelCompleted] 1"));
-            Assert.True(Showing("[tv_LibraryDeathsPlayer] 1"));
-            Assert.True(Showing("[tv_DeathsPlayerTotal] 1"));
+            Assert.True(Showing("[tv_BulletsGrazedTotal] 1"));
+            Assert.True(Showing("[tv_LibraryHighscore] 55"));
         }
 
         [Fact]
@@ -395,6 +394,20 @@ namespace WitchThief.Tests
             Click("play");
             Assert.Equal(1, SaveSystem.saveFile.FirstTimePlay);
             Assert.Equal("StoryIntroSequence", WitchThiefBehaviour.currentStageLoadName);
+        }
+
+        // A death costs the stage's tally the revive score, as it costs the HUD's score; the high score stays.
+        [Fact]
+        public void ADeathCostsTheTallyWhatItCostsTheHud()
+        {
+            Play();
+            Shoot(1.2f);
+            Shoot();
+            Run("click continueButton", "seconds 5");
+            Assert.Equal(55 - 1000, WitchThiefBehaviour.currentScore);
+            WalkToTheEnd();
+            Assert.Contains("[value_TotalScore] -945", Game.Show());
+            Assert.Equal(0, SaveSystem.saveFile.totalHighscore);
         }
 
         // An empty save file starts a fresh save; one of an older version is wiped with the settings, which start anew.
