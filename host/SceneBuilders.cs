@@ -170,7 +170,6 @@ namespace GameHost
             end.nextStageName = nextStageName;
             TriggerZone zone = Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(200f, 4f, 2f), true).AddComponent<TriggerZone>();
             zone.traps = atTheEnd.Concat(new Trap[] { end }).ToArray();
-            zone.oneTime = true;
             Box("EndStageZone", new Vector3(60f, 1f, 0f), new Vector3(2f, 4f, 20f), true).AddComponent<EndStageZone>();
             return end;
         }
