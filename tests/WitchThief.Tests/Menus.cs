@@ -404,9 +404,10 @@ namespace WitchThief.Tests
             Shoot(1.2f);
             Shoot();
             Run("click continueButton", "seconds 5");
-            Assert.Equal(55 - 1000, WitchThiefBehaviour.currentScore);
+            int hud = WitchThiefBehaviour.currentScore;
+            Assert.Equal(WitchThiefBehaviour.grazeScore - 1000, hud);
             WalkToTheEnd();
-            Assert.Contains("[value_TotalScore] -945", Game.Show());
+            Assert.Contains("[value_TotalScore] " + hud, Game.Show());
             Assert.Equal(0, SaveSystem.saveFile.totalHighscore);
         }
 
