@@ -1,4 +1,5 @@
 // The scenes of the build, made of plain objects carrying the game's real components (placeholder content, no art).
+using System.Linq;
 using InputManager = Rewired.InputManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -18,9 +19,11 @@ namespace GameHost
             UnityEngine.Host.AddScene("BlankLoadScreen", 1, () => { });
             UnityEngine.Host.AddScene("StoryIntroSequence", 2, () => Story("Stage01-Forest"));
             UnityEngine.Host.AddScene("Stage01-Forest", 3, () => Stage(EndStageTrap.UnlockableLevel.Castle, "Stage02-CastleGrounds").lastDemoLevel = true);
-            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral"));
+            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral",
+                                                                               Unlock(SetSaveLockTrap.SaveLock.charSM)));
             UnityEngine.Host.AddScene("Stage03-Cathedral", 5, () => Stage(EndStageTrap.UnlockableLevel.Library, "Stage04-Library"));
-            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom"));
+            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom",
+                                                                        Unlock(SetSaveLockTrap.SaveLock.charDM)));
             UnityEngine.Host.AddScene("Stage05-ThroneRoom", 7, () => Stage(EndStageTrap.UnlockableLevel.None, "StoryOutroSequence"));
             UnityEngine.Host.AddScene("StoryOutroSequence", 8, () => Story("ThanksForPlaying"));
             UnityEngine.Host.AddScene("ThanksForPlaying", 9, () => Story("MainMenu"));
@@ -50,21 +53,72 @@ namespace GameHost
             GUI_GUIManager gui = ui.AddComponent<GUI_GUIManager>();
             Placeholders.Fill(gui);
             gui.gameUI.gameObject.AddComponent<Canvas>();
-            SliderRanges(gui.pauseUI.optionsUI);
+            GameUiPanels(gui);
+            gui.pauseUI.optionsUI.inGameUI = true;
+            OptionsPage(gui.pauseUI.optionsUI);
             foreach (Component page in new Component[] { gui.pauseUI, gui.screenshotUI, gui.tutorialUI, gui.pauseUI.optionsUI })
                 page.gameObject.SetActive(false);
             return gui;
         }
 
-        // The ranges the options sliders were given in the editor.
-        static void SliderRanges(GUI_Options options)
+        // The game UI's panels hold their own pieces, so that what a panel hides or fades goes with it; the bomb pips show
+        // while a bomb is left.
+        static void GameUiPanels(GUI_GUIManager gui)
         {
-            foreach (Slider s in new[] { options.renderScaleSlider, options.volMasterSlider, options.volAmbienceSlider, options.volMusicSlider,
-                                         options.volSfxSlider, options.volUiSlider, options.volVoicesSlider })
+            GUI_GameUI hud = gui.gameUI;
+            Under(hud.livesPanelSymbols.transform, hud.lifeSym01.transform, hud.lifeSym02.transform, hud.lifeSym03.transform,
+                  hud.lifeSym04.transform, hud.lifeSym05.transform, hud.lifeSym06.transform);
+            Under(hud.livesPanelNumbered.transform, hud.lifeCount);
+            Under(hud.TopCenterPanel.transform, hud.bossHPSlider, hud.bossNameText, hud.bossStagePip01, hud.bossStagePip02, hud.bossStagePip03,
+                  hud.bossStagePip04, hud.bossStagePip05);
+            Under(hud.dialoguePanel, hud.dialogueText, hud.leftTitle, hud.rightTitle, hud.leftCharacter, hud.rightCharacter, hud.rightTitleBG);
+            Under(hud.titleTitlePanel, hud.titleMain);
+            Under(hud.titleSubPanel, hud.titleSub);
+            Under(hud.titleOverPanel, hud.titleOver);
+            Under(hud.titlePanel, hud.titleTitlePanel, hud.titleSubPanel, hud.titleOverPanel);
+            Under(hud.announcementPanel, hud.announcementMain, hud.announcementUnder);
+            Under(hud.InfoPanel, hud.infoPrimary, hud.infoSecondary);
+            Under(hud.tutPanel, hud.tutImage, hud.tutText);
+            Under(hud.CenterPanel, hud.hitMarker);
+            hud.bombActiveCol = Color.white;
+            hud.bombDeactiveCol = Color.clear;
+            GUI_DiedUI died = gui.diedUI;
+            Under(died.instructionsPanel, died.continueText, died.returnMenuText, died.continueButton, died.menuButton);
+            GUI_GameOverUI over = gui.gameOverUI;
+            Under(over.gameOverPanel, over.gameOverText, over.toolTipText, over.retryText, over.returnMenuText, over.retryButton, over.menuButton);
+            GUI_StageCompleteV2 complete = gui.stageCompleteUI;
+            Under(complete.stageNameCanvas, complete.stageNameText);
+            Under(complete.stageCompleteCanvas, complete.stageCompletedText);
+        }
+
+        // What the options page was given in the editor: the sliders' ranges and the dropdowns' choices, one for each value the
+        // code reads (the resolutions it lists itself).
+        static void OptionsPage(GUI_Options o)
+        {
+            foreach (Slider s in new[] { o.renderScaleSlider, o.volMasterSlider, o.volAmbienceSlider, o.volMusicSlider, o.volSfxSlider, o.volUiSlider,
+                                         o.volVoicesSlider })
                 s.maxValue = 100f;
-            options.targetFrameSlider.maxValue = 144f;
-            options.mouseSensitivitySlider.maxValue = 10f;
-            options.c_LookSensitivitySlider.maxValue = 10f;
+            o.targetFrameSlider.maxValue = 144f;
+            o.mouseSensitivitySlider.maxValue = 10f;
+            o.c_LookSensitivitySlider.maxValue = 10f;
+            Choices(o.screenModeDropdown, System.Enum.GetNames(typeof(OptionsInterface.ScreenModes)));
+            Choices(o.texQualityDropdown, "Full", "Half", "Quarter", "Eighth");
+            Choices(o.shadowQualityDropdown, "All", "Hard only", "Off");
+            Choices(o.AADropdown, "Off", "FXAA", "TAA");
+            Choices(o.DoFDropdown, "Off", "Low", "Medium", "High");
+            Choices(o.bulletIndicatorDropdown, "Off", "Low", "Medium", "High");
+            Choices(o.autoAimDropdown, System.Enum.GetNames(typeof(OptionsInterface.AutoAimMode)));
+            Choices(o.setLanguageDropdown, System.Enum.GetNames(typeof(LangaugeSetter.AvailableLanguages)));
+        }
+
+        static void Choices(Dropdown d, params string[] names)
+        {
+            foreach (string n in names) d.options.Add(new Dropdown.OptionData(n));
+        }
+
+        static void Under(Component panel, params Component[] items)
+        {
+            foreach (Component c in items) c.transform.SetParent(panel.transform, false);
         }
 
         // What every played scene holds: the managers with the HUD on, a main spawn point on a floor, the camera rig and
@@ -108,17 +162,28 @@ namespace GameHost
             return go;
         }
 
-        // A stage: the played scene, the way ahead (the boss fights stand between z 20 and 50) and its end at z 60, a zone
-        // that leads to the EndStageTrap with the stage's unlock and the next stage; an EndStageZone off to the side.
-        static EndStageTrap Stage(EndStageTrap.UnlockableLevel unlock, string nextStageName)
+        // A stage: the played scene, the way ahead (the boss fights stand between z 20 and 50) and its end at z 60 across the
+        // floor, a zone that fires the stage's own traps there (a character it unlocks) and then the EndStageTrap with the
+        // stage's unlock and the next stage; an EndStageZone off to the side.
+        static EndStageTrap Stage(EndStageTrap.UnlockableLevel unlock, string nextStageName, params Trap[] atTheEnd)
         {
             PlayedScene();
             EndStageTrap end = new GameObject("EndStageTrap").AddComponent<EndStageTrap>();
             end.unlock = unlock;
             end.nextStageName = nextStageName;
-            Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(20f, 4f, 2f), true).AddComponent<TriggerZone>().traps = new Trap[] { end };
+            TriggerZone zone = Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(200f, 4f, 2f), true).AddComponent<TriggerZone>();
+            zone.traps = atTheEnd.Concat(new Trap[] { end }).ToArray();
             Box("EndStageZone", new Vector3(60f, 1f, 0f), new Vector3(2f, 4f, 20f), true).AddComponent<EndStageZone>();
             return end;
+        }
+
+        // A trap that unlocks a character for good.
+        static SetSaveLockTrap Unlock(SetSaveLockTrap.SaveLock character)
+        {
+            SetSaveLockTrap trap = new GameObject("SetSaveLockTrap").AddComponent<SetSaveLockTrap>();
+            trap.targetLock = character;
+            trap.lockState = true;
+            return trap;
         }
 
         // The story scenes: a cutscene of a few lines, started as the scene loads, that leads on to the next scene.
@@ -133,7 +198,10 @@ namespace GameHost
             cutscene.completedCutsceneTrap = end;
             StartCutsceneTrap start = new GameObject("StartCutsceneTrap").AddComponent<StartCutsceneTrap>();
             start.witchCutscene = cutscene;
-            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { start };
+            // A second's delay (the delayer's own) lets the loading screen hand the scene over before the cutscene takes it.
+            TrapDelayer delayer = new GameObject("TrapDelayer").AddComponent<TrapDelayer>();
+            delayer.traps = new System.Collections.Generic.List<Trap> { start };
+            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { delayer };
         }
 
         static Dialogue Line(string speaker, string text, bool left, Dialogue next)
@@ -153,7 +221,9 @@ namespace GameHost
             canvas.AddComponent<Canvas>();
             GUI_MainMenuManager menu = canvas.AddComponent<GUI_MainMenuManager>();
             Placeholders.Fill(menu);
-            SliderRanges(menu.guiOptions);
+            OptionsPage(menu.guiOptions);
+            GUI_Announcement announce = menu.guiAnnounce;
+            Under(announce.announcementPanel, announce.displayPanel, announce.textTitle, announce.textBody, announce.textEvent, announce.artImage);
             foreach (Component page in new Component[] { menu.guiOptions, menu.guiCharacterSelect, menu.guiStats, menu.guiCredits })
                 page.gameObject.SetActive(false);
             menu.curtain.gameObject.SetActive(false);
