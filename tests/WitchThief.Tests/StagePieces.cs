@@ -45,6 +45,7 @@ namespace WitchThief.Tests
             }
             Run("axis MoveHorizontal 0");
             Run("axis MoveVertical 0");
+            Run("frames 2"); // the physics step after the last move (it does not come every frame)
         }
 
         // What the game logs while act runs.
@@ -83,7 +84,6 @@ namespace WitchThief.Tests
             Assert.True(Lit(statue, "LampSeen"));
 
             WalkTo(6f);
-            Run("frames 2");
             Assert.True(Lit(zone, "LampInside"));
             Assert.False(Lit(zone, "LampOutside"));
             WalkTo(12f);
@@ -96,18 +96,15 @@ namespace WitchThief.Tests
             Assert.Equal(-2f, Part(wire, "TrapDoor").transform.position.y, 1);
 
             WalkTo(15f);
-            Run("frames 2");
             Assert.True(Part(plate, "Bridge").activeSelf);
             WalkTo(17.5f);
             Assert.False(Part(plate, "Bridge").activeSelf);
 
             WalkTo(20f);
-            Run("frames 2");
             Assert.False(Part(guard, "Guard").activeSelf);
             Assert.True(Lit(guard, "LampGuardGone"));
 
             WalkTo(26f);
-            Run("frames 2");
             Assert.True(Lit(lever, "LampUsed"));
 
             TileMazeTile[] tiles = maze.GetComponentsInChildren<TileMazeTile>();
@@ -153,23 +150,18 @@ namespace WitchThief.Tests
                 GameObject send = Spawn("SendMessageTrap", 0f, -29f);
 
                 WalkTo(6f);
-                Run("frames 2");
                 Assert.True(Lit(split, "LampA") && Lit(split, "LampB"));
                 WalkTo(10f);
                 Assert.False(Lit(split, "LampA") || Lit(split, "LampB"));
 
                 WalkTo(13f);
-                Run("frames 2");
                 Assert.False(Lit(delay, "LampDelayed"));
                 Run("seconds 1");
                 Assert.True(Lit(delay, "LampDelayed"));
                 Assert.True(Lit(delay, "TrapDelayerUnfilled/LampChild"));
 
                 foreach (float z in new[] { 20f, 16.5f, 20f, 23.5f, 20f })
-                {
                     WalkTo(z);
-                    Run("frames 2");
-                }
                 Assert.False(Lit(step, "LampStep1") || Lit(step, "LampStep2"));
                 Assert.True(Lit(step, "LampStep3"));
 
@@ -189,31 +181,26 @@ namespace WitchThief.Tests
                 Run("seconds 5");
 
                 WalkTo(48f);
-                Run("frames 2");
                 Assert.True(Lit(ray, "LampHit"));
                 Assert.True(Lit(ray, "LampMiss"));
 
                 RandomChanceTrap luck = chance.GetComponentInChildren<RandomChanceTrap>();
                 luck.chance = 0f;
                 WalkTo(-8f);
-                Run("frames 2");
                 Assert.False(Lit(chance, "LampLucky"));
                 WalkTo(-11.5f);
                 luck.chance = 100f;
                 WalkTo(-8f);
-                Run("frames 2");
                 Assert.True(Lit(chance, "LampLucky"));
 
                 foreach (float z in new[] { -15f, -11.5f, -15f, -18.5f, -15f })
                     WalkTo(z);
 
                 WalkTo(-22f);
-                Run("frames 2");
                 Assert.True(Lit(character, "LampWitch"));
                 Assert.False(Lit(character, "LampWizard") || Lit(character, "LampSwordMaiden") || Lit(character, "LampDollMaker"));
 
                 WalkTo(-29f);
-                Run("frames 2");
                 Assert.False(Part(send, "Barrier").activeSelf);
             });
             Assert.Contains("TrapDelayerUnfilled TrapDelayer is auto filling, please fill manually", log);
@@ -287,7 +274,6 @@ namespace WitchThief.Tests
             string log = Logged(() =>
             {
                 WalkTo(6f);
-                Run("frames 2");
             });
             Assert.Contains("Error: Summon object at failed spawn check! It really probably should not be here!", log);
             Assert.Null(grounded.transform.Find("SummonObjectTrap"));
@@ -390,7 +376,6 @@ namespace WitchThief.Tests
                 WalkTo(11.5f);
                 WalkTo(6f);
                 WalkTo(16f);
-                Run("frames 2");
             });
             Assert.Contains("The cutscene has already fired.", log);
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
@@ -589,11 +574,9 @@ namespace WitchThief.Tests
                 Run("seconds 1");
                 Assert.Equal(1f, hud.tutPanel.alpha);
                 WalkTo(14f);
-                Run("frames 2");
                 Assert.Equal(0f, hud.tutPanel.alpha);
 
                 WalkTo(30f);
-                Run("frames 2");
                 Run("seconds 2");
                 Assert.Null(speck.transform.Find("Speck"));
                 Assert.False(Part(speck, "Collector").activeSelf);

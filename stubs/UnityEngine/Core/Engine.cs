@@ -214,6 +214,7 @@ namespace UnityEngine
             pendingDestroys.Clear();
             invokes.Clear();
             pendingLoad = null;
+            fixedAccumulator = 0f;
         }
 
         static void Compact()
