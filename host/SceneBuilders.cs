@@ -71,7 +71,7 @@ namespace GameHost
         // the screenshot camera, and the stage's music.
         static void PlayedScene()
         {
-            Managers();
+            Managers().gameUI.pickupPip = Prefabs.PickupPip;
             GameObject spawn = new GameObject("PlayerSpawnpoint");
             spawn.transform.position = new Vector3(0f, 1f, 0f);
             spawn.AddComponent<PlayerSpawnpoint>().mainSpawnpoint = true;
@@ -82,6 +82,7 @@ namespace GameHost
             rig.cameraPivot.transform.SetParent(rig.transform, false);
             rig.cameraPivot.transform.localPosition = new Vector3(0f, rig.groundOffset, -rig.distance);
             rig.theCamera = Camera("PlayerCamera", rig.cameraPivot.transform).gameObject;
+            rig.validAimTargets = 1 << Prefabs.EnemyLayer; // aim assist turns towards enemies and targetable objects
             rig.ssCam = Camera("ScreenshotCamera", null).gameObject.AddComponent<ScreenShotCameraControl>();
             rig.ssCam.gameObject.SetActive(false);
             new GameObject("StageAudio").AddComponent<StageAudioController>();
