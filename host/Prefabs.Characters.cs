@@ -50,8 +50,9 @@ namespace GameHost
             {
                 Spell_DollArmy spell = NewSpell<Spell_DollArmy>("Spell_DollArmy", null);
                 spell.projectiles = new[] { PlayerBullet.gameObject };
-                spell.leftProjectilePoint = Child("LeftProjectilePoint", spell.transform, new Vector3(-3f, 2f, 0f)).transform;
-                spell.rightProjectilePoint = Child("RightProjectilePoint", spell.transform, new Vector3(3f, 2f, 0f)).transform;
+                // The dolls fire from either side of the player, at her weapon point's height.
+                spell.leftProjectilePoint = Child("LeftProjectilePoint", spell.transform, new Vector3(-3f, 1f, 0f)).transform;
+                spell.rightProjectilePoint = Child("RightProjectilePoint", spell.transform, new Vector3(3f, 1f, 0f)).transform;
                 GameObject dolls = Child("Dolls", spell.transform, Vector3.zero, typeof(Animator));
                 spell.dollAnim = dolls.GetComponent<Animator>();
                 spell.dollRens = new Renderer[]

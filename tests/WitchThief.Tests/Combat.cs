@@ -1,0 +1,207 @@
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using WitchThief.Options;
+using Xunit;
+
+namespace WitchThief.Tests
+{
+    // A stage played through typed commands, with the pieces the host's `spawn` places.
+    public abstract class CombatTest : GameTest
+    {
+        protected static Player P { get { return WitchThiefBehaviour.thePlayer; } }
+
+        // The session's statics, as a fresh start leaves them (one test process plays many sessions).
+        protected CombatTest()
+        {
+            WitchThiefBehaviour.playerEngaged = false;
+            WitchThiefBehaviour.weaponDropBonus = 0f;
+        }
+
+        // Types each command; spawn, click and set must find what they name.
+        protected static void Type(params string[] commands)
+        {
+            foreach (string c in commands) Assert.Equal("", Game.Execute(c));
+        }
+
+        // Starts the stage; the Sword Maiden and the Doll Maker are unlocked first from the main menu.
+        protected void PlayAs(string character)
+        {
+            if (character == "SwordMaiden" || character == "DollMaker")
+            {
+                Boot();
+                Type("click unlockAll", "frames 30");
+            }
+            Play("button" + character);
+        }
+
+        // Sets an option on the pause menu's options page, then plays on.
+        protected static void Option(string name, string value)
+        {
+            Type("press Menu", "frames 10", "click optionsButton", "frames 10", "set " + name + " " + value, "click resumeButton", "frames 30");
+        }
+
+        protected static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
+
+        protected static int Count(string prefab) { return All<Transform>().Count(t => t.name == prefab + "(Clone)"); }
+
+        protected static T One<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+    }
+
+    public class Combat : CombatTest
+    {
+        // J13: the move axes walk the player on the floor along the camera's view; walking off the floor into a VoidOutZone
+        // brings her back where she last stood, and she stays there, whatever is held, until the curtain lifts.
+        [Fact]
+        public void MoveFollowsTheCameraAndAVoidOutBringsThePlayerBack()
+        {
+            Play();
+            Type("axis MoveVertical 1", "seconds 0.5", "axis MoveVertical 0", "frames 10");
+            Vector3 start = P.pos;
+            Assert.True(start.z > 3f && Mathf.Abs(start.x) < 0.01f && Mathf.Abs(start.y) < 0.1f, start.ToString());
+
+            Type("axis LookHorizontal 1", "seconds 3", "axis LookHorizontal 0", "axis MoveVertical 1", "seconds 0.5", "axis MoveVertical 0", "frames 10");
+            Vector3 moved = P.pos - start;
+            Assert.True(moved.x > 1f, moved.ToString());
+            Assert.True(Vector3.Angle(moved, SuperBehaviour.Flatten(WitchThiefBehaviour.camRig.transform.forward)) < 2f);
+
+            Type("spawn VoidOutZone 0 -3 0", "axis LookHorizontal -1", "seconds 3", "axis LookHorizontal 0", "axis MoveVertical -1");
+            for (int i = 0; i < 600 && P.pos.y > -2.5f; i++) Type("frames 1");
+            Assert.True(P.pos.z < -50f, P.pos.ToString());
+            Type("seconds 1.2");
+            Vector3 back = P.pos;
+            Assert.True(back.y > -0.1f && back.z > -50.5f && back.z < -48f, back.ToString());
+            Type("seconds 0.6");
+            Assert.Equal(back, P.pos);
+            Type("axis MoveVertical 0", "seconds 0.5");
+            Assert.False(WitchThiefBehaviour.guiManager.gameCurtain.gameObject.activeSelf);
+            Assert.True(Mathf.Abs(P.pos.y) < 0.1f);
+        }
+
+        // J14: Shoot fires the equipped weapon's tier for its grade at its rate: the first volley fells an enemy ahead (score,
+        // popup, pop), a grade-2 volley is two bullets, the dummy reports twice the damage; holding faster than the rate fires
+        // no more. The beam channels as one beam; the toggle option fires until Shoot is pressed again. The earlier Weapon
+        // warms up, then fires at its rate.
+        [Fact]
+        public void ShootFiresTheTierOfTheGradeAndTheBulletsHitAndPop()
+        {
+            Play();
+            Type("spawn Enemy 0 1 12", "hold Shoot", "seconds 0.5", "release Shoot", "frames 5");
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+            Assert.Equal("100", One<ScorePopup>().scoreText.text);
+            Assert.NotNull(One<PopEffect>());
+            Type("seconds 1");
+            Assert.Empty(Enemy.allEnemies);
+
+            Type("spawn DPSDummy 0 1 8", "hold Shoot", "seconds 2.1");
+            DPSDummy dummy = One<DPSDummy>();
+            Assert.Equal(4f, dummy.DPS);
+            Type("release Shoot", "spawn PickupWeapon_MagicShot 0 1 -3", "seconds 1.5", "hold Shoot", "seconds 3");
+            Assert.Equal(2, P.weaponCurrentGrade);
+            Assert.Equal(2, P.weaponProjectile.GetComponentsInChildren<Bullet>().Length);
+            Assert.Equal(8f, dummy.DPS);
+
+            Type("release Shoot", "spawn PickupWeapon_LaserBeam 0 1 -3", "seconds 1.5", "hold Shoot");
+            for (int i = 0; i < 8; i++)
+            {
+                Type("seconds 0.25");
+                Assert.Single(All<Bullet_Beam>());
+            }
+            Assert.Equal(4f, dummy.DPS);
+            Type("release Shoot", "seconds 1");
+            Assert.Empty(All<Bullet_Beam>());
+
+            Option("toggleShoot", "1");
+            Type("press Shoot", "seconds 1.5");
+            Assert.True(P.attacking);
+            Type("press Shoot", "seconds 1.5");
+            Assert.False(P.attacking);
+
+            Type("spawn Weapon -20 1 0", "frames 1");
+            Weapon weapon = One<Weapon>();
+            int Fired() { return Bullet.allBullets.Count(b => Mathf.Abs(b.pos.x + 20f) < 0.01f); }
+            for (int i = 0; i < 27; i++) { weapon.TryFire(weapon.transform); Type("frames 1"); }
+            Assert.Equal(0, Fired());
+            for (int i = 0; i < 69; i++) { weapon.TryFire(weapon.transform); Type("frames 1"); }
+            Assert.Equal(3, Fired());
+        }
+
+        // J15: focusing slows the walk and, with the option on, shows the hitbox; in combat a dodge carries the player
+        // faster than her walk and through a HurtZone unhurt; a second dodge inside the cooldown does nothing.
+        [Fact]
+        public void FocusSlowsAndShowsTheHitboxAndADodgeIsFastAndInvincible()
+        {
+            Play();
+            Option("toggleHitbox", "1");
+            Type("hold Focus", "axis MoveVertical 1", "seconds 1");
+            Assert.True(P.focused && P.hitboxVis.activeSelf);
+            Assert.InRange(P.pos.z, 3.5f, 4.5f);
+            Type("release Focus", "frames 1");
+            Assert.False(P.hitboxVis.activeSelf);
+            float z = P.pos.z;
+            Type("seconds 1", "axis MoveVertical 0");
+            Assert.True(P.pos.z - z > 9f);
+
+            Type("spawn EngageAutoTrigger 0 0 0", "axis MoveHorizontal 1", "seconds 1");
+            Vector3 a = P.pos;
+            Type("frames 9");
+            float walk = P.pos.x - a.x;
+            Type("spawn HurtZone " + (P.pos.x + 2f) + " 1 " + P.pos.z, "press Dodge");
+            Assert.True(P.dodging && P.invincible);
+            Type("frames 8");
+            Assert.False(P.dodging);
+            Assert.True(P.pos.x - a.x - walk > walk * 1.3f, walk + " then " + (P.pos.x - a.x - walk));
+            Type("axis MoveHorizontal 0", "seconds 1");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.False(P.invincible);
+
+            float began = P.dodgeBeginTime;
+            Type("press Dodge");
+            Assert.False(P.dodging);
+            Assert.Equal(began, P.dodgeBeginTime);
+        }
+
+        // J16: the Witch's bomb uses one bomb (a second press while it runs uses none) and steals the enemy bullets around
+        // her, firing them at the enemy ahead. The other spells, placed as a run gives them: Rupture Magic freezes enemy
+        // bullets and bursts them on an enemy, the Arcane Storm sends missiles at every enemy, Blink Strike strikes each
+        // enemy from beside it and brings the player back, the doll army fires ahead.
+        [Fact]
+        public void EachSpellWorksOnBulletsAndEnemiesAndABombUsesOneBomb()
+        {
+            Play();
+            Type("spawn Enemy 0 1 14", "spawn EnemyBullet 3 1 -8", "spawn EnemyBullet -3 1 -8", "spawn EnemyBullet 6 1 4", "frames 10");
+            Bullet[] enemyBullets = Bullet.allBullets.ToArray();
+            Type("press Bomb", "frames 10", "press Bomb");
+            Assert.Equal(2, P.bombCount);
+            Assert.Single(All<Spell_StealBullets>());
+            Assert.True(P.invincible);
+            Type("seconds 2");
+            Assert.All(enemyBullets, b => Assert.True(b == null || b.selectedTags == Bullet.TargetTags.OnlyEnemy));
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+            Type("seconds 2");
+
+            Type("spawn Enemy 0 1 35", "spawn EnemyBullet 1 1 34", "spawn EnemyBullet -1 1 34", "spawn EnemyBullet 0 1 36.5", "frames 1");
+            enemyBullets = Bullet.allBullets.Where(b => b.selectedTags == Bullet.TargetTags.OnlyPlayer).ToArray();
+            Assert.Equal(3, enemyBullets.Length);
+            Type("spawn Spell_RuptureMagic 0 1 30", "frames 2");
+            Assert.All(enemyBullets, b => Assert.True(b.invincible && !b.GetComponent<BM_MoveOverTime>().enabled));
+            Type("seconds 2");
+            Assert.True(Count("RuptureExplosion") > 0);
+            Assert.Equal(200, WitchThiefBehaviour.enemyScore);
+            Type("seconds 2.5");
+
+            Type("spawn Enemy -4 1 14", "spawn Enemy 4 1 14", "spawn Spell_ArcaneStorm 0 0 0", "seconds 2.5");
+            Assert.Equal(400, WitchThiefBehaviour.enemyScore);
+
+            Type("spawn Enemy 6 1 10", "spawn Enemy -6 1 10", "spawn Spell_BlinkStrike 0 0 0", "frames 2");
+            Assert.True(P.pos.magnitude > 10f, P.pos.ToString());
+            Type("seconds 1.5");
+            Assert.Equal(600, WitchThiefBehaviour.enemyScore);
+            Assert.True(P.pos.magnitude < 0.1f, P.pos.ToString());
+
+            Type("spawn Enemy 0 1 12", "spawn Spell_DollArmy 0 0 0", "seconds 1");
+            Assert.Equal(700, WitchThiefBehaviour.enemyScore);
+            Assert.Equal(2, P.bombCount);
+        }
+    }
+}
