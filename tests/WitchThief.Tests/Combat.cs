@@ -203,5 +203,77 @@ namespace WitchThief.Tests
             Assert.Equal(700, WitchThiefBehaviour.enemyScore);
             Assert.Equal(2, P.bombCount);
         }
+
+        // J17: an enemy bullet passing close counts one graze and 55 score however long it stays close; one passing wide
+        // and the player's own bullets count none.
+        [Fact]
+        public void AnEnemyBulletPassingCloseGrazesOnce()
+        {
+            Play();
+            Type("spawn EnemyBullet 1.2 1 -5", "spawn EnemyBullet 4 1 -5", "spawn PlayerBullet -1.2 1 -5", "seconds 2");
+            Assert.Equal(1, WitchThiefBehaviour.grazeCount);
+            Assert.Equal(55, WitchThiefBehaviour.grazeScore);
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.Contains("[grazeValue] 1", Game.Show());
+            Assert.Equal(55, WitchThiefBehaviour.currentScore);
+        }
+
+        // J18: an enemy bullet, a HurtZone and touching an enemy each cost the Witch a life and bring up the died screen;
+        // Continue revives her invincible, so a bullet then does nothing (she shoots the enemy she touched). Dodging, her reflection sends an enemy bullet back
+        // into its enemy. The Wizard's shield takes the first hit and leaves him invincible a while; the next costs a life.
+        [Fact]
+        public void HitsCostALifeAndReviveProtectsAndTheShieldAndReflectionTakeHits()
+        {
+            Play();
+            foreach (var (piece, ahead) in new[] { ("EnemyBullet", -3f), ("HurtZone", 2f), ("Enemy", 2f) })
+            {
+                int lives = WitchThiefBehaviour.currentLives;
+                Type("spawn " + piece + " 0 1 " + (P.pos.z + ahead), "axis MoveVertical " + (ahead > 0f ? 1 : 0), "seconds 1", "axis MoveVertical 0");
+                Assert.Equal(WitchThiefBehaviour.gameState.Dead, WitchThiefBehaviour.currentState);
+                Assert.Equal(lives - 1, WitchThiefBehaviour.currentLives);
+                Assert.Contains("[Text] continueButton", Game.Show());
+                Type("click continueButton", "seconds 0.5");
+                Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+                Assert.True(P.invincible);
+                Type("spawn EnemyBullet 0 1 " + (P.pos.z - 3f), "hold Shoot", "seconds 1", "release Shoot");
+                Assert.Equal(lives - 1, WitchThiefBehaviour.currentLives);
+                Type("seconds 2.5");
+                Assert.False(P.invincible, piece);
+            }
+
+            float z = P.pos.z;
+            Type("spawn Enemy 0 1 " + (z - 15f), "spawn EnemyBullet 0 1 " + (z - 4f), "frames 3", "press Dodge", "seconds 1.5");
+            Assert.Equal(1, WitchThiefBehaviour.currentLives);
+            Assert.Equal(200, WitchThiefBehaviour.enemyScore);
+
+            Play("buttonWizard");
+            Assert.True(P.shieldActive);
+            Type("spawn EnemyBullet 0 1 -3", "seconds 1");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.False(P.shieldActive);
+            Assert.True(P.invincible);
+            Type("seconds 2", "spawn EnemyBullet 0 1 -3", "seconds 1");
+            Assert.Equal(3, WitchThiefBehaviour.currentLives);
+        }
+
+        // J19: the Doll Maker's two minions keep up with her; while she shoots they look for enemies only once she is
+        // engaged, then fell the one off to her side.
+        [Fact]
+        public void TheDollMakersMinionsFollowAndShootEngagedEnemies()
+        {
+            PlayAs("DollMaker");
+            PlayerMinion[] minions = All<PlayerMinion>();
+            Assert.Equal(2, minions.Length);
+            Type("axis MoveVertical 1", "seconds 1", "axis MoveVertical 0", "seconds 1.5");
+            Assert.True(P.pos.z > 8f);
+            Assert.All(minions, m => Assert.InRange(Vector3.Distance(m.pos, P.pos), 0f, 5f));
+
+            Type("spawn Enemy 12 1 " + (P.pos.z + 2f), "hold Shoot", "seconds 2");
+            Assert.All(minions, m => Assert.Null(m.targetEnemy));
+            Assert.Single(Enemy.allEnemies);
+            Type("spawn EngageAutoTrigger 0 0 0", "seconds 2", "release Shoot");
+            Assert.Empty(Enemy.allEnemies);
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+        }
     }
 }
