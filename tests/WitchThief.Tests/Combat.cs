@@ -275,5 +275,40 @@ namespace WitchThief.Tests
             Assert.Empty(Enemy.allEnemies);
             Assert.Equal(100, WitchThiefBehaviour.enemyScore);
         }
+
+        // J20: pickups drawn to the player give a life, a bomb (none past the maximum), a weapon of a new class or a grade
+        // up of the same (none past 3); the power boost only scores. A collection sphere pulls in a crystal too far to draw
+        // in; a fallen enemy drops a weapon pickup when its chance comes up.
+        [Fact]
+        public void PickupsGiveLivesBombsWeaponsAndAreCollected()
+        {
+            Play();
+            Type("spawn PickupLife 0 1 3", "spawn PickupBomb 0 1 -3", "seconds 1.5");
+            Assert.Equal(5, WitchThiefBehaviour.currentLives);
+            Assert.Equal(3, P.bombCount);
+            Type("press Bomb", "spawn PickupBomb 0 1 3", "seconds 1.5");
+            Assert.Equal(3, P.bombCount);
+
+            Type("spawn PickupWeapon_Fireballs 0 1 3", "seconds 1.5");
+            Assert.Equal(WeaponV3.WeaponClass.Fireballs, P.weaponCurrentEquipped.weaponClass);
+            Assert.Equal(1, P.weaponCurrentGrade);
+            Type("spawn PickupWeapon_Fireballs 0 1 3", "spawn PickupWeapon_Fireballs 0 1 -3", "spawn PickupWeapon_Fireballs 3 1 0", "seconds 1.5");
+            Assert.Equal(3, P.weaponCurrentGrade);
+            Type("spawn PickupWeaponPowerBoost 0 1 3", "seconds 1.5");
+            Assert.Equal(0, Count("PickupWeaponPowerBoost"));
+            Assert.Equal(3, P.weaponCurrentGrade);
+
+            Type("spawn Pickup 0 1 16", "seconds 1");
+            Assert.Equal(1, Count("Pickup"));
+            Type("spawn PickupCollectionSphere 0 1 14", "seconds 1.5");
+            Assert.Equal(0, Count("Pickup"));
+            Assert.Equal(100, WitchThiefBehaviour.pickupScore);
+
+            int collected = SaveSystem.saveFile.stat_WeaponPickupsCollected;
+            WitchThiefBehaviour.weaponDropBonus = 100f;
+            Type("spawn Enemy 0 1 6", "hold Shoot", "seconds 0.3", "release Shoot", "seconds 2.5");
+            Assert.Equal(-25f, WitchThiefBehaviour.weaponDropBonus);
+            Assert.Equal(collected + 1, SaveSystem.saveFile.stat_WeaponPickupsCollected);
+        }
     }
 }
