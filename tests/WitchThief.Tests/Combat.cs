@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GameHost;
 using UnityEngine;
@@ -309,6 +311,108 @@ namespace WitchThief.Tests
             Type("spawn Enemy 0 1 6", "hold Shoot", "seconds 0.3", "release Shoot", "seconds 2.5");
             Assert.Equal(-25f, WitchThiefBehaviour.weaponDropBonus);
             Assert.Equal(collected + 1, SaveSystem.saveFile.stat_WeaponPickupsCollected);
+        }
+
+        // J21: a shot prop breaks, breaks the prop on top of it and drops crystals; the DPS dummy logs the damage it took each
+        // second; aim assist turns the shooting player towards a targetable object off to the side in the Strong mode, not
+        // when Off or in the narrower Soft; chain lightning jumps from its source along three enemies, then goes.
+        [Fact]
+        public void PropsBreakTheDummyReportsAimAssistAimsAndLightningChains()
+        {
+            Play();
+            Type("spawn PropDestructible 0 1 6", "spawn PropDestructible 0 2 6", "hold Shoot", "seconds 0.3", "release Shoot", "frames 1");
+            Assert.All(All<PropDestructible>(), p => Assert.True(p.broken && !p.artWhole.activeSelf && p.artBroken.activeSelf));
+            Type("seconds 2");
+            Assert.Empty(All<PropDestructible>());
+            Assert.Equal(200, WitchThiefBehaviour.pickupScore);
+
+            TextWriter console = System.Console.Out;
+            StringWriter log = new StringWriter();
+            System.Console.SetOut(log);
+            try { Type("spawn DPSDummy 0 1 8", "hold Shoot", "seconds 2.1", "release Shoot", "seconds 1"); }
+            finally { System.Console.SetOut(console); }
+            Assert.Contains("MagicShot 1 DPS: 4", log.ToString());
+
+            Type("spawn TargetableObject 4 1 14");
+            Assert.Single(WitchThiefBehaviour.targetList);
+            foreach (var (mode, turns) in new[] { (OptionsInterface.AutoAimMode.Off, false), (OptionsInterface.AutoAimMode.Soft, false), (OptionsInterface.AutoAimMode.Strong, true) })
+            {
+                SaveSystem.saveFile.option_AutoAim = (int)mode;
+                WitchThiefBehaviour.optionsInterface.ApplyGameOptions();
+                Type("hold Shoot", "seconds 1.5", "release Shoot");
+                Assert.Equal(turns, P.fwd.x > 0.01f);
+            }
+
+            Type("spawn ChainLightning 0 1 30");
+            Transform[] enemies = All<Enemy>().Select(e => e.transform).OrderBy(t => t.position.x).ToArray();
+            HashSet<(Transform, Transform)> bolts = new HashSet<(Transform, Transform)>();
+            for (int i = 0; i < 60; i++)
+            {
+                Type("frames 1");
+                foreach (ChainLightningBolt b in All<ChainLightningBolt>()) bolts.Add((b.homeTarget, b.newTarget));
+            }
+            Transform source = enemies[0].parent;
+            Assert.Equal(new[] { (source, enemies[0]), (enemies[1], enemies[0]), (enemies[2], enemies[1]) }, bolts.OrderBy(b => b.Item2.position.x));
+            Type("seconds 1");
+            Assert.Null(One<ChainLightningHandler>());
+            Assert.Equal(3, Enemy.allEnemies.Count);
+        }
+
+        // J22: each modifier changes its enemy bullet as named: two speeds with a pause, straight then at the player, turns
+        // left and right, pulsing size, a random start, something left behind on death and along the way, turning towards
+        // the player, swaying from side to side. A BulletShield blocks enemy and player bullets alike, the sweeper only enemy
+        // bullets, and a ReflectionZone sends an enemy bullet back into its enemy.
+        [Fact]
+        public void ModifiersShieldsSweepersAndReflectionsChangeEnemyBullets()
+        {
+            Play();
+            Type("spawn EnemyBullet_TwoStage -20 1 0", "spawn EnemyBullet_StraightThenTargeted 30 1 0", "spawn EnemyBullet_RotationShift -20 1 20",
+                "spawn EnemyBullet_PulseScale 20 1 20", "spawn EnemyBullet_TrackPlayer 30 1 -30", "spawn EnemyBullet_Wavey -20 1 -20",
+                "spawn EnemyBullet_SpawnOverDistance -40 1 0", "spawn EnemyBullet_SpawnOnDestroyed 40 1 0", "spawn BulletShield 40 1 6",
+                "spawn PlayerBullet 40 1 -20", "spawn BulletSphericalSweeper 60 1 6", "spawn EnemyBullet 60 1 0", "spawn PlayerBullet 60 1 -10",
+                "spawn ReflectionZone -60 1 6", "spawn EnemyBullet -60 1 0", "spawn Enemy -60 1 -6");
+            for (int i = 0; i < 5; i++) Type("spawn EnemyBullet_RandomStartRotation -30 1 -30");
+            Bullet B(string name) { return All<Bullet>().FirstOrDefault(b => b.name == name + "(Clone)" && b.pos.x > -59f); }
+            Bullet twoStage = B("EnemyBullet_TwoStage"), targeted = B("EnemyBullet_StraightThenTargeted"), turning = B("EnemyBullet_RotationShift"),
+                pulsing = B("EnemyBullet_PulseScale"), tracking = B("EnemyBullet_TrackPlayer"), wavey = B("EnemyBullet_Wavey"), swept = B("EnemyBullet");
+            Bullet[] shielded = All<Bullet>().Where(b => Mathf.Abs(b.pos.x - 40f) < 0.01f).ToArray();
+            Bullet[] random = All<Bullet>().Where(b => b.name.StartsWith("EnemyBullet_RandomStartRotation")).ToArray();
+            Assert.Equal(5, random.Select(b => b.rot.eulerAngles.y).Distinct().Count());
+            Assert.All(random, b => Assert.True(Mathf.Abs(Mathf.DeltaAngle(0f, b.rot.eulerAngles.y)) <= 30f));
+
+            HashSet<GameObject> left = new HashSet<GameObject>();
+            float smallest = 9f, largest = 0f, leftmost = 0f, rightmost = -99f;
+            var yaws = new List<float>();
+            for (int frame = 1; frame <= 240; frame++)
+            {
+                Type("frames 1");
+                foreach (Transform t in All<Transform>()) if (t.name == "FX_BulletSpawn(Clone)") left.Add(t.gameObject);
+                smallest = Mathf.Min(smallest, pulsing.scale.x);
+                largest = Mathf.Max(largest, pulsing.scale.x);
+                leftmost = Mathf.Min(leftmost, wavey.pos.x);
+                rightmost = Mathf.Max(rightmost, wavey.pos.x);
+                if (frame % 60 == 30) yaws.Add(Mathf.Round(turning.rot.eulerAngles.y));
+                if (frame == 60)
+                {
+                    Assert.InRange(twoStage.pos.z, 0.9f, 1.1f);
+                    Assert.InRange(targeted.pos.z, 7.5f, 8.1f);
+                    Assert.Equal(0f, targeted.fwd.x, 2);
+                    Assert.True(swept == null);
+                    Assert.Single(All<Bullet>(), b => b.name == "PlayerBullet(Clone)" && b.pos.x == 60f && b.pos.z > 6f);
+                    Assert.All(shielded, b => Assert.True(b == null));
+                    Assert.Equal(1, left.Count(g => g.transform.position.x > 30f));
+                }
+                if (frame == 150) Assert.InRange(twoStage.pos.z, 1.9f, 2.1f);
+            }
+            Assert.InRange(twoStage.pos.z, 6f, 7.1f);
+            Assert.True(targeted.fwd.x < -0.5f && tracking.fwd.x < -0.1f);
+            Assert.True(smallest < 1.1f && largest > 1.9f);
+            Assert.True(leftmost < -20.9f && rightmost > -19.1f, leftmost + " " + rightmost);
+            Assert.Equal(-20f, wavey.pos.z);
+            Assert.Equal(new[] { 315f, 0f, 315f, 0f }, yaws);
+            Assert.True(left.Count(g => g.transform.position.x < -30f) >= 10);
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
         }
     }
 }
