@@ -19,7 +19,7 @@ namespace WitchThief
 			
 			foreach (DroppableWeapon item in weaponDrops) {
 				// Check if this is the same as the current weapon.
-				if(item.weaponPickup == thePlayer.weaponCurrentEquipped.weaponPickup)
+				if(item.weaponPickup.GetComponent<PickupWeapon>() == thePlayer.weaponCurrentEquipped.weaponPickup)
                 {
 					// Reduce the rarity by an amount to make sure that the player gets less of them if they have the max.
 					item.rarity += currentWeaponModifier;
