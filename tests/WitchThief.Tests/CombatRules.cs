@@ -1,0 +1,123 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace WitchThief.Tests
+{
+    // The rules and branches the combat jobs rest on.
+    public class CombatRules : CombatTest
+    {
+        // A bomb needs a bomb left and none running; with the auto-bomb option a hit spends a bomb instead of a life, and
+        // with no bomb left the hit kills.
+        [Fact]
+        public void ABombNeedsABombLeftAndAutoBombSpendsOneOnAHit()
+        {
+            Play();
+            Option("toggleAutobomb", "1");
+            Type("spawn EnemyBullet 0 1 -3", "seconds 1");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.Equal(2, P.bombCount);
+            Type("seconds 3", "press Bomb", "seconds 3.6", "press Bomb", "seconds 5.6");
+            Assert.Equal(0, P.bombCount);
+            Assert.Empty(All<Spell>());
+            Type("press Bomb", "frames 5");
+            Assert.Empty(All<Spell>());
+            Type("spawn EnemyBullet 0 1 -3", "seconds 1");
+            Assert.Equal(3, WitchThiefBehaviour.currentLives);
+            Assert.Equal(WitchThiefBehaviour.gameState.Dead, WitchThiefBehaviour.currentState);
+        }
+
+        // Reviving clears the bullets around the player and drops her weapon's grades above the first as pickups (the base
+        // weapon one grade fewer), which she picks up again: the base weapon at grade 3 comes back at 2, another class at 2
+        // comes back at 1.
+        [Fact]
+        public void ReviveClearsBulletsAndDropsTheGradesAboveTheFirst()
+        {
+            Play();
+            foreach (var (weapon, grade) in new[] { ("MagicShot", 2), ("Fireballs", 1) })
+            {
+                Type("spawn PickupWeapon_" + weapon + " 0 1 3", "spawn PickupWeapon_" + weapon + " 0 1 -3", "seconds 1.5");
+                Type("spawn EnemyBullet 0 1 -3", "spawn EnemyBullet 6 1 10", "seconds 1", "click continueButton", "frames 1");
+                Assert.Empty(Bullet.allBullets);
+                Assert.Equal(P.weaponBase, P.weaponCurrentEquipped);
+                Assert.Equal(1, P.weaponCurrentGrade);
+                Type("seconds 4");
+                Assert.Equal(weapon, P.weaponCurrentEquipped.weaponName);
+                Assert.Equal(grade, P.weaponCurrentGrade);
+            }
+        }
+
+        // A pickup is not collected in its first moments, even at the player's feet; the pips of a life and a bomb fly to
+        // the HUD symbol of the life or bomb they add.
+        [Fact]
+        public void PickupsWaitOutTheirProtectionAndTheirPipsFlyToWhatTheyAdded()
+        {
+            Play();
+            Type("spawn PickupLife 0 0 0", "seconds 0.5");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.Equal("lifeSym05", Pip(() => WitchThiefBehaviour.currentLives == 5).name);
+            Type("press Bomb", "seconds 1", "spawn PickupBomb 0 1 3");
+            Assert.Equal("bombSym03", Pip(() => P.bombCount == 3).name);
+        }
+
+        // Runs until the pickup is collected and gives the HUD symbol its pip flies to, which must show once the HUD updates.
+        static Transform Pip(System.Func<bool> collected)
+        {
+            for (int i = 0; i < 120 && !collected(); i++) Type("frames 1");
+            Type("frames 1");
+            Transform target = One<GUI_CollectedIco>().targetLocation;
+            Assert.True(target.gameObject.activeInHierarchy, target.name);
+            return target;
+        }
+
+        // A weapon drop makes the weapon the player holds the rarer one.
+        [Fact]
+        public void TheHeldWeaponIsTheRarerDrop()
+        {
+            Play();
+            Type("spawn WeaponDroppable 0 1 30", "frames 1");
+            DroppableWeapon[] drops = One<WeaponDroppable>().weaponDrops;
+            Assert.Equal(1f, drops.Single(d => d.weaponPickup.name == "PickupWeapon_MagicShot").rarity);
+            Assert.All(drops.Where(d => d.weaponPickup.name != "PickupWeapon_MagicShot"), d => Assert.Equal(20f, d.rarity));
+        }
+
+        // Bullets hurt only what their tags allow: the player's own pass through her, enemy bullets through enemies and
+        // props; the player's break props.
+        [Fact]
+        public void BulletsHurtOnlyWhatTheirTagsAllow()
+        {
+            Play();
+            Type("spawn PlayerBullet 0 1 -3", "spawn Enemy 10 1 20", "spawn PropDestructible 10 1 22", "spawn EnemyBullet 10 1 17",
+                "spawn PropDestructible -10 1 22", "spawn PlayerBullet -10 1 17", "seconds 1");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.Single(Enemy.allEnemies);
+            Assert.Equal(10f, Assert.Single(All<PropDestructible>(), p => !p.broken).pos.x);
+            Assert.Equal(1, Count("Pickup"));
+        }
+
+        // The Sword Maiden's dodge cuts through an enemy she runs into, unhurt, and ends there.
+        [Fact]
+        public void TheSwordMaidensDodgeCutsThroughAnEnemy()
+        {
+            PlayAs("SwordMaiden");
+            Type("spawn Enemy 0 1 2.5", "axis MoveVertical 1", "press Dodge", "frames 10", "axis MoveVertical 0");
+            Assert.DoesNotContain(Enemy.allEnemies, e => e.HP > 0);
+            Assert.False(P.dodging);
+            Type("seconds 1");
+            Assert.Equal(4, WitchThiefBehaviour.currentLives);
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+        }
+
+        // With the toggle option, Focus stays on after the button is let go until it is pressed again.
+        [Fact]
+        public void ToggleFocusHoldsFocusUntilPressedAgain()
+        {
+            Play();
+            Option("toggleFocus", "1");
+            Type("press Focus", "seconds 0.5");
+            Assert.True(P.focused);
+            Type("press Focus", "frames 1");
+            Assert.False(P.focused);
+        }
+    }
+}
