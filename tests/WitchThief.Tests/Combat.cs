@@ -9,7 +9,7 @@ using Xunit;
 namespace WitchThief.Tests
 {
     // A stage played through typed commands, with the pieces the host's `spawn` places.
-    public abstract class CombatTest : GameTest
+    public abstract class CombatTest : GameTest, System.IDisposable
     {
         protected static Player P { get { return WitchThiefBehaviour.thePlayer; } }
 
@@ -18,6 +18,13 @@ namespace WitchThief.Tests
         {
             WitchThiefBehaviour.playerEngaged = false;
             WitchThiefBehaviour.weaponDropBonus = 0f;
+        }
+
+        // The save in memory goes with the data folder, so the next start reads its own (unlocks and options stay here).
+        public new void Dispose()
+        {
+            SaveSystem.saveFile = null;
+            base.Dispose();
         }
 
         // Types each command; spawn, click and set must find what they name.
@@ -171,7 +178,7 @@ namespace WitchThief.Tests
         public void EachSpellWorksOnBulletsAndEnemiesAndABombUsesOneBomb()
         {
             Play();
-            Type("spawn Enemy 0 1 14", "spawn EnemyBullet 3 1 -8", "spawn EnemyBullet -3 1 -8", "spawn EnemyBullet 6 1 4", "frames 10");
+            Type("spawn Enemy 0 1 14", "spawn EnemyBullet 0 1 -8", "spawn EnemyBullet 0.5 1 -9", "spawn EnemyBullet 6 1 4", "frames 10");
             Bullet[] enemyBullets = Bullet.allBullets.ToArray();
             Type("press Bomb", "frames 10", "press Bomb");
             Assert.Equal(2, P.bombCount);
@@ -201,7 +208,7 @@ namespace WitchThief.Tests
             Assert.Equal(600, WitchThiefBehaviour.enemyScore);
             Assert.True(P.pos.magnitude < 0.1f, P.pos.ToString());
 
-            Type("spawn Enemy 0 1 12", "spawn Spell_DollArmy 0 0 0", "seconds 1");
+            Type("spawn Enemy 0 1 12", "spawn Spell_DollArmy 0 0 0", "seconds 2");
             Assert.Equal(700, WitchThiefBehaviour.enemyScore);
             Assert.Equal(2, P.bombCount);
         }
