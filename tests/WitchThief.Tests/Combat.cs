@@ -9,7 +9,7 @@ using Xunit;
 namespace WitchThief.Tests
 {
     // A stage played through typed commands, with the pieces the host's `spawn` places.
-    public abstract class CombatTest : GameTest, System.IDisposable
+    public abstract class CombatTest : GameTest
     {
         protected static Player P { get { return WitchThiefBehaviour.thePlayer; } }
 
@@ -18,13 +18,6 @@ namespace WitchThief.Tests
         {
             WitchThiefBehaviour.playerEngaged = false;
             WitchThiefBehaviour.weaponDropBonus = 0f;
-        }
-
-        // The save in memory goes with the data folder, so the next start reads its own (unlocks and options stay here).
-        public new void Dispose()
-        {
-            SaveSystem.saveFile = null;
-            base.Dispose();
         }
 
         // Types each command; spawn, click and set must find what they name.
