@@ -18,20 +18,18 @@ namespace GameHost
     public static partial class Prefabs
     {
         public static GameObject SummonedEnemy;
-        public static GUI_CollectedIco CollectedIco;
 
         static partial void RegisterStagePieces()
         {
             GameObject summonFX = Asset<GameObject>("FX_Summon", () => Effect("FX_Summon", 1f));
             GameObject summonCompleteFX = Asset<GameObject>("FX_SummonComplete", () => Effect("FX_SummonComplete", 1f));
-            GameObject spark = Asset<GameObject>("FX_Spark", () => Effect("FX_Spark", 1f));
+            GameObject spark = Resources.Load<GameObject>(Path + "FX_Spark"); // the combat effect
             SummonedEnemy = Asset<GameObject>("SummonedEnemy", () =>
             {
                 GameObject enemy = StageParts.NewEnemy("SummonedEnemy", null, Vector3.zero).gameObject;
-                enemy.AddComponent<Rigidbody>(); // summoned in the air, it falls to the ground
+                enemy.AddComponent<Rigidbody>(); // summoned in the air, it falls to the ground (the combat Enemy would hang there)
                 return enemy;
             });
-            CollectedIco = Asset<GUI_CollectedIco>("GUI_CollectedIco", StageParts.CollectedIco);
 
             StageParts.Triggers();
             StageParts.Chains();
@@ -698,16 +696,6 @@ namespace GameHost
                 });
             }
 
-            // The HUD's pickup pip, as GUI_GameUI.PickupPip clones it (it places and tints the clone).
-            internal static Object CollectedIco()
-            {
-                GameObject go = Placeholders.Ui("GUI_CollectedIco", null);
-                go.AddComponent<Image>();
-                GUI_CollectedIco ico = go.AddComponent<GUI_CollectedIco>();
-                ico.travelSpeed = 10f; // no default: quick
-                return ico;
-            }
-
             // ---- parts ----
 
             // Registers a setup: a root of that name holding its parts.
@@ -800,7 +788,8 @@ namespace GameHost
             }
 
             // The least enemy the pieces read: an Enemy (tag "Enemy", layer 9) of one hit point, a body the player's bullets
-            // hit, the score popup its death shows; targetable.
+            // hit, the score popup its death shows; targetable. Unlike the combat Enemy it neither shoots nor drops anything, so
+            // a trigger's enemies only wait to be killed.
             internal static Enemy NewEnemy(string name, Transform parent, Vector3 at)
             {
                 GameObject go = Block(name, parent, at, new Vector3(1f, 2f, 1f));

@@ -125,7 +125,7 @@ namespace GameHost
         // the screenshot camera, and the stage's music.
         static void PlayedScene()
         {
-            Managers().gameUI.pickupPip = Prefabs.CollectedIco;
+            Managers().gameUI.pickupPip = Prefabs.PickupPip;
             GameObject spawn = new GameObject("PlayerSpawnpoint");
             spawn.transform.position = new Vector3(0f, 1f, 0f);
             spawn.AddComponent<PlayerSpawnpoint>().mainSpawnpoint = true;
@@ -138,6 +138,7 @@ namespace GameHost
             rig.theCamera = Camera("PlayerCamera", rig.cameraPivot.transform).gameObject;
             rig.theCamera.tag = "MainCamera";
             rig.shakeStrBig = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f)); // no curve in the code: a shake dies away
+            rig.validAimTargets = 1 << Prefabs.EnemyLayer; // aim assist turns towards enemies and targetable objects
             rig.ssCam = Camera("ScreenshotCamera", null).gameObject.AddComponent<ScreenShotCameraControl>();
             rig.ssCam.fxAdjustmentSpeed = 1f; // no default: as its other sensitivities
             rig.ssCam.gameObject.SetActive(false);
