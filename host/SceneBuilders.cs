@@ -50,6 +50,7 @@ namespace GameHost
             GUI_GUIManager gui = ui.AddComponent<GUI_GUIManager>();
             Placeholders.Fill(gui);
             gui.gameUI.gameObject.AddComponent<Canvas>();
+            Placeholders.Add<Text>("spellOutcomeText", gui.gameUI.spellOutcomePanel.transform); // the spell card outcome's words
             SliderRanges(gui.pauseUI.optionsUI);
             foreach (Component page in new Component[] { gui.pauseUI, gui.screenshotUI, gui.tutorialUI, gui.pauseUI.optionsUI })
                 page.gameObject.SetActive(false);
