@@ -17,11 +17,11 @@ namespace GameHost
             UnityEngine.Host.AddScene("MainMenu", 0, MainMenu);
             UnityEngine.Host.AddScene("BlankLoadScreen", 1, () => { });
             UnityEngine.Host.AddScene("StoryIntroSequence", 2, () => Story("Stage01-Forest"));
-            UnityEngine.Host.AddScene("Stage01-Forest", 3, () => Stage(EndStageTrap.UnlockableLevel.Castle, "Stage02-CastleGrounds").lastDemoLevel = true);
-            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral"));
-            UnityEngine.Host.AddScene("Stage03-Cathedral", 5, () => Stage(EndStageTrap.UnlockableLevel.Library, "Stage04-Library"));
-            UnityEngine.Host.AddScene("Stage04-Library", 6, () => Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom"));
-            UnityEngine.Host.AddScene("Stage05-ThroneRoom", 7, () => Stage(EndStageTrap.UnlockableLevel.None, "StoryOutroSequence"));
+            UnityEngine.Host.AddScene("Stage01-Forest", 3, () => BossFights(Stage(EndStageTrap.UnlockableLevel.Castle, "Stage02-CastleGrounds"), "Boss_Stage1MidBoss", "Boss_Stage1EndBoss").lastDemoLevel = true);
+            UnityEngine.Host.AddScene("Stage02-CastleGrounds", 4, () => BossFights(Stage(EndStageTrap.UnlockableLevel.Cathedral, "Stage03-Cathedral"), "Boss_Stage2MidBoss", "Boss_Stage2EndBoss", "Witch"));
+            UnityEngine.Host.AddScene("Stage03-Cathedral", 5, () => BossFights(Stage(EndStageTrap.UnlockableLevel.Library, "Stage04-Library"), "Boss_Stage3MidBoss", "Boss_Stage3EndBoss"));
+            UnityEngine.Host.AddScene("Stage04-Library", 6, () => BossFights(Stage(EndStageTrap.UnlockableLevel.Throne, "Stage05-ThroneRoom"), "Boss_Stage4MidBoss", "Boss_Stage4EndBoss", "Wizard"));
+            UnityEngine.Host.AddScene("Stage05-ThroneRoom", 7, () => BossFights(Stage(EndStageTrap.UnlockableLevel.None, "StoryOutroSequence"), "Boss_Stage5MidBoss", "Boss_Stage5EndBoss"));
             UnityEngine.Host.AddScene("StoryOutroSequence", 8, () => Story("ThanksForPlaying"));
             UnityEngine.Host.AddScene("ThanksForPlaying", 9, () => Story("MainMenu"));
         }
@@ -117,6 +117,40 @@ namespace GameHost
             Box("EndStageTrigger", new Vector3(0f, 1f, 60f), new Vector3(20f, 4f, 2f), true).AddComponent<TriggerZone>().traps = new Trap[] { end };
             Box("EndStageZone", new Vector3(60f, 1f, 0f), new Vector3(2f, 4f, 20f), true).AddComponent<EndStageZone>();
             return end;
+        }
+
+        // A stage's two boss fights on the way to its end (Prefabs.Bosses): the mid boss's arena centred at z 28, the end boss's
+        // at z 44, each begun by its trigger zone 8 before; the end boss's death leads to the stage's end. Where one character
+        // has its own pair (Boss_…_Witch, Boss_…_Wizard), both pairs wait hidden and a CharacterSwitch, fired as the stage
+        // starts, shows that pair to that character and the other pair to the rest.
+        static EndStageTrap BossFights(EndStageTrap end, string mid, string last, string variantFor = null)
+        {
+            GameObject[] fights = { Fight(mid, 28f, null), Fight(last, 44f, end) };
+            if (variantFor == null) return end;
+            GameObject[] own = { Fight(mid + "_" + variantFor, 28f, null), Fight(last + "_" + variantFor, 44f, end) };
+            Trap showOwn = Shows(own), showOthers = Shows(fights);
+            CharacterSwitch pick = new GameObject("CharacterSwitch").AddComponent<CharacterSwitch>();
+            pick.playigWitchTraps = new[] { variantFor == "Witch" ? showOwn : showOthers };
+            pick.playingWizardTraps = new[] { variantFor == "Wizard" ? showOwn : showOthers };
+            pick.playingSMTraps = pick.playingDMTraps = new[] { showOthers };
+            new GameObject("AutoTrigger").AddComponent<AutoTrigger>().traps = new Trap[] { pick };
+            return end;
+        }
+
+        static GameObject Fight(string boss, float z, Trap onDeath)
+        {
+            GameObject fight = Object.Instantiate(Prefabs.Bosses[boss], new Vector3(0f, 0f, z), Quaternion.identity);
+            fight.name = boss;
+            if (onDeath != null) fight.GetComponentInChildren<Boss>().onDeathTrap = onDeath;
+            return fight;
+        }
+
+        static Trap Shows(GameObject[] fights)
+        {
+            foreach (GameObject fight in fights) fight.SetActive(false);
+            SetObjectsActiveTrap show = new GameObject("Show " + fights[0].name).AddComponent<SetObjectsActiveTrap>();
+            show.objectsOn = fights;
+            return show;
         }
 
         // The story scenes: a cutscene of a few lines, started as the scene loads, that leads on to the next scene.
