@@ -33,9 +33,8 @@ namespace WitchThief
                     Debug.Log("Arena Start Trigger fired!");
                     Debug.Log(triggerCollider.name);
                     targetArenaManager.StartArena();
+                    fired = true;
                 }
-
-                fired = true;
             }
         }
     }
