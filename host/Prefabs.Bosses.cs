@@ -92,7 +92,6 @@ namespace GameHost
             EmitterCircle = Asset<GameObject>("Emitter_Circle", () =>
             {
                 Emitter_Circle e = NewEmitter<Emitter_Circle>("Emitter_Circle", EnemyBullet);
-                e.repeatFrequency = 0.2f; // no default (0 emits one ring): its five rings within its emitTime of a second
                 return e.gameObject;
             });
             EmitterRotating = Asset<GameObject>("Emitter_Rotating", () => NewRotating("Emitter_Rotating", EnemyBullet).gameObject);
@@ -253,7 +252,7 @@ namespace GameHost
         }
 
         // An enemy with its weapon, an emitter firing along its facing: tag "Enemy" on the enemy layer, 1 hit point. The arc
-        // enemy's circle fires a quarter arc again and again.
+        // enemy's circle fires a quarter arc every three seconds.
         static GameObject NewEnemy(string name, GameObject weapon)
         {
             GameObject go = new GameObject(name, typeof(MeshRenderer)) { tag = "Enemy", layer = EnemyLayer };
@@ -273,6 +272,7 @@ namespace GameHost
             {
                 arc.maxLength = 0.25f;
                 arc.repeatCount = int.MaxValue;
+                arc.repeatFrequency = 1f;
                 arc.pauseTime = 2f;
             }
             return go;

@@ -186,7 +186,7 @@ namespace WitchThief
             myTarget.gameObject.SetActive(false);
 
             //Spawn a bullet sweeper
-            StartCoroutine(bom.Order_SpawnEmitter(bulletSweeper, Vector3.up));
+            Instantiate(bulletSweeper, pos + Vector3.up, rot);
             WitchThiefBehaviour.guiManager.gameUI.BossHealthPipRefresh(bossStages, 0);
             useHeadIK = false;
             facePlayer = false;
