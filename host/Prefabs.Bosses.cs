@@ -60,6 +60,8 @@ namespace GameHost
                 BossDeathExplosion explosion = new GameObject("BossDeathExplosion").AddComponent<BossDeathExplosion>();
                 explosion.FXLittleExplosion = little;
                 explosion.FXBigExplosion = big;
+                explosion.littleExplosionFrequency = 0.2f; // the default 1 sets off one little explosion in its second: five
+                explosion.effectRadius = 2f; // over the boss's body, 2 across
                 return explosion.gameObject;
             });
             crystal = Asset<GameObject>("Crystal", NewCrystal);

@@ -23,6 +23,199 @@ namespace WitchThief.Tests
             for (int i = 0; i < seconds * 10 && !done(); i++) Game.Execute("frames 6");
         }
 
+        static Bullet[] Fired(Bullet[] before) { return Bullet.allBullets.Except(before).ToArray(); }
+
+        static Bullet[] Spawned(string spawn, float seconds)
+        {
+            Bullet[] before = Bullet.allBullets.ToArray();
+            Game.Execute("spawn " + spawn);
+            Game.Execute("seconds " + seconds);
+            return Fired(before);
+        }
+
+        static float Flat(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
+
+        // J24 on Easy and on Insane, each emitter off to the side: the rotating one turns out a bullet every few degrees, more
+        // of them the higher the difficulty's emit scale; the circle rings five bullets flying outwards; direct fires a stream
+        // ahead at the enemy bullet's speed times the difficulty's; the burst pauses between bursts; the trail drops more
+        // bullets per unit it travels the higher the emit scale; the rainbow tints each bullet the next colour.
+        [Fact]
+        public void EmittersFireAsTheirNamesSayScaledByTheDifficulty()
+        {
+            var turn = new System.Collections.Generic.List<int>();
+            var trail = new System.Collections.Generic.List<float>();
+            foreach (string difficulty in new[] { "buttonEasy", "buttonInsane" })
+            {
+                Play(difficulty: difficulty);
+                Game.Execute("key Backslash");
+                Game.Execute("key T");
+
+                Bullet[] shots = Spawned("Emitter_Rotating -20 1 0", 4.3f);
+                float[] angles = shots.Select(b => Flat(b.transform.forward)).ToArray();
+                Assert.All(angles.Zip(angles.Skip(1), (a, b) => Mathf.DeltaAngle(a, b)), step => Assert.InRange(step, 0.1f, 12f));
+                turn.Add(shots.Length);
+
+                shots = Spawned("Emitter_Circle -30 1 0", 0.3f);
+                Assert.Equal(5, shots.Length);
+                Vector3 centre = new Vector3(-30f, 1f, 0f);
+                Assert.All(shots, b => Assert.InRange(Vector3.Angle(b.transform.forward, b.transform.position - centre), 0f, 1f));
+                Assert.Equal(5, shots.Select(b => Mathf.Round(Flat(b.transform.forward))).Distinct().Count());
+
+                // The next three fire along their own columns of x.
+                shots = Spawned("Emitter_Direct -50 1 0", 1f);
+                Assert.NotEmpty(shots);
+                Assert.All(shots, b => Assert.InRange(Vector3.Angle(b.transform.forward, Vector3.forward), 0f, 0.5f));
+                Vector3 from = shots[0].transform.position;
+                Game.Execute("seconds 1");
+                float speed = 8f * WitchThiefBehaviour.currentDiffBulletSpeed;
+                Assert.InRange(shots[0].transform.position.z - from.z, speed - 0.2f, speed + 0.2f);
+
+                Bullet[] before = Bullet.allBullets.ToArray();
+                Game.Execute("spawn Emitter_DirectBurst -40 1 0");
+                System.Func<int> burst = () => Fired(before).Count(b => b.transform.position.x == -40f);
+                Game.Execute("seconds 1.2");
+                int first = burst();
+                Game.Execute("seconds 0.7");
+                Assert.Equal(first, burst());
+                Game.Execute("seconds 1.2");
+                Assert.InRange(burst(), first + 5, 20);
+
+                shots = Spawned("BulletTrail -10 1 0", 2f).Where(b => b.transform.position.x == -10f).ToArray();
+                float travelled = Object.FindObjectsOfType<Emitter_EmitOverDistance>().Single().transform.position.z;
+                Assert.All(shots, b => Assert.InRange(b.transform.position.z, 0f, travelled + 2f * speed));
+                trail.Add(shots.Length / travelled);
+
+                shots = Spawned("Emitter_Rainbow 10 1 0", 1f).Where(b => b.GetComponentInChildren<ParticleSystem>() != null).ToArray();
+                Color[] colours = Object.FindObjectsOfType<Emitter_Rotating>().Single(e => e.useColourShift).bulletColours;
+                Assert.True(shots.Length > colours.Length);
+                for (int i = 0; i < shots.Length; i++)
+                    Assert.Equal(colours[i % colours.Length], shots[i].GetComponentInChildren<ParticleSystem>().main.startColor.color);
+            }
+            Assert.True(turn[1] > 3 * turn[0], string.Join(" ", turn));
+            Assert.True(trail[1] > 2 * trail[0], string.Join(" ", trail));
+        }
+
+        static int Count(string name) { return Object.FindObjectsOfType<GameObject>().Count(g => g.name == name + "(Clone)"); }
+
+        // J25: the ordered enemy waits at its post, walks to a random point on the ground 2 to 7 away, turns a quarter, rings
+        // bullets round itself and teleports back to its post facing as the post does, each order marking itself complete so
+        // the next begins, and round again. The boss death explosion sets off its little explosions, then its big one, and goes.
+        [Fact]
+        public void MovementOrdersRunInTurnAndTheDeathExplosionGoesOff()
+        {
+            Play();
+            Game.Execute("spawn MovementOrders -30 0 0");
+            Transform enemy = Find<Order_TeleportPosition>().transform;
+            Vector3 post = new Vector3(-30f, 0f, 0f);
+            for (int round = 0; round < 2; round++)
+            {
+                Game.Execute("seconds 0.9");
+                Assert.Equal(post, enemy.position);
+                Until(() => enemy.eulerAngles.y > 1f, 5f);
+                Vector3 stop = enemy.position;
+                Assert.InRange(Vector3.Distance(stop, post), 2f, 7f);
+                Assert.Equal(post.y, stop.y);
+                float turned = 0f;
+                for (int frame = 0; frame < 180 && Count("Emitter_Circle") == round; frame++)
+                {
+                    turned = enemy.eulerAngles.y;
+                    Game.Execute("frames 1");
+                }
+                Assert.Equal(90f, turned, 1);
+                Assert.Equal(stop + Vector3.up, Object.FindObjectsOfType<Emitter_Circle>().Last().transform.position);
+                Game.Execute("frames 3");
+                Assert.Equal(post, enemy.position);
+                Assert.Equal(0f, enemy.eulerAngles.y);
+            }
+
+            Game.Execute("spawn BossDeathExplosion 30 1 0");
+            Game.Execute("seconds 1.1");
+            Assert.InRange(Count("FX_BossLittleExplosion"), 4, 6);
+            Assert.Equal(0, Count("FX_BossBigExplosion"));
+            Game.Execute("seconds 1");
+            Assert.Equal(1, Count("FX_BossBigExplosion"));
+            Game.Execute("seconds 1");
+            Assert.Empty(Object.FindObjectsOfType<BossDeathExplosion>());
+        }
+
+        // J26: the player walks into the arena shooting, so shots cross its entrance first; the player's entering starts it:
+        // the entrance door closes and a wave stands on the spawn lines facing in; each wave cleared (the game's cheat Y)
+        // brings the next after a moment, three in all, and then the exit door opens.
+        [Fact]
+        public void ArenaWavesComeOneAfterAnotherAndTheExitOpens()
+        {
+            Play();
+            Game.Execute("key Backslash");
+            Game.Execute("key T");
+            Game.Execute("spawn Arena -40 0 15");
+            ArenaManager arena = Find<ArenaManager>();
+            Game.Execute("axis MoveHorizontal -1");
+            Game.Execute("seconds 2.5");
+            Game.Execute("axis MoveHorizontal 0");
+            Game.Execute("hold Shoot");
+            Game.Execute("seconds 1");
+            Assert.DoesNotContain(arena.doorEntrance.parameters, p => p.name == "Close");
+            Walk(1f, 0.4f);
+            Assert.Contains(arena.doorEntrance.parameters, p => p.name == "Close");
+            Game.Execute("release Shoot");
+            for (int wave = 0; wave < arena.numberOfWaves; wave++)
+            {
+                Until(() => Enemy.allEnemies.Count > 0, 3f);
+                Assert.NotEmpty(arena.waveEntities);
+                Assert.All(arena.waveEntities, e => Assert.Contains(arena.spawnLinesBase.Concat(arena.spawnLinesHard), line =>
+                    Vector3.Distance(line.lineStart.position, e.transform.position) + Vector3.Distance(e.transform.position, line.lineEnd.position)
+                    - Vector3.Distance(line.lineStart.position, line.lineEnd.position) < 0.01f && e.transform.rotation == line.lineStart.rotation));
+                Assert.DoesNotContain(arena.doorExit.parameters, p => p.name == "Open");
+                Game.Execute("key Y");
+                Game.Execute("seconds 1");
+                Assert.Empty(Enemy.allEnemies);
+            }
+            Game.Execute("seconds 1");
+            Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
+        }
+
+        // J27: the dungeon chains roomCount (4 to 6) rooms and one more from the spawn room at the origin to an end room, each
+        // starting where the last one ends: battle rooms on odd numbers, their arenas harder by the room's number, corridors
+        // between. Walking into the first battle room runs its arena's waves (cleared by the game's cheat Y) to its open exit.
+        [Fact]
+        public void TheDungeonChainsItsRoomsAndTheirArenasRun()
+        {
+            Play();
+            Game.Execute("key Backslash");
+            Game.Execute("key T");
+            Game.Execute("spawn DungeonManager 0 0 0");
+            Game.Execute("frames 1");
+            DungeonManager dungeon = Find<DungeonManager>();
+            var rooms = dungeon.roomList;
+            Assert.InRange(dungeon.roomCount, 4, 6);
+            Assert.Equal(dungeon.roomCount + 1, rooms.Count);
+            Assert.Equal(DungeonRoom.RoomType.StartRoom, rooms[0].roomType);
+            Assert.Equal(Vector3.zero, rooms[0].transform.position);
+            Assert.Equal(DungeonRoom.RoomType.BossRoom, rooms[rooms.Count - 1].roomType);
+            for (int r = 1; r < rooms.Count; r++)
+            {
+                Assert.True(Vector3.Distance(rooms[r - 1].endPoint.position, rooms[r].transform.position) < 0.001f);
+                Assert.True(Quaternion.Angle(rooms[r - 1].endPoint.rotation, rooms[r].transform.rotation) < 0.01f);
+                if (r == rooms.Count - 1) break;
+                Assert.Equal(r, rooms[r].roomNumber);
+                Assert.Equal(r % 2 == 1 ? DungeonRoom.RoomType.BattleRoom : DungeonRoom.RoomType.Corridor, rooms[r].roomType);
+                if (r % 2 == 1) Assert.Equal(3f + r, rooms[r].myArena.waveDifficulty);
+            }
+
+            ArenaManager arena = rooms[1].myArena;
+            Walk(1f, 1.8f);
+            Assert.Contains(arena.doorEntrance.parameters, p => p.name == "Close");
+            for (int wave = 0; wave < arena.numberOfWaves; wave++)
+            {
+                Until(() => arena.waveEntities.Count > 0 && Enemy.allEnemies.Count > 0, 3f);
+                Assert.All(arena.waveEntities, e => Assert.InRange(e.transform.position.z, 20f, 50f));
+                Game.Execute("key Y");
+                Game.Execute("seconds 1");
+            }
+            Game.Execute("seconds 1");
+            Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
+        }
+
         // J23 in a stage as played: the wolf waits on the way and shots do nothing before its fight; the trigger zone begins
         // the fight once, also when walked into again; shots then hurt it; its first spell card runs out (lost), the next is
         // broken in time (bonus); at its last phase it dies with a sweep of the field, its score and crystal drops; the
