@@ -91,11 +91,7 @@ namespace GameHost
                 e.pauseTime = 1f;
                 return e.gameObject;
             });
-            EmitterCircle = Asset<GameObject>("Emitter_Circle", () =>
-            {
-                Emitter_Circle e = NewEmitter<Emitter_Circle>("Emitter_Circle", EnemyBullet);
-                return e.gameObject;
-            });
+            EmitterCircle = Asset<GameObject>("Emitter_Circle", () => NewEmitter<Emitter_Circle>("Emitter_Circle", EnemyBullet).gameObject); // one ring of five
             EmitterRotating = Asset<GameObject>("Emitter_Rotating", () => NewRotating("Emitter_Rotating", EnemyBullet).gameObject);
             EmitterOverDistance = Asset<GameObject>("Emitter_EmitOverDistance", () => NewEmitter<Emitter_EmitOverDistance>("Emitter_EmitOverDistance", EnemyBullet).gameObject);
 
@@ -247,9 +243,6 @@ namespace GameHost
             Pickup pickup = go.AddComponent<Pickup>();
             pickup.crystalPickup = true;
             pickup.pickupScoreValue = 100; // no default: a hundredth of the bosses' score
-            Serialized(pickup, "scorePopup", ScorePopup);
-            pickup.artContainer = Child("Art", go.transform, Vector3.zero, typeof(MeshRenderer));
-            pickup.vfxBubblePop = Effect("FX_CrystalPop", 1f);
             return go;
         }
 
