@@ -18,6 +18,7 @@ namespace WitchThief.Tests
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
             SaveSystem.saveFile = null; // nothing of an earlier run stays in memory
+            WitchThiefBehaviour.cheatsEnabled = false;
         }
 
         protected void Boot(int frames = 5)

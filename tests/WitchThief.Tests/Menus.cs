@@ -33,8 +33,11 @@ namespace WitchThief.Tests
             Run(FormattableString.Invariant($"spawn EnemyBullet {p.x + aside} {p.y + 1f} {p.z - 0.5f}"), "seconds 3");
         }
 
-        // Walks ahead until past the end of the stage.
-        protected static void WalkToTheEnd() { Run("axis MoveVertical 1", "seconds 5", "axis MoveVertical 0", "seconds 14"); }
+        // Walks ahead until past the end of the stage, to the side of the boss fights on the way (their trigger zones span x -10..10).
+        protected static void WalkToTheEnd()
+        {
+            Run("axis MoveHorizontal 1", "seconds 1", "axis MoveHorizontal 0", "axis MoveVertical 1", "seconds 5", "axis MoveVertical 0", "seconds 14");
+        }
 
         protected void UnlockAll()
         {
