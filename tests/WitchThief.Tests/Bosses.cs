@@ -273,9 +273,10 @@ namespace WitchThief.Tests
         }
 
         // J23 for every boss class, on Easy (half the bullets): each one's fight begins as its trigger zone takes the player
-        // in; its phases fall by hit points through its patterns (the game's own cheat H takes 100, a phase's worth, once
-        // the boss's invincibility between phases is over), each giving the next phase's hit points; at the last it dies:
-        // the fight ends, the defeat's score is given and, after its death sequence, its art goes.
+        // in, who then stands at the arena's centre; its phases fall by hit points through its patterns (the game's own cheat
+        // H takes 100, a phase's worth, once the boss's invincibility between phases is over), each giving the next phase's
+        // hit points; at the last it dies: the fight ends, and after its death sequence its art goes, its score is given and
+        // its crystal dropped at the centre is drawn to the player.
         [Fact]
         public void EveryBossFightsItsPhasesAndDies()
         {
@@ -291,6 +292,7 @@ namespace WitchThief.Tests
                 Game.Execute("frames 2");
                 Assert.Same(boss, WitchThiefBehaviour.currentBoss);
                 fought.Add(boss);
+                Walk(1f, 0.5f);
                 for (int phase = 0; phase < boss.bossStages; phase++)
                 {
                     Assert.Equal(phase, boss.currentBossStage);
@@ -300,10 +302,12 @@ namespace WitchThief.Tests
                     Assert.True(phase + 1 == boss.currentBossStage || boss.HP <= 0, name + " phase " + phase);
                     Assert.True(boss.HP == Prefabs.PhaseHP || boss.HP <= 0, name);
                 }
+                Walk(-1f, 0.5f);
             }
             Game.Execute("seconds 7");
             Assert.All(fought, b => Assert.False(b.bossAnim.gameObject.activeSelf, b.name));
             Assert.Equal(fought.Count * 10000, WitchThiefBehaviour.enemyScore);
+            Assert.True(WitchThiefBehaviour.pickupScore >= fought.Count * 100, "crystals " + WitchThiefBehaviour.pickupScore);
         }
     }
 }
