@@ -19,8 +19,8 @@ namespace GameHost
         // a scene gives it another (a stage's end boss leads to the EndStageTrap).
         public static readonly Dictionary<string, GameObject> Bosses = new Dictionary<string, GameObject>();
         public static GameObject EmitterCircle, EmitterDirect, EmitterDirectBurst, EmitterRotating, EmitterOverDistance;
-        public static Enemy EnemyDumbFire, EnemyArcFire;
-        static GameObject bossDeathExplosion, crystal;
+        public static Enemy EnemyArcFire;
+        static GameObject bossDeathExplosion;
 
         // Hit points of every boss phase (none in the code): 25 s of the base weapon at grade 1, 4 shots a second of 1 damage.
         public const int PhaseHP = 100;
@@ -64,9 +64,7 @@ namespace GameHost
                 explosion.effectRadius = 2f; // over the boss's body, 2 across
                 return explosion.gameObject;
             });
-            crystal = Asset<GameObject>("Crystal", NewCrystal);
-            EnemyDumbFire = Asset<Enemy>("Enemy_DumbFire", () => NewEnemy("Enemy_DumbFire", EmitterDirect));
-            EnemyArcFire = Asset<Enemy>("Enemy_ArcFire", () => NewEnemy("Enemy_ArcFire", EmitterCircle));
+            EnemyArcFire = Asset<Enemy>("Enemy_ArcFire", () => ArmedEnemy("Enemy_ArcFire", EmitterCircle));
             foreach (var boss in BossTable)
                 Bosses[boss.type.Name] = Asset<GameObject>(boss.type.Name, () => BossFight(boss.type, boss.name, boss.phases, boss.points));
             Asset<GameObject>("MovementOrders", NewMovementOrders);
@@ -175,7 +173,8 @@ namespace GameHost
             boss.scorePopup = ScorePopup;
             boss.bulletSweeper = BulletSweeper;
             boss.onDeathFX = bossDeathExplosion;
-            boss.spawnedObjects = new[] { crystal }; // one dropped at each phase's end and at death
+            boss.spawnedObjects = new[] { Resources.Load<GameObject>(Path + "Pickup") }; // a crystal at each phase's end and at death
+            boss.dropPotentialWeapon = WeaponDrop; // and the roll for a weapon after it, as an enemy's
             boss.bossAnim = Child("Art", go.transform, Vector3.zero, typeof(Animator), typeof(AnimatorIKController), typeof(SkinnedMeshRenderer)).GetComponent<Animator>();
             boss.myTarget = Child("Target", go.transform, Vector3.up, typeof(TargetableObject)).GetComponent<TargetableObject>();
             boss.bom = Child("BossOrderManager", go.transform, Vector3.zero, typeof(BossOrderManager)).GetComponent<BossOrderManager>();
@@ -234,23 +233,12 @@ namespace GameHost
             return points;
         }
 
-        // A score crystal, drawn to the player when near (Pickup's Reset: a kinematic body, a trigger sphere, tag "Pickup").
-        static GameObject NewCrystal()
+        // An enemy with its weapon, an emitter firing along its facing: tag "Enemy" on the enemy layer, a target, 1 hit point,
+        // dropping a crystal and rolling for a weapon as the plain Enemy does. The arc enemy's circle fires a quarter arc every
+        // three seconds.
+        static GameObject ArmedEnemy(string name, GameObject weapon)
         {
-            GameObject go = new GameObject("Crystal", typeof(MeshRenderer)) { tag = "Pickup" };
-            Kinematic(go.AddComponent<Rigidbody>());
-            go.AddComponent<SphereCollider>().isTrigger = true;
-            Pickup pickup = go.AddComponent<Pickup>();
-            pickup.crystalPickup = true;
-            pickup.pickupScoreValue = 100; // no default: a hundredth of the bosses' score
-            return go;
-        }
-
-        // An enemy with its weapon, an emitter firing along its facing: tag "Enemy" on the enemy layer, 1 hit point. The arc
-        // enemy's circle fires a quarter arc every three seconds.
-        static GameObject NewEnemy(string name, GameObject weapon)
-        {
-            GameObject go = new GameObject(name, typeof(MeshRenderer)) { tag = "Enemy", layer = EnemyLayer };
+            GameObject go = new GameObject(name, typeof(MeshRenderer), typeof(TargetableObject)) { tag = "Enemy", layer = EnemyLayer };
             BoxCollider body = go.AddComponent<BoxCollider>();
             body.center = Vector3.up;
             body.size = new Vector3(1f, 2f, 1f);
@@ -258,6 +246,8 @@ namespace GameHost
             enemy.entityName = name;
             enemy.destroyScore = 100; // no default: as much as a crystal
             enemy.scorePopup = ScorePopup;
+            enemy.spawnedObjects = Enemy.spawnedObjects;
+            enemy.dropPotentialWeapon = WeaponDrop;
             if (weapon == null) return go;
             Emitter gun = Object.Instantiate(weapon, go.transform).GetComponent<Emitter>();
             gun.transform.localPosition = Vector3.up;
@@ -280,7 +270,7 @@ namespace GameHost
         {
             GameObject root = new GameObject("MovementOrders");
             Transform post = Child("Post", root.transform, Vector3.zero).transform;
-            GameObject go = NewEnemy("OrderedEnemy", null);
+            GameObject go = ArmedEnemy("OrderedEnemy", null);
             go.transform.SetParent(root.transform, false);
             Order_WaitForXTime wait = go.AddComponent<Order_WaitForXTime>();
             Serialized(wait, "waitTime", 1f);
@@ -305,16 +295,16 @@ namespace GameHost
             return root;
         }
 
-        static EnemyStatBlock statDumbFire, statArcFire;
+        static EnemyStatBlock statTargetFire, statArcFire;
 
         // An arena: walking through its entrance (the ArenaStartTrigger 10 before its centre) closes the entrance door and
         // starts the ArenaManager's waves, spawned from its stat blocks on its spawn lines: a base line down each side, a hard
         // line across the far end. The last enemy of a wave gets a circle emitter; the exit door opens after the last wave.
         static GameObject NewArena(string name)
         {
-            if (statDumbFire == null)
+            if (statTargetFire == null)
             {
-                statDumbFire = Stat(EnemyDumbFire, EnemyStatBlock.EnemyType.DumbFire, 0.2f);
+                statTargetFire = Stat(Enemy, EnemyStatBlock.EnemyType.TargetFire, 0.2f);
                 statArcFire = Stat(EnemyArcFire, EnemyStatBlock.EnemyType.ArcFire, 1.5f); // no default: over hardEnemyThreshold (1.1)
             }
             GameObject root = new GameObject(name);
@@ -328,7 +318,7 @@ namespace GameHost
                 Line(root.transform, "SpawnLineRight", new Vector3(8f, 0f, -4f), new Vector3(8f, 0f, 8f), ArenaSpawnLine.LineTier.Basic, 3)
             };
             manager.spawnLinesHard = new[] { Line(root.transform, "SpawnLineHard", new Vector3(-4f, 0f, 10f), new Vector3(4f, 0f, 10f), ArenaSpawnLine.LineTier.Hard, 2) };
-            manager.potentialEnemies = new List<EnemyStatBlock> { statDumbFire, statArcFire };
+            manager.potentialEnemies = new List<EnemyStatBlock> { statTargetFire, statArcFire };
             manager.finalEnemyBulletEmitter = EmitterCircle;
             GameObject entrance = Child("ArenaStartTrigger", root.transform, new Vector3(0f, 1f, -10f));
             BoxCollider box = entrance.AddComponent<BoxCollider>();

@@ -102,7 +102,7 @@ namespace UnityEngine
             foreach (GameObject g in Subtree(go))
             {
                 if (now && !g.activeInHierarchy) continue;
-                if (!now && !g.activeSelf) continue;
+                if (!now && !g.activeSelf && g != go) continue;
                 foreach (Component c in g.components.ToArray())
                 {
                     if (now) Activate(c);
