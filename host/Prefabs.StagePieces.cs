@@ -452,6 +452,10 @@ namespace GameHost
 
             internal static void StageFlow()
             {
+                // A boss fight as the bosses' prefabs hold it (the Forest Wolf, the forest's mid boss): walking into its zone, 8
+                // before the boss, fires the StartBossFightTrap, which begins the fight.
+                Piece("StartBossFightTrap", root => Object.Instantiate(Bosses["Boss_Stage1MidBoss"], root));
+
                 // Engaged while in the zone, disengaged (with the battle-end chime) on leaving.
                 Piece("EngagedTrap", root =>
                 {

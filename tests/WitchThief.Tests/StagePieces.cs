@@ -8,17 +8,20 @@ using Xunit;
 namespace WitchThief.Tests
 {
     // The stage pieces placed with `spawn` in Stage01 and walked through as the Witch (the player starts at the origin
-    // facing +z; the stage ends at z 60, so every piece stands before it).
+    // facing +z; the stage ends at z 60, so every piece stands before it), in a lane at x 20, beside the boss fights.
     public class StagePieces : GameTest
     {
+        const float Lane = 20f;
+
         static Transform Player { get { return UnityEngine.Object.FindObjectOfType<Player>().transform; } }
 
         static void Run(string command) { Assert.Equal("", Game.Execute(command)); }
 
+        // Places a piece x across from the lane.
         static GameObject Spawn(string piece, float x, float z, float y = 0f)
         {
-            Run(FormattableString.Invariant($"spawn {piece} {x} {y} {z}"));
-            Vector3 at = new Vector3(x, y, z);
+            Run(FormattableString.Invariant($"spawn {piece} {Lane + x} {y} {z}"));
+            Vector3 at = new Vector3(Lane + x, y, z);
             return UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == piece + "(Clone)" && t.position == at).gameObject;
         }
 
@@ -26,10 +29,11 @@ namespace WitchThief.Tests
 
         static bool Lit(GameObject piece, string lamp) { return Part(piece, lamp + "/Light").activeSelf; }
 
-        // Walks (camera-relative, as the player does) until the player stands at x, z, is sent elsewhere at a stroke or is
-        // stopped (by a cutscene).
-        static void WalkTo(float z, float x = 0f)
+        // Walks (camera-relative, as the player does) until the player stands at z in the lane, is sent elsewhere at a stroke
+        // or is stopped (by a cutscene).
+        static void WalkTo(float z)
         {
+            const float x = Lane;
             Transform player = Player;
             Vector3 last = player.position;
             for (int i = 0, still = 0; i < 1200 && still < 30; i++)
@@ -46,6 +50,13 @@ namespace WitchThief.Tests
             Run("axis MoveHorizontal 0");
             Run("axis MoveVertical 0");
             Run("frames 2"); // the physics step after the last move (it does not come every frame)
+        }
+
+        // Lets the camera rig catch up with the player.
+        static void CameraCatchesUp()
+        {
+            for (int i = 0; i < 60 && Vector3.Distance(WitchThiefBehaviour.camRig.transform.position, Player.position) > 0.05f; i++)
+                Run("frames 10");
         }
 
         // What the game logs while act runs.
@@ -67,6 +78,7 @@ namespace WitchThief.Tests
         public void J28_EachTriggerFiresItsTrapsOnItsOwnCondition()
         {
             Play();
+            WalkTo(0f);
             GameObject auto = Spawn("AutoTrigger", -10f, -10f);
             GameObject crate = Spawn("CollisionTrigger", -10f, 0f);
             GameObject zone = Spawn("TriggerZone", 0f, 6f);
@@ -136,6 +148,7 @@ namespace WitchThief.Tests
         public void J29_EachChainPiecePassesActivationOn()
         {
             Play();
+            WalkTo(0f);
             string log = Logged(() =>
             {
                 GameObject split = Spawn("TrapSplitter", 0f, 6f);
@@ -245,10 +258,11 @@ namespace WitchThief.Tests
                 ("SlowTimeTrap", 0.5f, p => Assert.True(Time.timeScale < 0.9f), 4f, p => Assert.True(Time.timeScale > 0.95f)),
                 ("EnemyDoorZone", 0.6f, p => Assert.Equal("no state triggers Open", Anim(p, "EnemyDoorZone/EnemyDoor")), 2f,
                     p => Assert.Equal("no state triggers Open,Close", Anim(p, "EnemyDoorZone/EnemyDoor"))),
-                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(4f, 0f, 14f)), 0f, p => { }),
+                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(Lane + 4f, 0f, 14f)), 0f, p => { }),
                 ("TeleportPlayerXUnits", 0.1f, p => Assert.InRange(Player.position.z, 13f, 15f), 0f, p => { }),
             };
             Play();
+            WalkTo(0f);
             foreach (var piece in pieces)
             {
                 GameObject p = Spawn(piece.name, 0f, 6f);
@@ -280,11 +294,13 @@ namespace WitchThief.Tests
         }
 
         // J31: the stage flow traps: engaged while in the zone, the title and the info on the HUD for their time (the title's
-        // zone fires once: walking in again shows nothing), the boss theme while in the music zone and the stage theme after.
+        // zone fires once: walking in again shows nothing), the boss theme while in the music zone and the stage theme after;
+        // a boss fight's zone begins the fight (its boss named on the HUD).
         [Fact]
         public void J31_StageFlowTrapsEngageAnnounceAndChangeTheMusic()
         {
             Play();
+            WalkTo(0f);
             GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
             AudioController audio = WitchThiefBehaviour.audioController;
             Spawn("EngagedTrap", 0f, 6f);
@@ -322,6 +338,14 @@ namespace WitchThief.Tests
             WalkTo(34.5f);
             Run("seconds 1");
             Assert.Equal("StageTheme", audio.stageMusic.clip.name);
+
+            GameObject fight = Spawn("StartBossFightTrap", 0f, 44f);
+            Assert.Null(WitchThiefBehaviour.currentBoss);
+            WalkTo(37f);
+            Run("seconds 1");
+            Assert.Same(fight.GetComponentInChildren<Boss>(), WitchThiefBehaviour.currentBoss);
+            Assert.Equal("Forest Wolf", hud.bossNameText.text);
+            Assert.Equal("Forest Wolf", hud.titleMain.text);
         }
 
         // J32: a conversation and a cutscene type their lines on the HUD's dialogue panel while the game is stopped; Shoot,
@@ -331,6 +355,7 @@ namespace WitchThief.Tests
         public void J32_ConversationAndCutsceneTypeTheirLinesAndResume()
         {
             Play();
+            WalkTo(0f);
             GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
             GameObject talk = Spawn("StartConversationTrap", 0f, 6f);
             GameObject scene = Spawn("StartCutsceneTrap", 0f, 16f);
@@ -388,6 +413,8 @@ namespace WitchThief.Tests
         public void J33_CameraFollowsTurnsZoomsShakesAndHidesWhatItClips()
         {
             Play();
+            WalkTo(0f);
+            CameraCatchesUp();
             CameraControl rig = WitchThiefBehaviour.camRig;
             Transform cam = rig.theCamera.transform;
             GameObject tree = Spawn("DisableMeshIfClipping", 0f, -5f);
@@ -463,7 +490,9 @@ namespace WitchThief.Tests
         public void J34_ScreenshotModeMovesTheFreeCameraAdjustsAndCaptures()
         {
             Play();
+            WalkTo(0f);
             GUI_ScreenshotUI ui = WitchThiefBehaviour.guiManager.screenshotUI;
+            CameraCatchesUp();
             GameObject hut = Spawn("DisableZones", 0f, -8f);
             Run("key L");
             Run("frames 2");
@@ -525,6 +554,7 @@ namespace WitchThief.Tests
         public void J35_TutorialZonesUtilitiesDebugPanelAndCheats()
         {
             Play();
+            WalkTo(0f);
             GUI_GameUI hud = WitchThiefBehaviour.guiManager.gameUI;
             string log = Logged(() =>
             {
