@@ -192,12 +192,14 @@ namespace WitchThief.Tests
             Assert.Equal(200, WitchThiefBehaviour.enemyScore);
             Type("seconds 2.5");
 
-            Type("spawn Enemy -4 1 14", "spawn Enemy 4 1 14", "spawn Spell_ArcaneStorm 0 0 0", "seconds 2.5");
+            // The storm and Blink Strike pick their enemies at random, a fallen one too until it is gone (half a second): the
+            // storm's last enemy may fall late in its 3 s, and Blink Strike ends when none is left.
+            Type("spawn Enemy -4 1 14", "spawn Enemy 4 1 14", "spawn Spell_ArcaneStorm 0 0 0", "seconds 3.5");
             Assert.Equal(400, WitchThiefBehaviour.enemyScore);
 
             Type("spawn Enemy 6 1 10", "spawn Enemy -6 1 10", "spawn Spell_BlinkStrike 0 0 0", "frames 2");
             Assert.True(P.pos.magnitude > 10f, P.pos.ToString());
-            Type("seconds 1.5");
+            for (int i = 0; i < 240 && P.pos.magnitude >= 0.1f; i++) Type("frames 1");
             Assert.Equal(600, WitchThiefBehaviour.enemyScore);
             Assert.True(P.pos.magnitude < 0.1f, P.pos.ToString());
 

@@ -37,7 +37,8 @@ namespace WitchThief.Tests
             foreach (var (weapon, grade) in new[] { ("MagicShot", 2), ("Fireballs", 1) })
             {
                 Type("spawn PickupWeapon_" + weapon + " 0 1 3", "spawn PickupWeapon_" + weapon + " 0 1 -3", "seconds 1.5");
-                Type("spawn EnemyBullet 0 1 -3", "spawn EnemyBullet 6 1 10", "seconds 1", "click continueButton", "frames 1");
+                // One bullet hits her, one passes beside her, well within the 15 the revive clears.
+                Type("spawn EnemyBullet 0 1 -3", "spawn EnemyBullet 6 1 4", "seconds 1", "click continueButton", "frames 1");
                 Assert.Empty(Bullet.allBullets);
                 Assert.Equal(P.weaponBase, P.weaponCurrentEquipped);
                 Assert.Equal(1, P.weaponCurrentGrade);

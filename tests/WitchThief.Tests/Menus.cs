@@ -245,8 +245,9 @@ namespace WitchThief.Tests
             Run("seconds 6");
             Assert.False(Showing("[dodgeCooldownText]"));
 
+            int grazed = WitchThiefBehaviour.grazeCount; // the bomb's bullets may have come into being close by
             Shoot(1.2f);
-            Assert.True(Showing("[grazeValue] 1"));
+            Assert.True(Showing("[grazeValue] " + (grazed + 1)));
             Assert.True(Showing("[scoreValue] " + WitchThiefBehaviour.currentScore));
             Assert.True(WitchThiefBehaviour.currentScore > 0);
 

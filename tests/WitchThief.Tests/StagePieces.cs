@@ -417,6 +417,7 @@ namespace WitchThief.Tests
             CameraCatchesUp();
             CameraControl rig = WitchThiefBehaviour.camRig;
             Transform cam = rig.theCamera.transform;
+            float Turned() { return Quaternion.Angle(cam.localRotation, Quaternion.identity); }
             GameObject tree = Spawn("DisableMeshIfClipping", 0f, -5f);
             Spawn("CamShakeZone", 0f, 8f);
             Spawn("CamHeightZone", 0f, 20f);
@@ -448,10 +449,13 @@ namespace WitchThief.Tests
             Assert.True(Part(tree, "DisableMeshIfClipping/Leaves").GetComponent<MeshRenderer>().enabled);
             Assert.InRange(rig.transform.position.z, 2.5f, 4f);
             WalkTo(8f);
-            Run("seconds 0.5");
-            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) > 0.5f);
-            Run("seconds 3");
-            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) < 0.5f);
+            // The shake turns towards random points (passing near the rest now and then) and ends anywhere; then the camera
+            // eases back to rest.
+            float shaken = 0f;
+            for (int i = 0; i < 30; i++, shaken = Mathf.Max(shaken, Turned())) Run("frames 1");
+            Assert.True(shaken > 0.5f);
+            for (int i = 0; i < 60 && Turned() >= 0.1f; i++) Run("frames 10");
+            Assert.True(Turned() < 0.1f);
 
             Run("press Menu");
             Run("frames 30");
@@ -463,7 +467,7 @@ namespace WitchThief.Tests
             WalkTo(12.5f);
             WalkTo(8f);
             Run("seconds 0.5");
-            Assert.True(Quaternion.Angle(cam.localRotation, Quaternion.identity) < 0.1f);
+            Assert.True(Turned() < 0.1f);
 
             WalkTo(20f);
             Run("seconds 3");
