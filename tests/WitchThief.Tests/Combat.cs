@@ -193,8 +193,9 @@ namespace WitchThief.Tests
             Type("seconds 2.5");
 
             // The storm and Blink Strike pick their enemies at random, a fallen one too until it is gone (half a second): the
-            // storm's last enemy may fall late in its 3 s, and Blink Strike ends when none is left.
-            Type("spawn Enemy -4 1 14", "spawn Enemy 4 1 14", "spawn Spell_ArcaneStorm 0 0 0", "seconds 3.5");
+            // storm's last enemy may fall late in its 3 s (Blink Strike, striking it from behind, would land in the mid
+            // boss's trigger), and Blink Strike ends when none is left.
+            Type("spawn Enemy -4 1 14", "spawn Enemy 4 1 14", "spawn Spell_ArcaneStorm 0 0 0", "seconds 4");
             Assert.Equal(400, WitchThiefBehaviour.enemyScore);
 
             Type("spawn Enemy 6 1 10", "spawn Enemy -6 1 10", "spawn Spell_BlinkStrike 0 0 0", "frames 2");
