@@ -113,6 +113,11 @@ namespace GameHost
             Choices(o.bulletIndicatorDropdown, "Off", "Low", "Medium", "High");
             Choices(o.autoAimDropdown, System.Enum.GetNames(typeof(OptionsInterface.AutoAimMode)));
             Choices(o.setLanguageDropdown, System.Enum.GetNames(typeof(LangaugeSetter.AvailableLanguages)));
+
+            // The reset panel, closed until its button opens it, holds its two buttons. (The tabs' widgets stay on the page: the
+            // code reads the sliders' texts while their tabs are hidden.)
+            Under(o.resetSavePanel, o.buttonResetSaveConfirm, o.buttonResetSaveBack);
+            o.resetSavePanel.gameObject.SetActive(false);
         }
 
         static void Choices(Dropdown d, params string[] names)
