@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameHost;
 using UnityEngine;
 using WitchThief.Options;
@@ -39,6 +40,15 @@ namespace WitchThief.Tests
             }
             Game.Execute("seconds 8");
         }
+
+        // Types each command; spawn, click and set must find what they name.
+        protected static void Type(params string[] commands)
+        {
+            foreach (string c in commands) Assert.Equal("", Game.Execute(c));
+        }
+
+        // How many of a prefab's copies are in the scene.
+        protected static int Count(string prefab) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == prefab + "(Clone)"); }
 
         public void Dispose()
         {

@@ -95,7 +95,6 @@ namespace WitchThief.Tests
             Assert.True(trail[1] > 2 * trail[0], string.Join(" ", trail));
         }
 
-        static int Count(string name) { return Object.FindObjectsOfType<GameObject>().Count(g => g.name == name + "(Clone)"); }
 
         // J25: the ordered enemy waits at its post, walks to a random point on the ground 2 to 7 away, turns a quarter, rings
         // bullets round itself and teleports back to its post facing as the post does, each order marking itself complete so

@@ -20,12 +20,6 @@ namespace WitchThief.Tests
             WitchThiefBehaviour.weaponDropBonus = 0f;
         }
 
-        // Types each command; spawn, click and set must find what they name.
-        protected static void Type(params string[] commands)
-        {
-            foreach (string c in commands) Assert.Equal("", Game.Execute(c));
-        }
-
         // Starts the stage; the Sword Maiden and the Doll Maker are unlocked first from the main menu.
         protected void PlayAs(string character)
         {
@@ -44,8 +38,6 @@ namespace WitchThief.Tests
         }
 
         protected static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
-
-        protected static int Count(string prefab) { return All<Transform>().Count(t => t.name == prefab + "(Clone)"); }
 
         protected static T One<T>() where T : Object { return Object.FindObjectOfType<T>(); }
     }

@@ -24,6 +24,14 @@ namespace WitchThief.Tests
             return output;
         }
 
+        // Clicks a button and lets the page answer; returns what the click printed.
+        protected static string Click(string button, string wait = "seconds 1")
+        {
+            string result = Game.Execute("click " + button);
+            Game.Execute(wait);
+            return result;
+        }
+
         protected static bool Showing(string text) { return Game.Show().Contains(text); }
 
         // An enemy bullet fired at the player from behind: one that hits, or one that passes by at arm's length (a graze).
@@ -49,13 +57,6 @@ namespace WitchThief.Tests
     // The menu and meta jobs (J2-J11), each driven through the main menu as a player types it.
     public class Menus : MenuTest
     {
-        static string Click(string button)
-        {
-            string result = Game.Execute("click " + button);
-            Game.Execute("seconds 1");
-            return result;
-        }
-
 
         [Fact]
         public void J2_MainMenuPagesOpenAndComeBack()
@@ -347,13 +348,6 @@ namespace WitchThief.Tests
     // The rules and error paths the menu jobs rest on.
     public class MenuRules : MenuTest
     {
-        static string Click(string button)
-        {
-            string result = Game.Execute("click " + button);
-            Game.Execute("frames 10");
-            return result;
-        }
-
         // Each of UISubmit, UICancel, UITabRight and UITabLeft closes one announcement; the menu waits meanwhile.
         [Fact]
         public void UnlockAnnouncementsQueueAndCloseOneByOne()
@@ -370,12 +364,12 @@ namespace WitchThief.Tests
             {
                 Game.Execute("seconds 2");
                 Assert.Contains("[textBody] " + body, Game.Show());
-                Assert.StartsWith("No active button", Click("stats"));
+                Assert.StartsWith("No active button", Click("stats", "frames 10"));
                 Game.Execute("press " + close);
             }
             Game.Execute("seconds 1");
             Assert.DoesNotContain("[textBody]", Game.Show());
-            Assert.Equal("", Click("stats"));
+            Assert.Equal("", Click("stats", "frames 10"));
         }
 
         // A locked stage or character cannot be chosen; the first Play goes to the story intro instead.
@@ -385,17 +379,17 @@ namespace WitchThief.Tests
             Boot();
             SaveSystem.saveFile.StageLock_02 = 1;
             SaveSystem.saveFile.FirstTimePlay = 1;
-            Click("play");
+            Click("play", "frames 10");
             Game.Execute("seconds 1");
-            Assert.StartsWith("No active button", Click("buttonSwordMaiden"));
-            Assert.StartsWith("No active button", Click("buttonStage03"));
-            Assert.Equal("", Click("buttonStage02"));
+            Assert.StartsWith("No active button", Click("buttonSwordMaiden", "frames 10"));
+            Assert.StartsWith("No active button", Click("buttonStage03", "frames 10"));
+            Assert.Equal("", Click("buttonStage02", "frames 10"));
             Assert.Contains("[tv_StageName] Castle Grounds", Game.Show());
             Assert.Equal(WitchThiefBehaviour.PlayerSelection.Witch, WitchThiefBehaviour.currentPlayerSelection);
 
-            Click("backButton");
-            Click("lockAll");
-            Click("play");
+            Click("backButton", "frames 10");
+            Click("lockAll", "frames 10");
+            Click("play", "frames 10");
             Assert.Equal(1, SaveSystem.saveFile.FirstTimePlay);
             Assert.Equal("StoryIntroSequence", WitchThiefBehaviour.currentStageLoadName);
         }

@@ -15,12 +15,10 @@ namespace WitchThief.Tests
 
         static Transform Player { get { return UnityEngine.Object.FindObjectOfType<Player>().transform; } }
 
-        static void Run(string command) { Assert.Equal("", Game.Execute(command)); }
-
         // Places a piece x across from the lane.
         static GameObject Spawn(string piece, float x, float z, float y = 0f)
         {
-            Run(FormattableString.Invariant($"spawn {piece} {Lane + x} {y} {z}"));
+            Type(FormattableString.Invariant($"spawn {piece} {Lane + x} {y} {z}"));
             Vector3 at = new Vector3(Lane + x, y, z);
             return UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == piece + "(Clone)" && t.position == at).gameObject;
         }
@@ -43,20 +41,20 @@ namespace WitchThief.Tests
                 if (Math.Abs(dx) < 0.3f && Math.Abs(dz) < 0.3f || Vector3.Distance(p, last) > 2f) break;
                 still = i > 0 && p == last ? still + 1 : 0;
                 last = p;
-                Run("axis MoveHorizontal " + (Math.Abs(dx) < 0.3f ? 0 : Math.Sign(dx)));
-                Run("axis MoveVertical " + (Math.Abs(dz) < 0.3f ? 0 : Math.Sign(dz)));
-                Run("frames 1");
+                Type("axis MoveHorizontal " + (Math.Abs(dx) < 0.3f ? 0 : Math.Sign(dx)));
+                Type("axis MoveVertical " + (Math.Abs(dz) < 0.3f ? 0 : Math.Sign(dz)));
+                Type("frames 1");
             }
-            Run("axis MoveHorizontal 0");
-            Run("axis MoveVertical 0");
-            Run("frames 2"); // the physics step after the last move (it does not come every frame)
+            Type("axis MoveHorizontal 0");
+            Type("axis MoveVertical 0");
+            Type("frames 2"); // the physics step after the last move (it does not come every frame)
         }
 
         // Lets the camera rig catch up with the player.
         static void CameraCatchesUp()
         {
             for (int i = 0; i < 60 && Vector3.Distance(WitchThiefBehaviour.camRig.transform.position, Player.position) > 0.05f; i++)
-                Run("frames 10");
+                Type("frames 10");
         }
 
         // What the game logs while act runs.
@@ -90,7 +88,7 @@ namespace WitchThief.Tests
             GameObject statue = Spawn("LookAwayTrigger", 0f, 42f);
             GameObject cart = Spawn("TravelTrigger", 0f, 47f);
             GameObject arena = Spawn("ConquestTrigger", 0f, 47f);
-            Run("seconds 1.5");
+            Type("seconds 1.5");
             Assert.True(Lit(auto, "LampAtStart"));
             Assert.True(Lit(crate, "LampLanded"));
             Assert.True(Lit(statue, "LampSeen"));
@@ -99,12 +97,12 @@ namespace WitchThief.Tests
             Assert.True(Lit(zone, "LampInside"));
             Assert.False(Lit(zone, "LampOutside"));
             WalkTo(12f);
-            Run("seconds 2");
+            Type("seconds 2");
             Assert.False(Lit(zone, "LampInside"));
             Assert.True(Lit(zone, "LampOutside"));
             Assert.Null(wire.transform.Find("Tripwire"));
             WalkTo(9f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal(-2f, Part(wire, "TrapDoor").transform.position.y, 1);
 
             WalkTo(15f);
@@ -123,20 +121,20 @@ namespace WitchThief.Tests
             WalkTo(34f);
             WalkTo(32f);
             Assert.All(tiles, t => Assert.True(t.broken));
-            Run("seconds 5.5");
+            Type("seconds 5.5");
             Assert.All(tiles, t => Assert.False(t.broken));
             WalkTo(29f);
             WalkTo(38.5f);
             Assert.True(Lit(maze, "LampSolved"));
 
             WalkTo(47f);
-            Run("hold Shoot");
-            Run("seconds 3");
-            Run("release Shoot");
+            Type("hold Shoot");
+            Type("seconds 3");
+            Type("release Shoot");
             Assert.False(Lit(statue, "LampSeen"));
             Assert.Null(arena.transform.Find("EnemyA"));
             Assert.Null(arena.transform.Find("EnemyB"));
-            Run("seconds 6");
+            Type("seconds 6");
             Assert.True(Lit(cart, "LampMilestone"));
             Assert.True(Lit(cart, "LampArrived"));
             Assert.True(Part(arena, "ArenaGate").transform.position.y > 3f);
@@ -169,7 +167,7 @@ namespace WitchThief.Tests
 
                 WalkTo(13f);
                 Assert.False(Lit(delay, "LampDelayed"));
-                Run("seconds 1");
+                Type("seconds 1");
                 Assert.True(Lit(delay, "LampDelayed"));
                 Assert.True(Lit(delay, "TrapDelayerUnfilled/LampChild"));
 
@@ -184,14 +182,14 @@ namespace WitchThief.Tests
                 WalkTo(28f);
                 Assert.Equal(1, multi.currentState);
                 WalkTo(32f);
-                Run("seconds 1");
+                Type("seconds 1");
                 Assert.Equal(2, multi.currentState);
                 Assert.True(Part(keys, "KeyDoor").transform.position.y > 1f);
 
                 WalkTo(40f);
-                Run("seconds 10.5");
+                Type("seconds 10.5");
                 WalkTo(44.5f);
-                Run("seconds 5");
+                Type("seconds 5");
 
                 WalkTo(48f);
                 Assert.True(Lit(ray, "LampHit"));
@@ -267,21 +265,21 @@ namespace WitchThief.Tests
             {
                 GameObject p = Spawn(piece.name, 0f, 6f);
                 WalkTo(6f);
-                Run(FormattableString.Invariant($"seconds {piece.inside}"));
+                Type(FormattableString.Invariant($"seconds {piece.inside}"));
                 piece.there(p);
                 WalkTo(0f);
-                Run(FormattableString.Invariant($"seconds {piece.after}"));
+                Type(FormattableString.Invariant($"seconds {piece.after}"));
                 piece.back(p);
                 UnityEngine.Object.Destroy(p);
             }
 
             GameObject summon = Spawn("SummonObjectTrap", 0f, 6f);
             WalkTo(6f);
-            Run("seconds 3");
+            Type("seconds 3");
             Assert.NotNull(summon.GetComponentInChildren<Enemy>());
-            Run("hold Shoot");
-            Run("seconds 2");
-            Run("release Shoot");
+            Type("hold Shoot");
+            Type("seconds 2");
+            Type("release Shoot");
             Assert.True(Lit(summon, "LampSummonKilled"));
             WalkTo(0f);
             GameObject grounded = Spawn("SummonObjectTrap", 0f, 6f, -1.5f);
@@ -312,37 +310,37 @@ namespace WitchThief.Tests
             Assert.True(WitchThiefBehaviour.playerEngaged);
             WalkTo(14f);
             Assert.False(WitchThiefBehaviour.playerEngaged);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal("The Old Forest", hud.titleMain.text);
             Assert.Equal("Where the trees remember", hud.titleSub.text);
             Assert.Equal("Stage 1", hud.titleOver.text);
             Assert.True(hud.titlePanel.alpha > 0.3f);
-            Run("seconds 6");
+            Type("seconds 6");
             Assert.Equal(0f, hud.titlePanel.alpha);
             WalkTo(10.5f);
             WalkTo(14f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal(0f, hud.titlePanel.alpha);
 
             WalkTo(22f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal("Hold Focus to slip through bullets", hud.infoPrimary.text);
             Assert.Equal("Tip", hud.infoSecondary.text);
             Assert.True(hud.InfoPanel.alpha > 0.5f);
-            Run("seconds 4");
+            Type("seconds 4");
             Assert.Equal(0f, hud.InfoPanel.alpha);
 
             WalkTo(30f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal("BossTheme", audio.bossMusic.clip.name);
             WalkTo(34.5f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal("StageTheme", audio.stageMusic.clip.name);
 
             GameObject fight = Spawn("StartBossFightTrap", 0f, 44f);
             Assert.Null(WitchThiefBehaviour.currentBoss);
             WalkTo(37f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Same(fight.GetComponentInChildren<Boss>(), WitchThiefBehaviour.currentBoss);
             Assert.Equal("Forest Wolf", hud.bossNameText.text);
             Assert.Equal("Forest Wolf", hud.titleMain.text);
@@ -361,7 +359,7 @@ namespace WitchThief.Tests
             GameObject scene = Spawn("StartCutsceneTrap", 0f, 16f);
 
             WalkTo(6f);
-            Run("frames 3");
+            Type("frames 3");
             Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
             Assert.Equal("Witch", hud.leftTitle.text);
             Assert.Equal("Forest Wolf", hud.rightTitle.text);
@@ -372,25 +370,25 @@ namespace WitchThief.Tests
             {
                 Assert.NotEqual(lines[i], hud.dialogueText.text);
                 Assert.StartsWith(hud.dialogueText.text, lines[i]);
-                Run("press " + buttons[2 * i]);
-                Run("frames 2");
+                Type("press " + buttons[2 * i]);
+                Type("frames 2");
                 Assert.Equal(lines[i], hud.dialogueText.text);
                 Assert.False(Lit(talk, "LampTalked"));
-                Run("press " + buttons[2 * i + 1]);
-                Run("frames 2");
+                Type("press " + buttons[2 * i + 1]);
+                Type("frames 2");
             }
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
             Assert.True(Lit(talk, "LampTalked"));
 
             WalkTo(16f);
-            Run("seconds 1");
+            Type("seconds 1");
             Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
             Assert.Equal(0f, WitchThiefBehaviour.gameTimeScalar);
             Assert.Equal("The Witch", hud.leftTitle.text);
             foreach (string button in new[] { "Bomb", "Bomb", "Shoot", "Shoot", "Dodge", "Dodge" })
             {
-                Run("press " + button);
-                Run("seconds 1"); // a line being typed stops at the next letter, up to a second after a stop
+                Type("press " + button);
+                Type("seconds 1"); // a line being typed stops at the next letter, up to a second after a stop
             }
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
             Assert.Equal(1f, WitchThiefBehaviour.gameTimeScalar);
@@ -422,58 +420,58 @@ namespace WitchThief.Tests
             Spawn("CamShakeZone", 0f, 8f);
             Spawn("CamHeightZone", 0f, 20f);
             GameObject hut = Spawn("DisableZones", 0f, 32f);
-            Run("seconds 1.5");
+            Type("seconds 1.5");
             Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.ShadowsOnly, Part(tree, "DisableMeshIfClipping/Trunk").GetComponent<MeshRenderer>().shadowCastingMode);
             Assert.False(Part(tree, "DisableMeshIfClipping/Leaves").GetComponent<MeshRenderer>().enabled);
 
-            Run("axis LookHorizontal 1");
-            Run("seconds 1");
-            Run("axis LookHorizontal 0");
+            Type("axis LookHorizontal 1");
+            Type("seconds 1");
+            Type("axis LookHorizontal 0");
             Assert.InRange(rig.transform.eulerAngles.y, 1f, 90f);
-            Run("axis LookHorizontal -1");
-            Run("seconds 1");
-            Run("axis LookHorizontal 0");
+            Type("axis LookHorizontal -1");
+            Type("seconds 1");
+            Type("axis LookHorizontal 0");
             Assert.InRange(Mathf.DeltaAngle(0f, rig.transform.eulerAngles.y), -1f, 1f);
-            Run("axis ZoomCamera 1");
-            Run("seconds 1");
+            Type("axis ZoomCamera 1");
+            Type("seconds 1");
             Assert.Equal(rig.groundOffsetMin, rig.groundOffsetTarget);
             Assert.True(rig.groundOffset < 1f);
-            Run("axis ZoomCamera -1");
-            Run("seconds 2");
-            Run("axis ZoomCamera 0");
+            Type("axis ZoomCamera -1");
+            Type("seconds 2");
+            Type("axis ZoomCamera 0");
             Assert.Equal(rig.groundOffsetMax, rig.groundOffsetTarget);
             Assert.True(rig.groundOffset > 9f);
 
             WalkTo(4f);
-            Run("seconds 1.5");
+            Type("seconds 1.5");
             Assert.True(Part(tree, "DisableMeshIfClipping/Leaves").GetComponent<MeshRenderer>().enabled);
             Assert.InRange(rig.transform.position.z, 2.5f, 4f);
             WalkTo(8f);
             // The shake turns towards random points (passing near the rest now and then) and ends anywhere; then the camera
             // eases back to rest.
             float shaken = 0f;
-            for (int i = 0; i < 30; i++, shaken = Mathf.Max(shaken, Turned())) Run("frames 1");
+            for (int i = 0; i < 30; i++, shaken = Mathf.Max(shaken, Turned())) Type("frames 1");
             Assert.True(shaken > 0.5f);
-            for (int i = 0; i < 60 && Turned() >= 0.1f; i++) Run("frames 10");
+            for (int i = 0; i < 60 && Turned() >= 0.1f; i++) Type("frames 10");
             Assert.True(Turned() < 0.1f);
 
-            Run("press Menu");
-            Run("frames 30");
-            Run("click optionsButton");
-            Run("frames 30");
-            Run("set toggleCamShake 0");
-            Run("press Menu");
-            Run("frames 30");
+            Type("press Menu");
+            Type("frames 30");
+            Type("click optionsButton");
+            Type("frames 30");
+            Type("set toggleCamShake 0");
+            Type("press Menu");
+            Type("frames 30");
             WalkTo(12.5f);
             WalkTo(8f);
-            Run("seconds 0.5");
+            Type("seconds 0.5");
             Assert.True(Turned() < 0.1f);
 
             WalkTo(20f);
-            Run("seconds 3");
+            Type("seconds 3");
             Assert.True(rig.groundOffset > 12f);
             WalkTo(25f);
-            Run("seconds 3");
+            Type("seconds 3");
             Assert.Equal(5f, rig.groundOffset, 0);
 
             WalkTo(32f);
@@ -484,7 +482,7 @@ namespace WitchThief.Tests
 
         static void Keys(string key, int frames)
         {
-            for (int i = 0; i < frames; i++) Run("key " + key);
+            for (int i = 0; i < frames; i++) Type("key " + key);
         }
 
         // J34: L enters screenshot mode (the game almost stops, the player camera gives way to a free one); its axes move and
@@ -498,8 +496,8 @@ namespace WitchThief.Tests
             GUI_ScreenshotUI ui = WitchThiefBehaviour.guiManager.screenshotUI;
             CameraCatchesUp();
             GameObject hut = Spawn("DisableZones", 0f, -8f);
-            Run("key L");
-            Run("frames 2");
+            Type("key L");
+            Type("frames 2");
             ScreenShotCameraControl free = WitchThiefBehaviour.screenshotCamera;
             Assert.Equal(WitchThiefBehaviour.gameState.Screenshot, WitchThiefBehaviour.currentState);
             Assert.True(free.gameObject.activeSelf);
@@ -509,11 +507,11 @@ namespace WitchThief.Tests
             Assert.False(Part(hut, "DisableZones/Roof").activeSelf);
 
             Vector3 start = free.transform.position;
-            Run("axis MoveVertical 1");
-            Run("axis LookHorizontal 1");
-            Run("seconds 1");
-            Run("axis MoveVertical 0");
-            Run("axis LookHorizontal 0");
+            Type("axis MoveVertical 1");
+            Type("axis LookHorizontal 1");
+            Type("seconds 1");
+            Type("axis MoveVertical 0");
+            Type("axis LookHorizontal 0");
             Assert.True(free.transform.position.z > start.z + 0.5f);
             Assert.InRange(free.transform.eulerAngles.y, 0.5f, 5f);
             Keys("R", 60);
@@ -531,20 +529,20 @@ namespace WitchThief.Tests
             Assert.Equal(59f, free.GetComponent<Camera>().fieldOfView, 1);
             Assert.True(Part(hut, "DisableZones/Roof").activeSelf);
 
-            Run("key C");
-            Run("frames 2");
+            Type("key C");
+            Type("frames 2");
             Assert.False(ui.gameObject.activeSelf);
-            Run("key C");
-            Run("frames 2");
+            Type("key C");
+            Type("frames 2");
             Assert.True(ui.gameObject.activeSelf);
 
-            Run("key Return");
-            Run("frames 5");
+            Type("key Return");
+            Type("frames 5");
             string capture = Assert.Single(Directory.GetFiles(Path.Combine(dataPath, "Screenshots"), "WTScreen-*.png"));
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(capture).Take(4).ToArray());
 
-            Run("key L");
-            Run("frames 2");
+            Type("key L");
+            Type("frames 2");
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
             Assert.False(free.gameObject.activeSelf);
             Assert.True(WitchThiefBehaviour.camRig.theCamera.activeSelf);
@@ -580,7 +578,7 @@ namespace WitchThief.Tests
                 GameObject rays = Spawn("DrawRayAtEveryTransform", -10f, 32f);
                 GameObject targets = Spawn("TargetableObjectListTest", -10f, 36f);
                 GameObject session = Spawn("SessionDebugInfo", -10f, 40f);
-                Run("frames 2");
+                Type("frames 2");
                 Assert.True(wall.GetComponentsInChildren<MeshRenderer>().All(r => !r.enabled));
                 Assert.Equal(0f, drop.transform.position.y, 1);
                 Assert.All(uv.GetComponentsInChildren<Renderer>(), r => Assert.True(UnityEngine.Host.MaterialValues(r).ContainsKey("_MainTex offset")));
@@ -590,42 +588,42 @@ namespace WitchThief.Tests
                 Assert.Equal(2, targets.GetComponent<TargetableObjectListTest>().targets.Length);
 
                 WalkTo(6f);
-                Run("seconds 1");
+                Type("seconds 1");
                 Assert.Equal("Hold the key shown to see the controls", hud.tutText.text);
                 Assert.Equal("TutorialPC", hud.tutImage.sprite.name);
                 Assert.Equal(1f, hud.tutPanel.alpha);
                 WalkTo(10.5f);
-                Run("seconds 1");
+                Type("seconds 1");
                 Assert.Equal(0f, hud.tutPanel.alpha);
-                Run("axis MoveVertical -1");
-                Run("key JoystickButton0");
-                Run("seconds 0.25");
-                Run("axis MoveVertical 0");
-                Run("seconds 1");
+                Type("axis MoveVertical -1");
+                Type("key JoystickButton0");
+                Type("seconds 0.25");
+                Type("axis MoveVertical 0");
+                Type("seconds 1");
                 Assert.Equal("Hold the button shown to see the controls", hud.tutText.text);
                 Assert.Equal("TutorialXbox", hud.tutImage.sprite.name);
                 WalkTo(22f);
-                Run("seconds 1");
+                Type("seconds 1");
                 Assert.Equal(1f, hud.tutPanel.alpha);
                 WalkTo(14f);
                 Assert.Equal(0f, hud.tutPanel.alpha);
 
                 WalkTo(30f);
-                Run("seconds 2");
+                Type("seconds 2");
                 Assert.Null(speck.transform.Find("Speck"));
                 Assert.False(Part(speck, "Collector").activeSelf);
                 Assert.True(effect == null);
 
-                Run("key Mouse0");
-                Run("frames 2");
+                Type("key Mouse0");
+                Type("frames 2");
                 Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "FX_Spark(Clone)");
 
                 GUI_GameDebugPanel panel = session.GetComponentInChildren<GUI_GameDebugPanel>();
                 Assert.False(panel.debugInfoPanel.activeSelf);
-                Run("key O");
-                Run("hold Shoot");
-                Run("frames 20");
-                Run("release Shoot");
+                Type("key O");
+                Type("hold Shoot");
+                Type("frames 20");
+                Type("release Shoot");
                 Assert.True(panel.debugInfoPanel.activeSelf);
                 Assert.Equal("Stage01-Forest", panel.gameStageValue.text);
                 Assert.Equal("Playing", panel.gameStateValue.text);
@@ -633,28 +631,28 @@ namespace WitchThief.Tests
                 Assert.True(int.Parse(panel.currentBullets.text) > 0);
 
                 Spawn("ConquestTrigger", 0f, 30f);
-                Run("key U");
-                Run("key I");
+                Type("key U");
+                Type("key I");
                 Assert.Equal(1, WitchThiefBehaviour.thePlayer.weaponCurrentGrade);
                 Assert.Equal(4, WitchThiefBehaviour.currentLives);
-                Run("key Backslash");
-                Run("key U");
-                Run("frames 1");
-                Run("key U");
-                Run("key I");
-                Run("key T");
-                Run("key P");
-                Run("key Y");
-                Run("frames 60");
+                Type("key Backslash");
+                Type("key U");
+                Type("frames 1");
+                Type("key U");
+                Type("key I");
+                Type("key T");
+                Type("key P");
+                Type("key Y");
+                Type("frames 60");
                 Assert.Equal(3, WitchThiefBehaviour.thePlayer.weaponCurrentGrade);
                 Assert.Equal(5, WitchThiefBehaviour.currentLives);
                 Assert.Equal(99999, WitchThiefBehaviour.thePlayer.HP);
                 Assert.Equal(1, SaveSystem.saveFile.StageLock_05);
                 Assert.Empty(Enemy.allEnemies);
-                Run("key Alpha8");
+                Type("key Alpha8");
                 Assert.True(WitchThiefBehaviour.guiManager.hideUI);
-                Run("key K");
-                Run("frames 30");
+                Type("key K");
+                Type("frames 30");
             });
             Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("Error: There are multiple Sparkler agents called")));
             Assert.Equal(4 + 2, log.Split('\n').Count(l => l.StartsWith("Sparkler Agent DustPuff emitting at pos"))); // the plate, the arena gate
