@@ -291,24 +291,13 @@ namespace UnityEngine
 
         static void CallAll(string method)
         {
-            if (executionOrder.Count > 0)
-            {
-                List<MonoBehaviour> due = new List<MonoBehaviour>();
-                foreach (GameObject g in gameObjects.ToArray())
-                    if (!g.destroyed && g.activeInHierarchy && !g.isAsset)
-                        foreach (Component c in g.components) if (c is MonoBehaviour b) due.Add(b);
-                foreach (MonoBehaviour b in due.OrderBy(b => executionOrder.TryGetValue(b.GetType(), out int order) ? order : 0).ToArray())
-                    if (b.started && b.enabled && !b.destroyed && b.gameObject != null && b.gameObject.activeInHierarchy)
-                        Messages.Call(b, method);
-                return;
-            }
+            List<MonoBehaviour> due = new List<MonoBehaviour>();
             foreach (GameObject g in gameObjects.ToArray())
-            {
-                if (g.destroyed || !g.activeInHierarchy || g.isAsset) continue;
-                foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour b && b.started && b.enabled && !b.destroyed && g.activeInHierarchy)
-                        Messages.Call(b, method);
-            }
+                if (!g.destroyed && g.activeInHierarchy && !g.isAsset)
+                    foreach (Component c in g.components) if (c is MonoBehaviour b) due.Add(b);
+            foreach (MonoBehaviour b in due.OrderBy(b => executionOrder.TryGetValue(b.GetType(), out int order) ? order : 0))
+                if (b.started && b.enabled && !b.destroyed && b.gameObject != null && b.gameObject.activeInHierarchy)
+                    Messages.Call(b, method);
         }
 
         static void ResumeCoroutines(Func<Coroutine, bool> which)
