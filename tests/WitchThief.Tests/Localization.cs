@@ -13,8 +13,8 @@ namespace WitchThief.Tests
             return Game.Show();
         }
 
-        // J12: character select shows the shipped English for its terms; the LangaugeSetter switches the language,
-        // and Irish, which has no texts yet, shows the terms themselves.
+        // J12: character select shows the English for its terms (placeholder text written for this build in
+        // src/Localization.tsv); the LangaugeSetter switches the language, and Irish, which has no texts yet, shows the terms themselves.
         [Fact]
         public void TermsShowInEnglishAndTheLanguageSetterSwitches()
         {

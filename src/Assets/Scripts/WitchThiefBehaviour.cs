@@ -232,7 +232,7 @@ namespace WitchThief
         /// GameMechanics
         /// </summary>
         #region GAMEPLAY MECHANICS
-        public void SpawnPlayer()
+        void SpawnPlayer()
 		{
 			//If there is already a player, we don't want to create another one
 			if (_thePlayer != null)
