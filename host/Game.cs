@@ -114,6 +114,17 @@ namespace GameHost
             if (boss != null) sb.AppendLine("boss: " + boss.entityName + "  HP " + boss.HP + "  stage " + boss.currentBossStage);
             foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (t.enabled && !string.IsNullOrEmpty(t.text) && Visible(t.transform)) sb.AppendLine("  [" + t.name + "] " + t.text);
+            foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider>())
+                if (Visible(s.transform)) sb.AppendLine("  [" + s.name + "] " + s.value.ToString("0.00", CultureInfo.InvariantCulture));
+            foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>())
+                if (i.enabled && i.sprite != null && i.color.a > 0f && Visible(i.transform)) sb.AppendLine("  [" + i.name + "] " + i.sprite.name);
+            sb.Append("steam: achievements"); // the Steam stand-in's unlocked achievements and the stats that were set
+            foreach (steamAchievements a in Enum.GetValues<steamAchievements>())
+                if (Steamworks.SteamUserStats.GetAchievement(a.ToString(), out bool got) && got) sb.Append(" " + a);
+            sb.Append("  stats");
+            foreach (steamStats stat in Enum.GetValues<steamStats>())
+                if (Steamworks.SteamUserStats.GetStat(stat.ToString(), out int v) && v != 0) sb.Append(" " + stat + "=" + v);
+            sb.AppendLine();
             sb.Append(Inspector.Show());
             return sb.ToString();
         }

@@ -338,10 +338,11 @@ namespace GameHost
             return stat;
         }
 
-        // A spawn line from its start to its end; enemies spawned on it face the arena's centre, as its start does.
+        // A spawn line from its start to its end, a unit above the floor where the shots fly; enemies spawned on it face the
+        // arena's centre, as its start does.
         static ArenaSpawnLine Line(Transform arena, string name, Vector3 start, Vector3 end, ArenaSpawnLine.LineTier tier, int maxSpawns)
         {
-            ArenaSpawnLine line = Child(name, arena, Vector3.zero).AddComponent<ArenaSpawnLine>();
+            ArenaSpawnLine line = Child(name, arena, Vector3.up).AddComponent<ArenaSpawnLine>();
             line.lineTier = tier;
             line.maxSpawns = maxSpawns;
             line.lineStart = Child("LineStart", line.transform, start).transform;

@@ -84,6 +84,11 @@ namespace GameHost
             Under(hud.tutPanel, hud.tutImage, hud.tutText);
             Under(hud.CenterPanel, hud.hitMarker);
             Placeholders.Add<Text>("spellOutcomeText", hud.spellOutcomePanel.transform); // the spell card outcome's words
+            hud.bossHPSliderCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)); // the bar follows the HP left
+            hud.bossHPSliderFlashCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f)); // a hit's flash fades back
+            foreach (GameObject life in new[] { hud.lifeSym01, hud.lifeSym02, hud.lifeSym03, hud.lifeSym04, hud.lifeSym05, hud.lifeSym06 })
+                life.AddComponent<Image>().sprite = new Sprite { name = life.name }; // a life symbol is a picture
+            hud.colAPlus = hud.colA = hud.colB = hud.colC = hud.colD = hud.colE = hud.colF = hud.colP = Color.white; // the ranks' tints
             hud.bombActiveCol = Color.white;
             hud.bombDeactiveCol = Color.clear;
             GUI_DiedUI died = gui.diedUI;
@@ -93,6 +98,7 @@ namespace GameHost
             GUI_StageCompleteV2 complete = gui.stageCompleteUI;
             Under(complete.stageNameCanvas, complete.stageNameText);
             Under(complete.stageCompleteCanvas, complete.stageCompletedText);
+            complete.colAPlus = complete.colA = complete.colB = complete.colC = complete.colD = complete.colE = complete.colF = complete.colP = Color.white;
         }
 
         // What the options page was given in the editor: the sliders' ranges and the dropdowns' choices, one for each value the

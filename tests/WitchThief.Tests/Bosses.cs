@@ -35,6 +35,24 @@ namespace WitchThief.Tests
 
         static float Flat(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
 
+        // Shoots the enemies down one by one, turning the camera (and with it the player's aim) to each, until none is left.
+        static void ShootDown()
+        {
+            Game.Execute("hold Shoot");
+            for (int i = 0; i < 30 && Enemy.allEnemies.Count > 0; i++)
+            {
+                Vector3 to = Enemy.allEnemies[0].transform.position - WitchThiefBehaviour.thePlayer.transform.position;
+                for (int f = 0; f < 120 && Mathf.Abs(Mathf.DeltaAngle(WitchThiefBehaviour.camRig.transform.eulerAngles.y, Flat(to))) > 3f; f++)
+                {
+                    Game.Execute("axis LookHorizontal " + Mathf.Sign(Mathf.DeltaAngle(WitchThiefBehaviour.camRig.transform.eulerAngles.y, Flat(to))));
+                    Game.Execute("frames 1");
+                }
+                Game.Execute("axis LookHorizontal 0");
+                Game.Execute("seconds 1");
+            }
+            Game.Execute("release Shoot");
+        }
+
         // J24 on Easy and on Insane, each emitter off to the side: the rotating one turns out a bullet every few degrees, more
         // of them the higher the difficulty's emit scale; the circle rings five bullets flying outwards; direct fires a stream
         // ahead at the enemy bullet's speed times the difficulty's; the burst pauses between bursts; the trail drops more
@@ -138,8 +156,8 @@ namespace WitchThief.Tests
         }
 
         // J26: the player walks into the arena shooting, so shots cross its entrance first; the player's entering starts it:
-        // the entrance door closes and a wave stands on the spawn lines facing in; each wave cleared (the game's cheat Y)
-        // brings the next after a moment, three in all, and then the exit door opens.
+        // the entrance door closes and a wave stands on the spawn lines facing in; each wave shot down brings the next after a
+        // moment, three in all, and then the exit door opens.
         [Fact]
         public void ArenaWavesComeOneAfterAnotherAndTheExitOpens()
         {
@@ -165,8 +183,7 @@ namespace WitchThief.Tests
                     Vector3.Distance(line.lineStart.position, e.transform.position) + Vector3.Distance(e.transform.position, line.lineEnd.position)
                     - Vector3.Distance(line.lineStart.position, line.lineEnd.position) < 0.01f && e.transform.rotation == line.lineStart.rotation));
                 Assert.DoesNotContain(arena.doorExit.parameters, p => p.name == "Open");
-                Game.Execute("key Y");
-                Game.Execute("seconds 1");
+                ShootDown();
                 Assert.Empty(Enemy.allEnemies);
             }
             Game.Execute("seconds 1");
@@ -175,7 +192,7 @@ namespace WitchThief.Tests
 
         // J27: the dungeon chains roomCount (4 to 6) rooms and one more from the spawn room at the origin to an end room, each
         // starting where the last one ends: battle rooms on odd numbers, their arenas harder by the room's number, corridors
-        // between. Walking into the first battle room runs its arena's waves (cleared by the game's cheat Y) to its open exit.
+        // between. Walking into the first battle room runs its arena's waves (shot down) to its open exit.
         [Fact]
         public void TheDungeonChainsItsRoomsAndTheirArenasRun()
         {
@@ -208,8 +225,7 @@ namespace WitchThief.Tests
             {
                 Until(() => arena.waveEntities.Count > 0 && Enemy.allEnemies.Count > 0, 3f);
                 Assert.All(arena.waveEntities, e => Assert.InRange(e.transform.position.z, 20f, 50f));
-                Game.Execute("key Y");
-                Game.Execute("seconds 1");
+                ShootDown();
             }
             Game.Execute("seconds 1");
             Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
@@ -218,11 +234,12 @@ namespace WitchThief.Tests
         // J23 in a stage as played: the wolf waits on the way and shots do nothing before its fight; the trigger zone begins
         // the fight once, also when walked into again; shots then hurt it; its first spell card runs out (lost), the next is
         // broken in time (bonus); at its last phase it dies with a sweep of the field, its score and crystal drops; the
-        // angel's death then ends the stage.
+        // angel's death then ends the stage. The HUD's boss bar follows the boss's hit points. On Insane the tally's rank is A+,
+        // and the stage just completed is the one aced.
         [Fact]
         public void TheStageBossesFightFromTheirTriggersToTheStageEnd()
         {
-            Play();
+            Play(difficulty: "buttonInsane");
             Game.Execute("key Backslash");
             Game.Execute("key T");
             Boss wolf = Find<Boss_Stage1MidBoss>(), angel = Find<Boss_Stage1EndBoss>();
@@ -238,6 +255,7 @@ namespace WitchThief.Tests
             Assert.Same(wolf, WitchThiefBehaviour.currentBoss);
             Assert.Equal(1, WitchThiefBehaviour.spellCardTotal);
             Assert.InRange(wolf.HP, 1, Prefabs.PhaseHP - 1);
+            Assert.InRange(WitchThiefBehaviour.guiManager.gameUI.bossHPSlider.value - (float)wolf.HP / wolf.maxHP, -0.05f, 0.2f);
 
             Game.Execute("release Shoot");
             Game.Execute("seconds 28");
@@ -269,6 +287,10 @@ namespace WitchThief.Tests
             }
             Game.Execute("seconds 7");
             Assert.Equal(WitchThiefBehaviour.gameState.StageComplete, WitchThiefBehaviour.currentState);
+            Game.Execute("seconds 25");
+            Assert.Equal("rankAPlus", WitchThiefBehaviour.guiManager.stageCompleteUI.scoreRankImage.sprite.name);
+            Steamworks.SteamUserStats.GetAchievement("a_ForestAced", out bool aced);
+            Assert.True(aced);
         }
 
         // J23 for every boss class, on Easy (half the bullets): each one's fight begins as its trigger zone takes the player

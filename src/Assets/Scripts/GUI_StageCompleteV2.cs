@@ -473,23 +473,23 @@ namespace WitchThief
                 scoreRankImage.color = colAPlus;
                 if (SteamManager.Initialized)
                 {
-                    if (WitchThiefBehaviour.currentStageLoadName == "Stage01-Forest")
+                    if (SceneManager.GetActiveScene().name == "Stage01-Forest")
                     {
                         AchievementManager.UnlockAchievement(steamAchievements.a_ForestAced);
                     }
-                    else if (WitchThiefBehaviour.currentStageLoadName == "Stage02-CastleGrounds")
+                    else if (SceneManager.GetActiveScene().name == "Stage02-CastleGrounds")
                     {
                         AchievementManager.UnlockAchievement(steamAchievements.a_CastleAced);
                     }
-                    else if (WitchThiefBehaviour.currentStageLoadName == "Stage03-Cathedral")
+                    else if (SceneManager.GetActiveScene().name == "Stage03-Cathedral")
                     {
                         AchievementManager.UnlockAchievement(steamAchievements.a_CathAced);
                     }
-                    else if (WitchThiefBehaviour.currentStageLoadName == "Stage04-Library")
+                    else if (SceneManager.GetActiveScene().name == "Stage04-Library")
                     {
                         AchievementManager.UnlockAchievement(steamAchievements.a_LibraryAced);
                     }
-                    else if (WitchThiefBehaviour.currentStageLoadName == "Stage05-ThroneRoom")
+                    else if (SceneManager.GetActiveScene().name == "Stage05-ThroneRoom")
                     {
                         AchievementManager.UnlockAchievement(steamAchievements.a_ThroneAced);
                     }
