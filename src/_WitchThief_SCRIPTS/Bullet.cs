@@ -38,6 +38,14 @@ public class Bullet : WitchThiefBehaviour {
 
 	private void Awake () {
 		allBullets.Add(this);
+		SessionDebugInfo.bulletsSpawnedTotal++;
+		SaveFile save = SaveSystem.saveFile;
+		save.stat_BulletsFiredTotal++;
+		if(selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps) save.stat_BulletsFiredEnemy++;
+		else save.stat_BulletsFiredPlayer++;
+		// The gallery's announcements, shown by the main menu.
+		if(save.stat_BulletsFiredTotal == 10000) save.Ann_TenThousandBullets = 1;
+		if(save.stat_BulletsFiredTotal == 100000) save.Ann_HundredThousandBullets = 1;
 	}
 
 	private void OnDestroy () {

@@ -180,6 +180,7 @@ namespace WitchThief.Tests
         {
             UnlockAll();
             SaveSystem.saveFile.DollMakerUnlocked = 0;
+            SaveSystem.saveFile.stat_BulletsFiredTotal = 9999;
             Play(stage: "buttonStage04");
             Shoot(1.2f);
             WalkToTheEnd();
@@ -188,8 +189,12 @@ namespace WitchThief.Tests
             Assert.Equal(1, SaveSystem.saveFile.StageLock_05);
             Run("seconds 1");
             Assert.True(Showing("[textEvent] Cleared the Library"));
-            Run("press UISubmit", "seconds 2", "press UISubmit", "seconds 1");
+            Run("press UISubmit", "seconds 2", "press UISubmit", "seconds 2");
+            Assert.True(Showing("[textTitle] 10,000 Bullets!"));
+            Run("press UISubmit", "seconds 1");
             Assert.Equal("", Click("stats"));
+            Assert.True(Showing("[tv_BulletsFiredTotal] 10000"));
+            Assert.True(Showing("[tv_BulletsFiredEnemy] 1"));
             Assert.True(Showing("[tv_LibraryLevelStarted] 1"));
             Assert.True(Showing("[tv_LibraryLevelCompleted] 1"));
             Assert.True(Showing("[tv_BulletsGrazedTotal] 1"));

@@ -551,7 +551,7 @@ namespace WitchThief.Tests
 
         // J35: a tutorial zone shows its prompt for the controller used last and hides it on leaving; a ForceOff zone puts it
         // out at once. The effects and utilities do their work (a second sparkler manager is refused agent by agent); the
-        // debug panel shows the session; the cheat keys work only after Backslash.
+        // debug panel shows the session (the bullets fired and enemies felled); the cheat keys work only after Backslash.
         [Fact]
         public void J35_TutorialZonesUtilitiesDebugPanelAndCheats()
         {
@@ -620,6 +620,7 @@ namespace WitchThief.Tests
 
                 GUI_GameDebugPanel panel = session.GetComponentInChildren<GUI_GameDebugPanel>();
                 Assert.False(panel.debugInfoPanel.activeSelf);
+                Spawn("SummonedEnemy", 0f, 34f, 1f);
                 Type("key O");
                 Type("hold Shoot");
                 Type("frames 20");
@@ -629,6 +630,9 @@ namespace WitchThief.Tests
                 Assert.Equal("Playing", panel.gameStateValue.text);
                 Assert.Equal("No Boss", panel.bossName.text);
                 Assert.True(int.Parse(panel.currentBullets.text) > 0);
+                Type("seconds 1");
+                Assert.Equal("1", panel.enemiesSlain.text);
+                Assert.NotEqual("0", panel.totalBullets.text);
 
                 Spawn("ConquestTrigger", 0f, 30f);
                 Type("key U");

@@ -40,6 +40,14 @@ namespace WitchThief
             allEnemies.Remove(this);
         }
 
+        //Counted when its death is over and it leaves its drops.
+        protected override void SpawnObjects()
+        {
+            SessionDebugInfo.enemiesSlainTotal++;
+            SaveSystem.saveFile.stat_DeathsEnemiesTotal++;
+            base.SpawnObjects();
+        }
+
         /// <summary>
         /// Dies at once, used when touching the player.
         /// </summary>
