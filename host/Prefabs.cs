@@ -50,10 +50,21 @@ namespace GameHost
                 .Add("LookVertical", KeyCode.UpArrow).Add("LookVertical", KeyCode.DownArrow, Pole.Negative)
                 .Add("ZoomCamera", KeyCode.PageUp).Add("ZoomCamera", KeyCode.PageDown, Pole.Negative)
                 .Add("Shoot", KeyCode.J).Add("Focus", KeyCode.LeftShift).Add("Dodge", KeyCode.Space)
-                .Add("Bomb", KeyCode.K).Add("Spell", KeyCode.K).Add("Menu", KeyCode.Escape).Add("Tutorial", KeyCode.Tab)
+                .Add("Bomb", KeyCode.X).Add("Spell", KeyCode.X).Add("Menu", KeyCode.Escape).Add("Tutorial", KeyCode.Tab)
                 .Add("UISubmit", KeyCode.Return).Add("UICancel", KeyCode.Backspace)
                 .Add("UITabLeft", KeyCode.Q).Add("UITabRight", KeyCode.E)
                 .Add("UIHorizontal", KeyCode.RightArrow).Add("UIHorizontal", KeyCode.LeftArrow, Pole.Negative);
+        }
+
+        // The gamepad (XInput) bindings that it holds as its defaults, on Unity's joystick buttons: 0 A, 1 B, 2 X, 3 Y,
+        // 4 Left Shoulder, 5 Right Shoulder, 6 Back, 7 Start (8 and 9, the stick buttons, are free).
+        public static ControllerMap DefaultJoystickMap()
+        {
+            return new ControllerMap("Default", "Default")
+                .Add("Shoot", KeyCode.JoystickButton5).Add("Focus", KeyCode.JoystickButton4).Add("Dodge", KeyCode.JoystickButton2)
+                .Add("Bomb", KeyCode.JoystickButton3).Add("Spell", KeyCode.JoystickButton3).Add("Menu", KeyCode.JoystickButton7)
+                .Add("Tutorial", KeyCode.JoystickButton6).Add("UISubmit", KeyCode.JoystickButton0)
+                .Add("UICancel", KeyCode.JoystickButton1).Add("UITabLeft", KeyCode.JoystickButton4).Add("UITabRight", KeyCode.JoystickButton5);
         }
     }
 }

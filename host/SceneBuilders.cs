@@ -47,7 +47,9 @@ namespace GameHost
             meta.characterWizard = Resources.Load<Player>("Characters/Wizard");
             meta.characterSwordMaiden = Resources.Load<Player>("Characters/SwordMaiden");
             meta.characterDollMaker = Resources.Load<Player>("Characters/DollMaker");
-            new GameObject("Rewired Input Manager").AddComponent<InputManager>().defaultKeyboardMaps.Add(Prefabs.DefaultKeyboardMap());
+            InputManager input = new GameObject("Rewired Input Manager").AddComponent<InputManager>();
+            input.defaultKeyboardMaps.Add(Prefabs.DefaultKeyboardMap());
+            input.defaultJoystickMaps.Add(Prefabs.DefaultJoystickMap());
             new GameObject("SteamManager").AddComponent<SteamManager>();
             new GameObject("EventSystem").AddComponent<EventSystem>();
 

@@ -1393,7 +1393,7 @@ namespace WitchThief
         void C_BombClick()
         {
             Debug.Log("Pressed Spell button");
-            OnControllerInputMapClick("Spell", AxisRange.Full);
+            OnControllerInputMapClick("Bomb", AxisRange.Full);
         }
 
         void C_DodgeClick()

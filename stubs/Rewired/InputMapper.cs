@@ -1,4 +1,5 @@
-// Stand-in for Rewired (input): InputMapper, which listens for the next key pressed and binds it to an action in a keyboard map.
+// Stand-in for Rewired (input): InputMapper, which listens for the next key pressed (the next gamepad button for a
+// joystick map) and binds it to an action in that map.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -31,10 +32,11 @@ namespace Rewired
 
         public class InputMappedEventData : EventData { }
 
-        // Keyboard keys only: no mouse or joystick buttons.
+        // Keyboard keys (no mouse buttons) for a keyboard map, Unity's joystick buttons for a joystick map.
         static readonly KeyCode[] keys = ((KeyCode[])Enum.GetValues(typeof(KeyCode)))
             .Where(k => k != KeyCode.None && (k < KeyCode.Mouse0 || k > KeyCode.Mouse2) && (k < KeyCode.JoystickButton0 || k > KeyCode.JoystickButton9))
             .ToArray();
+        static readonly KeyCode[] buttons = ((KeyCode[])Enum.GetValues(typeof(KeyCode))).Where(k => k >= KeyCode.JoystickButton0).ToArray();
 
         public event Action<InputMappedEventData> InputMappedEvent;
 
@@ -68,10 +70,10 @@ namespace Rewired
                 Stop();
                 return;
             }
-            KeyCode key = keys.FirstOrDefault(Input.GetKeyDown);
+            ControllerMap map = context.controllerMap;
+            KeyCode key = (ReInput.player.joystickMaps.Contains(map) ? buttons : keys).FirstOrDefault(Input.GetKeyDown);
             if (key == KeyCode.None) return;
 
-            ControllerMap map = context.controllerMap;
             ActionElementMap target = context.actionElementMapToReplace;
             if (target != null && !map.elementMaps.Contains(target)) target = null;
             ActionElementMap[] conflicts = map.elementMaps.Where(m => m != target && m.keyCode == key).ToArray();

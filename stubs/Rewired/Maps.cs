@@ -1,4 +1,5 @@
-// Stand-in for Rewired (input): actions, controllers and the keyboard maps that bind keys to actions.
+// Stand-in for Rewired (input): actions, controllers and the keyboard and joystick maps that bind keys and gamepad
+// buttons (Unity's joystick buttons) to actions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,7 +107,14 @@ namespace Rewired
         [field: SerializeField] public KeyCode keyCode { get; internal set; }
         [field: SerializeField] public Pole axisContribution { get; internal set; }
 
-        public string elementIdentifierName { get { return keyCode.ToString(); } }
+        // A key by its KeyCode; a gamepad button by its name on the XInput gamepad.
+        static readonly string[] buttonNames =
+            { "A", "B", "X", "Y", "Left Shoulder", "Right Shoulder", "Back", "Start", "Left Stick Button", "Right Stick Button" };
+
+        public string elementIdentifierName
+        {
+            get { return keyCode >= KeyCode.JoystickButton0 ? buttonNames[keyCode - KeyCode.JoystickButton0] : keyCode.ToString(); }
+        }
 
         internal ActionElementMap(int id, int actionId, KeyCode keyCode, Pole axisContribution)
         {

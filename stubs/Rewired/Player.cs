@@ -1,5 +1,5 @@
 // Stand-in for Rewired (input): Player, the one player. Buttons and axes come from the host's actions (ReInput.SetButton/SetAxis)
-// while a keyboard map is enabled and from the keys held in its enabled keyboard maps; Down/Up compare the states sampled at this and the last frame start.
+// while a keyboard map is enabled and from the keys and gamepad buttons held in its enabled keyboard and joystick maps; Down/Up compare the states sampled at this and the last frame start.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -10,6 +10,7 @@ namespace Rewired
     {
         public readonly ControllerHelper controllers;
         internal List<ControllerMap> keyboardMaps = new List<ControllerMap>();
+        internal List<ControllerMap> joystickMaps = new List<ControllerMap>();
         readonly bool[] now = new bool[ReInput.actions.Length];
         readonly bool[] before = new bool[ReInput.actions.Length];
 
@@ -49,9 +50,15 @@ namespace Rewired
 
         IEnumerable<ActionElementMap> HeldElements(int actionId)
         {
-            return keyboardMaps.Where(map => map.enabled)
+            return keyboardMaps.Concat(joystickMaps).Where(map => map.enabled)
                 .SelectMany(map => map.elementMaps)
                 .Where(m => m.actionId == actionId && Input.GetKey(m.keyCode));
+        }
+
+        // A controller type's maps: the keyboard's or the gamepad's.
+        internal List<ControllerMap> Maps(ControllerType controllerType)
+        {
+            return controllerType == ControllerType.Keyboard ? keyboardMaps : controllerType == ControllerType.Joystick ? joystickMaps : null;
         }
 
         // The host plays the keyboard: what it holds counts only while a keyboard map is enabled.
@@ -79,7 +86,8 @@ namespace Rewired
 
             public Controller GetController(ControllerType controllerType, int controllerId)
             {
-                return controllerType == ControllerType.Keyboard && controllerId == 0 ? ReInput.keyboard : null;
+                if (controllerId != 0) return null;
+                return controllerType == ControllerType.Keyboard ? ReInput.keyboard : controllerType == ControllerType.Joystick ? ReInput.gamepad : null;
             }
 
             public sealed class MapHelper
@@ -88,18 +96,20 @@ namespace Rewired
 
                 internal MapHelper(Player player) { this.player = player; }
 
-                public IEnumerable<ControllerMap> GetAllMaps() { return player.keyboardMaps.ToArray(); }
+                public IEnumerable<ControllerMap> GetAllMaps() { return player.keyboardMaps.Concat(player.joystickMaps).ToArray(); }
 
                 public ControllerMap GetMap(ControllerType controllerType, int controllerId, string categoryName, string layoutName)
                 {
-                    if (controllerType != ControllerType.Keyboard || controllerId != 0) return null;
-                    return player.keyboardMaps.FirstOrDefault(m => m.categoryName == categoryName && m.layoutName == layoutName);
+                    List<ControllerMap> maps = controllerId == 0 ? player.Maps(controllerType) : null;
+                    return maps?.FirstOrDefault(m => m.categoryName == categoryName && m.layoutName == layoutName);
                 }
 
                 public void LoadDefaultMaps(ControllerType controllerType)
                 {
                     if (controllerType == ControllerType.Keyboard)
                         player.keyboardMaps = ReInput.defaultKeyboardMaps.Select(m => m.Copy()).ToList();
+                    else if (controllerType == ControllerType.Joystick)
+                        player.joystickMaps = ReInput.defaultJoystickMaps.Select(m => m.Copy()).ToList();
                 }
             }
         }

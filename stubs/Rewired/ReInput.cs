@@ -1,5 +1,5 @@
 // Stand-in for Rewired (input): ReInput, the entry point. It holds the game's actions, the one player, the default keyboard
-// maps taken from the live InputManager, and samples every action once per frame at the frame start. The last active
+// and joystick maps taken from the live InputManager, and samples every action once per frame at the frame start. The last active
 // controller is the one whose input last went down: the keyboard (also the host's actions), the mouse or a gamepad
 // (Unity's joystick buttons).
 using System;
@@ -44,6 +44,7 @@ namespace Rewired
         internal static readonly Dictionary<int, float> hostAxes = new Dictionary<int, float>();
         internal static readonly List<InputMapper> listeningMappers = new List<InputMapper>();
         internal static List<ControllerMap> defaultKeyboardMaps = new List<ControllerMap>();
+        internal static List<ControllerMap> defaultJoystickMaps = new List<ControllerMap>();
         internal static InputManager_Base manager;
 
         public static PlayerHelper players { get; } = new PlayerHelper();
@@ -90,7 +91,9 @@ namespace Rewired
             manager = inputManager;
             lastActive = keyboard;
             defaultKeyboardMaps = inputManager.defaultKeyboardMaps.Where(m => m != null).Select(m => m.Copy()).ToList();
+            defaultJoystickMaps = inputManager.defaultJoystickMaps.Where(m => m != null).Select(m => m.Copy()).ToList();
             player.keyboardMaps = defaultKeyboardMaps.Select(m => m.Copy()).ToList();
+            player.joystickMaps = defaultJoystickMaps.Select(m => m.Copy()).ToList();
             userDataStore.Load();
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Rewired (input): the user data store, keeping the player's keyboard bindings in PlayerPrefs.
+// Stand-in for Rewired (input): the user data store, keeping the player's keyboard and joystick bindings in PlayerPrefs.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -14,27 +14,31 @@ namespace Rewired.Interfaces
 
 namespace Rewired
 {
-    // One PlayerPrefs key for each keyboard map, its bindings as "action:pole:key;..." (by action name).
+    // One PlayerPrefs key for each keyboard and joystick map, its bindings as "action:pole:key;..." (by action name).
     internal class PlayerPrefsUserDataStore : Interfaces.IUserDataStore
     {
-        static string Key(ControllerMap map) { return "Rewired.Keyboard." + map.categoryName + "." + map.layoutName; }
+        static readonly ControllerType[] types = { ControllerType.Keyboard, ControllerType.Joystick };
+
+        static string Key(ControllerType type, ControllerMap map) { return "Rewired." + type + "." + map.categoryName + "." + map.layoutName; }
 
         public void Save()
         {
-            foreach (ControllerMap map in ReInput.player.keyboardMaps)
+            foreach (ControllerType type in types)
+            foreach (ControllerMap map in ReInput.player.Maps(type))
             {
-                PlayerPrefs.SetString(Key(map), string.Join(";", map.elementMaps.Select(m =>
+                PlayerPrefs.SetString(Key(type, map), string.Join(";", map.elementMaps.Select(m =>
                     ReInput.actions[m.actionId].name + ":" + m.axisContribution + ":" + m.keyCode)));
             }
         }
 
         public void Load()
         {
-            foreach (ControllerMap map in ReInput.player.keyboardMaps)
+            foreach (ControllerType type in types)
+            foreach (ControllerMap map in ReInput.player.Maps(type))
             {
-                if (!PlayerPrefs.HasKey(Key(map))) continue;
+                if (!PlayerPrefs.HasKey(Key(type, map))) continue;
                 map.elementMaps.Clear();
-                foreach (string entry in PlayerPrefs.GetString(Key(map)).Split(';'))
+                foreach (string entry in PlayerPrefs.GetString(Key(type, map)).Split(';'))
                 {
                     string[] f = entry.Split(':');
                     if (f.Length != 3) continue;

@@ -176,6 +176,29 @@ namespace WitchThief.Tests
         }
 
         [Fact]
+        public void J5_AReboundGamepadButtonShootsInAStageAfterARestart()
+        {
+            Boot(60);
+            Click("options");
+            Click("controlsTabButton");
+            Click("controlsControllerTabButton");
+            Assert.True(Showing("[Text] Right Shoulder"));
+            Click("c_ShootButton");
+            Run("key JoystickButton9");
+            Click("c_BombButton");
+            Run("key JoystickButton8");
+            Assert.True(Showing("[Text] Right Stick Button"));
+            Assert.True(Showing("[Text] Left Stick Button"));
+
+            SaveSystem.saveFile = null;
+            Play();
+            Run("spawn Enemy 0 1 12", "key JoystickButton5", "seconds 1");
+            Assert.Equal(0, WitchThiefBehaviour.enemyScore);
+            Run("key JoystickButton9", "seconds 1");
+            Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+        }
+
+        [Fact]
         public void J6_TheSaveFileKeepsUnlocksAndStatsAcrossRuns()
         {
             UnlockAll();
