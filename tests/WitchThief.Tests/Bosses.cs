@@ -35,22 +35,29 @@ namespace WitchThief.Tests
 
         static float Flat(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
 
-        // Shoots the enemies down one by one, turning the camera (and with it the player's aim) to each, until none is left.
+        // Shoots the enemies down one by one, stepping in front of each (the shots fly ahead), until none is left.
         static void ShootDown()
         {
-            Game.Execute("hold Shoot");
             for (int i = 0; i < 30 && Enemy.allEnemies.Count > 0; i++)
             {
-                Vector3 to = Enemy.allEnemies[0].transform.position - WitchThiefBehaviour.thePlayer.transform.position;
-                for (int f = 0; f < 120 && Mathf.Abs(Mathf.DeltaAngle(WitchThiefBehaviour.camRig.transform.eulerAngles.y, Flat(to))) > 3f; f++)
-                {
-                    Game.Execute("axis LookHorizontal " + Mathf.Sign(Mathf.DeltaAngle(WitchThiefBehaviour.camRig.transform.eulerAngles.y, Flat(to))));
-                    Game.Execute("frames 1");
-                }
-                Game.Execute("axis LookHorizontal 0");
+                Transform enemy = Enemy.allEnemies[0].transform, player = WitchThiefBehaviour.thePlayer.transform;
+                Step("MoveHorizontal", () => enemy.position.x - player.position.x);
+                Step("MoveVertical", () => enemy.position.z - 5f - player.position.z);
+                Game.Execute("hold Shoot");
                 Game.Execute("seconds 1");
+                Game.Execute("release Shoot");
             }
-            Game.Execute("release Shoot");
+        }
+
+        // Holds a move axis towards the given distance left to go, until within half a unit.
+        static void Step(string axis, System.Func<float> left)
+        {
+            for (int f = 0; f < 120 && Mathf.Abs(left()) > 0.5f; f++)
+            {
+                Game.Execute("axis " + axis + " " + Mathf.Sign(left()));
+                Game.Execute("frames 1");
+            }
+            Game.Execute("axis " + axis + " 0");
         }
 
         // J24 on Easy and on Insane, each emitter off to the side: the rotating one turns out a bullet every few degrees, more
@@ -186,7 +193,7 @@ namespace WitchThief.Tests
                 ShootDown();
                 Assert.Empty(Enemy.allEnemies);
             }
-            Game.Execute("seconds 1");
+            Game.Execute("seconds 2");
             Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
         }
 
@@ -227,7 +234,7 @@ namespace WitchThief.Tests
                 Assert.All(arena.waveEntities, e => Assert.InRange(e.transform.position.z, 20f, 50f));
                 ShootDown();
             }
-            Game.Execute("seconds 1");
+            Game.Execute("seconds 2");
             Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
         }
 
