@@ -1,7 +1,8 @@
 // Placeholder scene content: what the Unity editor's scenes held, made from the components' own public fields.
 // Each empty UI, audio or transform field gets a child object named after the field (UI objects carry a CanvasGroup,
 // as the game's panels do); a field of one of the game's GUI classes gets a child carrying that class, filled the same way;
-// an empty sprite field, and the image of an Image field, a blank sprite named after it; an empty list of audio clips gets one blank clip.
+// an empty sprite field, and the image of an Image field, a blank sprite named after it; an empty list of audio clips
+// gets one blank clip.
 using System;
 using System.Collections.Generic;
 using System.Linq;

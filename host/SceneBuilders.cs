@@ -100,7 +100,8 @@ namespace GameHost
             GUI_StageCompleteV2 complete = gui.stageCompleteUI;
             Under(complete.stageNameCanvas, complete.stageNameText);
             Under(complete.stageCompleteCanvas, complete.stageCompletedText);
-            complete.colAPlus = complete.colA = complete.colB = complete.colC = complete.colD = complete.colE = complete.colF = complete.colP = Color.white;
+            complete.colAPlus = complete.colA = complete.colB = complete.colC = complete.colD = complete.colE = complete.colF = complete.colP
+                = Color.white;
         }
 
         // What the options page was given in the editor: the sliders' ranges and the dropdowns' choices, one for each value the
