@@ -41,7 +41,7 @@ public class Bullet : WitchThiefBehaviour {
 		SessionDebugInfo.bulletsSpawnedTotal++;
 		SaveFile save = SaveSystem.saveFile;
 		save.stat_BulletsFiredTotal++;
-		if(selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps) save.stat_BulletsFiredEnemy++;
+		if(IsEnemyBullet) save.stat_BulletsFiredEnemy++;
 		else save.stat_BulletsFiredPlayer++;
 		// The gallery's announcements, shown by the main menu.
 		if(save.stat_BulletsFiredTotal == 10000) save.Ann_TenThousandBullets = 1;
@@ -88,12 +88,17 @@ public class Bullet : WitchThiefBehaviour {
 		Destroy(gameObject);
 	}
 
+	// An enemy's bullet: one that hurts the player.
+	bool IsEnemyBullet {
+		get { return selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps; }
+	}
+
 	/// <summary>
 	/// Tints the indicators for whom the bullet hurts now.
 	/// </summary>
 	public void SetIndicatorColours () {
 		Color indicatorColour = playerBulletColour;
-		if(selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps) indicatorColour = enemyBulletColour;
+		if(IsEnemyBullet) indicatorColour = enemyBulletColour;
 
 		foreach(Renderer indicator in indicators) {
 			indicator.material.SetColor("_TintColor", indicatorColour);
