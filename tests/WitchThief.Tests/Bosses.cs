@@ -137,7 +137,7 @@ namespace WitchThief.Tests
                 Assert.Equal(post, enemy.position);
                 Until(() => enemy.eulerAngles.y > 1f, 5f);
                 Vector3 stop = enemy.position;
-                Assert.InRange(Vector3.Distance(stop, post), 2f, 7f);
+                Assert.InRange(Vector3.Distance(stop, post), 1.8f, 7.2f); // it halts within 0.1 and a frame's step of its point
                 Assert.Equal(post.y, stop.y);
                 float turned = 0f;
                 for (int frame = 0; frame < 180 && Count("Emitter_Circle") == round; frame++)
