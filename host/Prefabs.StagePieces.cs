@@ -641,7 +641,7 @@ namespace GameHost
 
                 Piece("ObjectSpawnerOnInput", root => root.gameObject.AddComponent<ObjectSpawnerOnInput>());
 
-                // A speck that flies off, homes in on its collector and hides it when it arrives (no default collector).
+                // A speck that flies off, homes in on its collector (left unset: the player) and hides it when it arrives.
                 Piece("CollectibleSpeckScript", root =>
                 {
                     GameObject collector = Child("Collector", root, new Vector3(4f, 1f, 0f), typeof(MeshRenderer));

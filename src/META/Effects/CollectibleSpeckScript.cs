@@ -15,7 +15,7 @@ public class CollectibleSpeckScript : SuperBehaviour {
 
     Vector3 target {
         get {
-            return trackToPos ? trackToPos.position : transform.position;
+            return trackToPos ? trackToPos.position : WitchThief.WitchThiefBehaviour.thePlayer.pos;
         }
     }
 
