@@ -31,6 +31,10 @@ namespace SolriVia
 			}
 			return gameObject;
 		}
+		
+		public override GameObject Play(Vector3 pos, int minNum, int maxNum) {
+			return Play (pos);
+		}
 			
 		public override GameObject Stop()
 		{
