@@ -12,6 +12,7 @@ namespace SolriVia
 		
 		public override void Start ()
 		{
+			ps = GetComponentsInChildren<ParticleSystem> ();
 			transform.position = Vector3.down * 1000;
 		}
 		
@@ -22,7 +23,7 @@ namespace SolriVia
 		}
 		
 		public override GameObject Play(Vector3 pos, int minNum, int maxNum) {
-			int rand = Random.Range (minNum, maxNum);
+			int rand = Random.Range (minNum, maxNum + 1);
 			for (int i = 1; i < rand; i++) {
 				Play (pos);
 			}
