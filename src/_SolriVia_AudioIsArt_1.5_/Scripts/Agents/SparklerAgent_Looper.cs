@@ -83,6 +83,7 @@ namespace SolriVia
 		
 		public override GameObject Stop() {
 			StopAllCoroutines ();
+			activeEmissions = 0;
 			return base.Stop();
 		}
 		
