@@ -665,5 +665,46 @@ namespace WitchThief.Tests
                 Assert.Contains("CHEAT: " + cheat, log);
             Assert.Equal("Stage02-CastleGrounds", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
+
+        // J35: the sparkler agents play and stop every way the manager asks: a glyph emitted with a direction or a count
+        // shows there, the instantiator stops, and a looper stopped many times mid-emission still starts at once when played.
+        // A speck left without a target homes in on the player.
+        [Fact]
+        public void J35_SparklerAgentsPlayAndStopEveryWayAndASpeckHomesOnThePlayer()
+        {
+            Play();
+            WalkTo(0f);
+            GameObject sparklers = Spawn("SparklerManager", 0f, 0f, -100f);
+            GameObject speck = Spawn("CollectibleSpeckScript", 4f, 0f);
+            Part(speck, "Speck").GetComponent<CollectibleSpeckScript>().trackToPos = null;
+            Type("frames 2");
+
+            Vector3 at = new Vector3(Lane, 1f, 10f);
+            SolriVia.SparklerManager.Emit("SurpriseGlyph", at, Vector3.forward);
+            SolriVia.SparklerManager.Emit("ConfusedGlyph", at + Vector3.right, 3);
+            Assert.Equal(Part(sparklers, "Sparks"), SolriVia.SparklerManager.Stop("Sparks"));
+            for (int i = 0; i < 10000; i++)
+            {
+                SolriVia.SparklerManager.Emit("Embers", Vector3.zero, 3);
+                SolriVia.SparklerManager.Stop("Embers");
+            }
+            SolriVia.SparklerManager.Emit("Embers", at, 3);
+            Type("frames 6");
+            Assert.Equal(at, Part(sparklers, "Embers").transform.position);
+            Type("frames 60");
+            Assert.Equal(at, Part(sparklers, "SurpriseGlyph").transform.position);
+            Assert.Equal(at + Vector3.right, Part(sparklers, "ConfusedGlyph").transform.position);
+            Assert.True(Part(sparklers, "SurpriseGlyph").transform.localScale.x > 0.9f);
+            Assert.True(Part(sparklers, "ConfusedGlyph").transform.localScale.x > 0.9f);
+
+            GameObject collector = Part(speck, "Collector");
+            Assert.True(collector.activeSelf);
+            for (int i = 0; i < 600 && collector.activeSelf; i++) Type("frames 1");
+            Type("frames 1");
+            Assert.False(collector.activeSelf);
+            Assert.True(Vector3.Distance(Player.position, Part(speck, "Speck").transform.position) < 0.01f);
+            Type("seconds 2");
+            Assert.Null(speck.transform.Find("Speck"));
+        }
     }
 }
