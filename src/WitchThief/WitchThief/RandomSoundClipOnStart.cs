@@ -8,6 +8,7 @@ namespace WitchThief
         public AudioClip[] clips;
         private int randomIndex;
         private AudioSource targetSource;
+        private float basePitch;
         [SerializeField]
         private bool playOnStart = true;
 
@@ -21,9 +22,13 @@ namespace WitchThief
 
         public void Play()
         {
-            targetSource = GetComponent<AudioSource>();
+            if (targetSource == null)
+            {
+                targetSource = GetComponent<AudioSource>();
+                basePitch = targetSource.pitch;
+            }
             randomIndex = UnityEngine.Random.Range(0, clips.Length);
-            targetSource.pitch += UnityEngine.Random.Range(-pitchAdjustmentRange, pitchAdjustmentRange);
+            targetSource.pitch = basePitch + UnityEngine.Random.Range(-pitchAdjustmentRange, pitchAdjustmentRange);
             targetSource.clip = clips[randomIndex];
             targetSource.Play();
         }
