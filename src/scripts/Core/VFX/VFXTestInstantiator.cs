@@ -17,9 +17,8 @@ public class VFXTestInstantiator : MonoBehaviour
 			
 			if(Physics.Raycast(ray, out hit, 10000))
 			{
+				Instantiate(effect, hit.point, Quaternion.identity);
 			}
-			
-			Instantiate(effect, hit.point, Quaternion.identity);
 		}
 	}
 }
