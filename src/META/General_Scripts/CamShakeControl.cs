@@ -25,7 +25,7 @@ public class CamShakeControl : MonoBehaviour {
     {
         while (Intensity > minThreshold)
         {
-            tempPos = transform.position + Random.insideUnitSphere * Intensity;
+            tempPos = orgPos + Random.insideUnitSphere * Intensity;
             transform.position = tempPos;
             Intensity -= Time.deltaTime;
             yield return new WaitForSeconds(Frequency);
