@@ -445,7 +445,7 @@ namespace WitchThief
 
         public void PlayGaspSFX()
         {
-            if (gaspCount > gaspMaxCount)
+            if (gaspCount >= gaspMaxCount)
             {
                 return;
             }
