@@ -25,7 +25,7 @@ public class RayCheckTrap : Trap
         {
             OutputTransform = transform;
         }
-        if (Physics.Raycast(pos, OutputTransform.forward, rayDistance))
+        if (Physics.Raycast(OutputTransform.position, OutputTransform.forward, rayDistance))
         {
             if (debugThis)
                 Debug.Log("Ray trap has hit something.");

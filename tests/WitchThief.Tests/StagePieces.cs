@@ -141,7 +141,8 @@ namespace WitchThief.Tests
         }
 
         // J29: each chain piece passes activation on as its name says; a delayer left empty fills itself (and warns), a key
-        // plate stepped on twice counts once, a stepper past its last step does nothing.
+        // plate stepped on twice counts once, a stepper past its last step does nothing, a ray cast from another transform
+        // starts where that transform stands.
         [Fact]
         public void J29_EachChainPiecePassesActivationOn()
         {
@@ -194,6 +195,9 @@ namespace WitchThief.Tests
                 WalkTo(48f);
                 Assert.True(Lit(ray, "LampHit"));
                 Assert.True(Lit(ray, "LampMiss"));
+                Part(ray, "RayToOpen").GetComponent<RayCheckTrap>().OutputTransform = Part(ray, "RayToWall").transform;
+                WalkTo(44.5f);
+                WalkTo(48f);
 
                 RandomChanceTrap luck = chance.GetComponentInChildren<RandomChanceTrap>();
                 luck.chance = 0f;
@@ -218,6 +222,7 @@ namespace WitchThief.Tests
             Assert.Equal(3, Count(log, "LampRepeated On1 True"));
             Assert.Equal(3, log.Split('\n').Count(l => l.StartsWith("LampRandom") && l.Contains("On1 True")));
             Assert.Contains("SendMessageTrap has sent a message to Barrier", log);
+            Assert.Equal(3, Count(log, "Ray trap has hit something."));
         }
 
         static string Anim(GameObject piece, string part) { return UnityEngine.Host.AnimatorState(Part(piece, part).GetComponent<Animator>()); }
