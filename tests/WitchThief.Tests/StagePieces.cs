@@ -353,7 +353,8 @@ namespace WitchThief.Tests
 
         // J32: a conversation and a cutscene type their lines on the HUD's dialogue panel while the game is stopped; Shoot,
         // Dodge, Focus, Spell and Bomb finish a line being typed, then go on to the next; the end fires the completed trap and
-        // play resumes. Walking in again starts neither again (the cutscene says it has fired already).
+        // play resumes. Walking in again starts neither again (the cutscene says it has fired already); a cutscene allowed to
+        // fire more than once starts again.
         [Fact]
         public void J32_ConversationAndCutsceneTypeTheirLinesAndResume()
         {
@@ -407,6 +408,12 @@ namespace WitchThief.Tests
             });
             Assert.Contains("The cutscene has already fired.", log);
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+
+            scene.GetComponentInChildren<Cutscene>().canFireMultipleTimes = true;
+            WalkTo(11.5f);
+            WalkTo(16f);
+            Type("seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
         }
 
         // J33: the camera rig follows the player, LookHorizontal turns it and ZoomCamera raises and lowers it (within its

@@ -17,7 +17,7 @@ namespace WitchThief
 
         public void BeginCutscene()
         {
-            if (!hasFired)
+            if (!hasFired || canFireMultipleTimes)
             {
                 if (debugThis)
                 {
