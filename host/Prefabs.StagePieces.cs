@@ -68,7 +68,7 @@ namespace GameHost
                     Plate("PressureSwitch", root, Vector3.zero, false).traps = new Trap[] { show };
                 });
 
-                // A crate that lights a lamp when it lands (once: later knocks are ignored).
+                // A crate that lights a lamp when it lands, and again at each later knock.
                 Piece("CollisionTrigger", root =>
                 {
                     GameObject crate = Block("Crate", root, new Vector3(4f, 3f, 0f), Vector3.one);

@@ -71,7 +71,7 @@ namespace WitchThief.Tests
         static int Count(string log, string line) { return log.Split('\n').Count(l => l.Trim() == line); }
 
         // J28: each trigger fires its traps on its own condition; a tripwire crossed again does nothing, a tile stepped on
-        // twice breaks the maze for 5 s.
+        // twice breaks the maze for 5 s; the landed crate fires again when the player knocks into it.
         [Fact]
         public void J28_EachTriggerFiresItsTrapsOnItsOwnCondition()
         {
@@ -92,6 +92,7 @@ namespace WitchThief.Tests
             Assert.True(Lit(auto, "LampAtStart"));
             Assert.True(Lit(crate, "LampLanded"));
             Assert.True(Lit(statue, "LampSeen"));
+            Assert.Contains("LampLanded On1 True", Logged(() => Type("axis MoveHorizontal -1", "seconds 1", "axis MoveHorizontal 0")));
 
             WalkTo(6f);
             Assert.True(Lit(zone, "LampInside"));

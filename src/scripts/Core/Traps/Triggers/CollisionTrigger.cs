@@ -21,7 +21,7 @@ public class CollisionTrigger : TrapTrigger
 			ActivateTraps();
 		}
 		
-		hasActivated = true;
+		hasActivated = triggerOnlyOnce;
 		
 		if (triggerOnlyOnce)
 		{
