@@ -19,7 +19,10 @@ public class TeleportObjectTrap : Trap {
         {
             objectToTeleport.transform.position = toThisPosition.position;
 
-            objectToTeleport.transform.rotation = toThisPosition.transform.rotation;
+            if (rotateTeleport)
+            {
+                objectToTeleport.transform.rotation = toThisPosition.transform.rotation;
+            }
         }
     }
 }

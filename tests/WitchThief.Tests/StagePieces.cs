@@ -262,7 +262,8 @@ namespace WitchThief.Tests
                 ("SlowTimeTrap", 0.5f, p => Assert.True(Time.timeScale < 0.9f), 4f, p => Assert.True(Time.timeScale > 0.95f)),
                 ("EnemyDoorZone", 0.6f, p => Assert.Equal("no state triggers Open", Anim(p, "EnemyDoorZone/EnemyDoor")), 2f,
                     p => Assert.Equal("no state triggers Open,Close", Anim(p, "EnemyDoorZone/EnemyDoor"))),
-                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(Lane + 4f, 0f, 14f)), 0f, p => { }),
+                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(Lane + 4f, 0f, 14f)
+                    && Part(p, "Crate").transform.rotation == Quaternion.identity), 0f, p => { }),
                 ("TeleportPlayerXUnits", 0.1f, p => Assert.InRange(Player.position.z, 13f, 15f), 0f, p => { }),
             };
             Play();
