@@ -295,13 +295,17 @@ namespace GameHost
                     Zone(root, Vector3.zero, slide).trapsOnExit = new Trap[] { home };
                 });
 
-                // A pillar that shrinks to nothing over a second and grows back.
+                // A pillar that shrinks to nothing over a second and grows back; beside it a hanging lantern (no collider) whose
+                // trap grabs the first collider where it hangs: there is none, so it shrinks the lantern.
                 Piece("ShrinkTrap", root =>
                 {
                     ShrinkTrap shrink = Part<ShrinkTrap>("ShrinkTrap", root, new Vector3(4f, 0f, 0f));
                     shrink.targetObject = Block("Pillar", root, new Vector3(4f, 0f, 0f), new Vector3(1f, 3f, 1f)).transform;
                     shrink.curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
-                    Zone(root, Vector3.zero, shrink);
+                    ShrinkTrap lantern = Child("Lantern", root, new Vector3(4f, 2f, -2f), typeof(MeshRenderer), typeof(ShrinkTrap)).GetComponent<ShrinkTrap>();
+                    lantern.overlapGrab = true;
+                    lantern.curve = shrink.curve;
+                    Zone(root, Vector3.zero, shrink, lantern);
                 });
 
                 // A boulder held in the air (its body has no gravity) that falls when the zone gives it gravity.

@@ -26,7 +26,12 @@ public class PSCustomMeshTrap : Trap
 
     void GetTarget()
     {
-        targetObject = Physics.OverlapSphere(transform.position, 0.05f)[0].transform;
+        Collider[] hits = Physics.OverlapSphere(transform.position, 0.05f);
+        if (hits.Length == 0)
+        {
+            return;
+        }
+        targetObject = hits[0].transform;
 
         if (targetObject.GetComponent<MeshRenderer>())
         {

@@ -231,7 +231,8 @@ namespace WitchThief.Tests
         static float Y(GameObject piece, string part) { return Part(piece, part).transform.position.y; }
 
         // J30: each world piece, placed ahead, does its work while the player stands in its zone (after the first wait) and
-        // comes back as far as its code lets it once the player has left (after the second wait). The summoned enemy is handed
+        // comes back as far as its code lets it once the player has left (after the second wait); a shrink trap with nothing to
+        // grab shrinks its own object, a crate teleported without the rotate option keeps its turn. The summoned enemy is handed
         // to a conquest trigger; a summoning circle set so low that the ground is within its check fails and is removed.
         [Fact]
         public void J30_EachWorldPieceDoesItsWorkAndComesBack()
@@ -245,8 +246,9 @@ namespace WitchThief.Tests
                     p => Assert.True(Part(p, "Turntable").transform.rotation == Quaternion.identity)),
                 ("MoveDistanceTrap", 3f, p => Assert.Equal(12f, Part(p, "Slider").transform.position.z, 0), 1f,
                     p => Assert.Equal(6f, Part(p, "Slider").transform.position.z, 1)),
-                ("ShrinkTrap", 1.5f, p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.zero), 1.5f,
-                    p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.one)),
+                ("ShrinkTrap", 1.5f, p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.zero
+                    && Part(p, "Lantern").transform.localScale == Vector3.zero), 1.5f,
+                    p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.one && Part(p, "Lantern").transform.localScale == Vector3.one)),
                 ("RigidBodyManipulationTrap", 1.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1), 0.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1)),
                 ("MecanimTrap", 0.1f, p => Assert.Equal("no state triggers Open", Anim(p, "Gate")), 0.1f,
                     p => Assert.Equal("no state triggers Open,Close", Anim(p, "Gate"))),
