@@ -45,6 +45,7 @@ public class ShrinkTrap : Trap
     public override void Activate ()
     {
         base.Activate();
+        StopAllCoroutines();
         StartCoroutine(CurveIn());
     }
 
@@ -63,6 +64,7 @@ public class ShrinkTrap : Trap
     public override void Deactivate ()
     {
         base.Deactivate();
+        StopAllCoroutines();
         StartCoroutine(CurveOut());
     }
 
