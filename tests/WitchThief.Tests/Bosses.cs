@@ -197,6 +197,34 @@ namespace WitchThief.Tests
             Assert.Contains(arena.doorExit.parameters, p => p.name == "Open");
         }
 
+        // J26: the wave's final emitter waits while two enemies stand (the last two spawned; the others felled), and comes to
+        // the one left standing when the other falls.
+        [Fact]
+        public void TheLastEnemyStandingInAnArenaWaveGetsTheFinalEmitter()
+        {
+            Play();
+            Game.Execute("key Backslash");
+            Game.Execute("key T");
+            Game.Execute("spawn Arena -40 0 15");
+            ArenaManager arena = Find<ArenaManager>();
+            Game.Execute("axis MoveHorizontal -1");
+            Game.Execute("seconds 2.5");
+            Game.Execute("axis MoveHorizontal 0");
+            Walk(1f, 0.4f);
+            Until(() => Enemy.allEnemies.Count > 0, 3f);
+            Entity[] wave = arena.waveEntities.ToArray();
+            Entity other = wave[wave.Length - 2], last = wave[wave.Length - 1];
+            System.Func<Entity, bool> armed = e => e.transform.Find(arena.finalEnemyBulletEmitter.name + "(Clone)") != null;
+            foreach (Entity e in wave.Take(wave.Length - 2)) e.DealDamage(e.HP);
+            Until(() => Enemy.allEnemies.Count == 2, 3f);
+            Game.Execute("frames 6");
+            Assert.False(armed(other) || armed(last));
+            other.DealDamage(other.HP);
+            Until(() => other == null, 3f);
+            Game.Execute("frames 6");
+            Assert.True(armed(last));
+        }
+
         // J27: the dungeon chains roomCount (4 to 6) rooms and one more from the spawn room at the origin to an end room, each
         // starting where the last one ends: battle rooms on odd numbers, their arenas harder by the room's number, corridors
         // between. Walking into the first battle room runs its arena's waves (shot down) to its open exit.

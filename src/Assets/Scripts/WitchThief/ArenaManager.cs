@@ -85,7 +85,7 @@ namespace WitchThief
                 yield return null;
 
                 waveActive = false;
-                waveEntityCount = waveEntities.Count - 1;
+                waveEntityCount = waveEntities.FindAll(x => x != null).Count;
 
                 foreach (Entity e in waveEntities)
                 {
@@ -93,12 +93,8 @@ namespace WitchThief
                     {
                         waveActive = true;
                     }
-                    else
-                    {
-                        waveEntityCount -= 1;
-                    }
 
-                    if (!finalEmitterSpawned && waveEntityCount <= 1 && finalEnemyBulletEmitter != null)
+                    if (!finalEmitterSpawned && e != null && waveEntityCount <= 1 && finalEnemyBulletEmitter != null)
                     {
                         SpawnFinalBulletEmiter(e);
                         finalEmitterSpawned = true;
