@@ -126,7 +126,7 @@ namespace WitchThief
 
             if (potentialHardEnemies[entityChoice].difficulty <= difficultyCurrency)
             {
-                float entityCount = currentCost / potentialHardEnemies[entityChoice].difficulty;
+                int entityCount = (int)(currentCost / potentialHardEnemies[entityChoice].difficulty);
 
                 if (entityCount > spawnLinesHard[spawnLineChoice].maxSpawns)
                 {
@@ -146,7 +146,7 @@ namespace WitchThief
 
                 if (potentialEnemies[entityChoice].difficulty <= difficultyCurrency)
                 {
-                    float entityCount = currentCost / potentialEnemies[entityChoice].difficulty;
+                    int entityCount = (int)(currentCost / potentialEnemies[entityChoice].difficulty);
 
                     if (entityCount > asl.maxSpawns)
                     {
