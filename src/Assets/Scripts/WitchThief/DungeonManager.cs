@@ -63,6 +63,7 @@ namespace WitchThief
                 {
                     Debug.Log("Spawning Boss Room");
                     dungeonRoomInstance = Instantiate(roomsEnd[Random.Range(0, roomsEnd.Count)], roomList[r - 1].endPoint.position, roomList[r - 1].endPoint.rotation) as DungeonRoom;
+                    dungeonRoomInstance.roomNumber = r;
                     SpawnRoom(dungeonRoomInstance);
                     continue;
                 }
