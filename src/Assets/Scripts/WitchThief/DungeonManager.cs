@@ -82,7 +82,12 @@ namespace WitchThief
                     else if (roomTurnCount >= 1)
                     {
                         turnLeftRange = -1;
-                        turnRightRange = 0;
+                        turnRightRange = 1;
+                    }
+                    else
+                    {
+                        turnLeftRange = -1;
+                        turnRightRange = 2;
                     }
 
                     roomDirection = Random.Range(turnLeftRange, turnRightRange);
