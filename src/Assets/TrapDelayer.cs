@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using JetBrains.Annotations;
 
@@ -64,6 +65,7 @@ public class TrapDelayer : Trap
     [UsedImplicitly]
     void FillWithChildren()
     {
-        traps.AddRange(GetComponentsInChildren<Trap>());
+        traps.AddRange(GetComponentsInChildren<Trap>().Except(traps));
+        traps.Remove(this);
     }
 }
