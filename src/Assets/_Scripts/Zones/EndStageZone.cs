@@ -13,7 +13,7 @@ namespace WitchThief
         {
             if (!transform.GetComponent<Collider>())
             {
-                transform.gameObject.AddComponent<BoxCollider>();
+                transform.gameObject.AddComponent<BoxCollider>().isTrigger = true;
             }
 
             rb.isKinematic = true;
