@@ -25,6 +25,7 @@ public class TrapWireHandler : Trap
 			{
 				ren.material.SetFloat("_DRange", 1);
 			}
+			t = 1;
 			activated = true;
 		}
 		else
