@@ -28,8 +28,9 @@ public class SlowTimeTrap : Trap
             else if (deactivating)
             {
                 Time.timeScale = Mathf.Lerp(Time.timeScale, 1, Time.fixedDeltaTime);
-                if (Time.timeScale == 1)
+                if (Time.timeScale > 0.99f)
                 {
+                    Time.timeScale = 1;
                     deactivating = false;
                 }
             }
