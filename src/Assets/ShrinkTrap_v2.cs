@@ -45,6 +45,7 @@ public class ShrinkTrap : Trap
     public override void Activate ()
     {
         base.Activate();
+        StopAllCoroutines();
         StartCoroutine(CurveIn());
     }
 
@@ -63,6 +64,7 @@ public class ShrinkTrap : Trap
     public override void Deactivate ()
     {
         base.Deactivate();
+        StopAllCoroutines();
         StartCoroutine(CurveOut());
     }
 
@@ -102,6 +104,11 @@ public class ShrinkTrap : Trap
 
     void GetTarget()
     {
-        targetObject = Physics.OverlapSphere(transform.position, 0.05f)[0].transform;
+        Collider[] hits = Physics.OverlapSphere(transform.position, 0.05f);
+        if (hits.Length == 0)
+        {
+            return;
+        }
+        targetObject = hits[0].transform;
     }
 }

@@ -71,7 +71,7 @@ namespace WitchThief.Tests
         static int Count(string log, string line) { return log.Split('\n').Count(l => l.Trim() == line); }
 
         // J28: each trigger fires its traps on its own condition; a tripwire crossed again does nothing, a tile stepped on
-        // twice breaks the maze for 5 s.
+        // twice breaks the maze for 5 s; the landed crate fires again when the player knocks into it.
         [Fact]
         public void J28_EachTriggerFiresItsTrapsOnItsOwnCondition()
         {
@@ -92,6 +92,7 @@ namespace WitchThief.Tests
             Assert.True(Lit(auto, "LampAtStart"));
             Assert.True(Lit(crate, "LampLanded"));
             Assert.True(Lit(statue, "LampSeen"));
+            Assert.Contains("LampLanded On1 True", Logged(() => Type("axis MoveHorizontal -1", "seconds 1", "axis MoveHorizontal 0")));
 
             WalkTo(6f);
             Assert.True(Lit(zone, "LampInside"));
@@ -141,7 +142,8 @@ namespace WitchThief.Tests
         }
 
         // J29: each chain piece passes activation on as its name says; a delayer left empty fills itself (and warns), a key
-        // plate stepped on twice counts once, a stepper past its last step does nothing.
+        // plate stepped on twice counts once, a stepper past its last step does nothing, a ray cast from another transform
+        // starts where that transform stands.
         [Fact]
         public void J29_EachChainPiecePassesActivationOn()
         {
@@ -194,6 +196,9 @@ namespace WitchThief.Tests
                 WalkTo(48f);
                 Assert.True(Lit(ray, "LampHit"));
                 Assert.True(Lit(ray, "LampMiss"));
+                Part(ray, "RayToOpen").GetComponent<RayCheckTrap>().OutputTransform = Part(ray, "RayToWall").transform;
+                WalkTo(44.5f);
+                WalkTo(48f);
 
                 RandomChanceTrap luck = chance.GetComponentInChildren<RandomChanceTrap>();
                 luck.chance = 0f;
@@ -218,6 +223,7 @@ namespace WitchThief.Tests
             Assert.Equal(3, Count(log, "LampRepeated On1 True"));
             Assert.Equal(3, log.Split('\n').Count(l => l.StartsWith("LampRandom") && l.Contains("On1 True")));
             Assert.Contains("SendMessageTrap has sent a message to Barrier", log);
+            Assert.Equal(3, Count(log, "Ray trap has hit something."));
         }
 
         static string Anim(GameObject piece, string part) { return UnityEngine.Host.AnimatorState(Part(piece, part).GetComponent<Animator>()); }
@@ -225,7 +231,8 @@ namespace WitchThief.Tests
         static float Y(GameObject piece, string part) { return Part(piece, part).transform.position.y; }
 
         // J30: each world piece, placed ahead, does its work while the player stands in its zone (after the first wait) and
-        // comes back as far as its code lets it once the player has left (after the second wait). The summoned enemy is handed
+        // comes back as far as its code lets it once the player has left (after the second wait); a shrink trap with nothing to
+        // grab shrinks its own object, a crate teleported without the rotate option keeps its turn. The summoned enemy is handed
         // to a conquest trigger; a summoning circle set so low that the ground is within its check fails and is removed.
         [Fact]
         public void J30_EachWorldPieceDoesItsWorkAndComesBack()
@@ -239,8 +246,9 @@ namespace WitchThief.Tests
                     p => Assert.True(Part(p, "Turntable").transform.rotation == Quaternion.identity)),
                 ("MoveDistanceTrap", 3f, p => Assert.Equal(12f, Part(p, "Slider").transform.position.z, 0), 1f,
                     p => Assert.Equal(6f, Part(p, "Slider").transform.position.z, 1)),
-                ("ShrinkTrap", 1.5f, p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.zero), 1.5f,
-                    p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.one)),
+                ("ShrinkTrap", 1.5f, p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.zero
+                    && Part(p, "Lantern").transform.localScale == Vector3.zero), 1.5f,
+                    p => Assert.True(Part(p, "Pillar").transform.localScale == Vector3.one && Part(p, "Lantern").transform.localScale == Vector3.one)),
                 ("RigidBodyManipulationTrap", 1.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1), 0.5f, p => Assert.Equal(0f, Y(p, "Boulder"), 1)),
                 ("MecanimTrap", 0.1f, p => Assert.Equal("no state triggers Open", Anim(p, "Gate")), 0.1f,
                     p => Assert.Equal("no state triggers Open,Close", Anim(p, "Gate"))),
@@ -256,7 +264,8 @@ namespace WitchThief.Tests
                 ("SlowTimeTrap", 0.5f, p => Assert.True(Time.timeScale < 0.9f), 4f, p => Assert.True(Time.timeScale > 0.95f)),
                 ("EnemyDoorZone", 0.6f, p => Assert.Equal("no state triggers Open", Anim(p, "EnemyDoorZone/EnemyDoor")), 2f,
                     p => Assert.Equal("no state triggers Open,Close", Anim(p, "EnemyDoorZone/EnemyDoor"))),
-                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(Lane + 4f, 0f, 14f)), 0f, p => { }),
+                ("TeleportObjectTrap", 0.1f, p => Assert.True(Part(p, "Crate").transform.position == new Vector3(Lane + 4f, 0f, 14f)
+                    && Part(p, "Crate").transform.rotation == Quaternion.identity), 0f, p => { }),
                 ("TeleportPlayerXUnits", 0.1f, p => Assert.InRange(Player.position.z, 13f, 15f), 0f, p => { }),
             };
             Play();
@@ -348,7 +357,8 @@ namespace WitchThief.Tests
 
         // J32: a conversation and a cutscene type their lines on the HUD's dialogue panel while the game is stopped; Shoot,
         // Dodge, Focus, Spell and Bomb finish a line being typed, then go on to the next; the end fires the completed trap and
-        // play resumes. Walking in again starts neither again (the cutscene says it has fired already).
+        // play resumes. Walking in again starts neither again (the cutscene says it has fired already); a cutscene allowed to
+        // fire more than once starts again.
         [Fact]
         public void J32_ConversationAndCutsceneTypeTheirLinesAndResume()
         {
@@ -402,6 +412,12 @@ namespace WitchThief.Tests
             });
             Assert.Contains("The cutscene has already fired.", log);
             Assert.Equal(WitchThiefBehaviour.gameState.Playing, WitchThiefBehaviour.currentState);
+
+            scene.GetComponentInChildren<Cutscene>().canFireMultipleTimes = true;
+            WalkTo(11.5f);
+            WalkTo(16f);
+            Type("seconds 1");
+            Assert.Equal(WitchThiefBehaviour.gameState.Cutscene, WitchThiefBehaviour.currentState);
         }
 
         // J33: the camera rig follows the player, LookHorizontal turns it and ZoomCamera raises and lowers it (within its

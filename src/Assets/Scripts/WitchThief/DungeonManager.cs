@@ -63,6 +63,7 @@ namespace WitchThief
                 {
                     Debug.Log("Spawning Boss Room");
                     dungeonRoomInstance = Instantiate(roomsEnd[Random.Range(0, roomsEnd.Count)], roomList[r - 1].endPoint.position, roomList[r - 1].endPoint.rotation) as DungeonRoom;
+                    dungeonRoomInstance.roomNumber = r;
                     SpawnRoom(dungeonRoomInstance);
                     continue;
                 }
@@ -81,7 +82,12 @@ namespace WitchThief
                     else if (roomTurnCount >= 1)
                     {
                         turnLeftRange = -1;
-                        turnRightRange = 0;
+                        turnRightRange = 1;
+                    }
+                    else
+                    {
+                        turnLeftRange = -1;
+                        turnRightRange = 2;
                     }
 
                     roomDirection = Random.Range(turnLeftRange, turnRightRange);
