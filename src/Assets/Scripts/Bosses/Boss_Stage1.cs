@@ -168,6 +168,8 @@ namespace WitchThief
                 Debug.Log("Spell card completed in time. Giving points: " + (int)((Time.time - spellCardStartTime) * 1000f));
                 WitchThiefBehaviour.spellCardScore += (int)((Time.time - spellCardStartTime) * 1000f);
             }
+            else
+                StageComplete();
 
             spellCardComplete = false;
 
