@@ -236,6 +236,7 @@ namespace WitchThief
                 {
                     Debug.Log("All Boss Stages complete. Time to die.");
                 }
+                spellCardActive = false;
                 StopAllCoroutines();
                 StartCoroutine(DeathSequence());
             }
@@ -368,7 +369,7 @@ namespace WitchThief
             WitchThiefBehaviour.spellCardTotal++;
 
             WitchThiefBehaviour.guiManager.gameUI.FadeStageTimer(1);
-            StartCoroutine(SpellCardTimer(startTime));
+            WitchThiefBehaviour.guiManager.gameUI.StartCoroutine(SpellCardTimer(startTime));
         }
 
         public void SpellCardFinished(bool passed, float timeRemaining)
