@@ -184,6 +184,7 @@ namespace WitchThief
             facePlayer = true;
 
             yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+            PreFightTrap.Activate();
 
             //DEBUG - Alert
             if (debugThis)

@@ -185,6 +185,7 @@ namespace WitchThief
 
 			//wait for everything to initialize
 			yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+			PreFightTrap.Activate();
 
 			if (debugThis)
 			{

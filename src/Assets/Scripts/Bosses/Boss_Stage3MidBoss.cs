@@ -139,6 +139,7 @@ namespace WitchThief
             transform.position = preFightPositions[0].position;
             facePlayer = true;
             yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+            PreFightTrap.Activate();
 
             if (debugThis) { Debug.Log("BOSS: Prefight Complete"); }
             yield return null;

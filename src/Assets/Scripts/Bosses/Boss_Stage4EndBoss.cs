@@ -161,6 +161,7 @@ namespace WitchThief
 
             // Short wait
             yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+            PreFightTrap.Activate();
             
             if (debugThis)
             {

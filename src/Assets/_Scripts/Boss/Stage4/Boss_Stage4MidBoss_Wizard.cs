@@ -170,6 +170,7 @@ namespace WitchThief
 
 			facePlayer = true;
 			yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+			PreFightTrap.Activate();
 
 			if(debugThis){ Debug.Log("BOSS: Prefight Complete"); }
 

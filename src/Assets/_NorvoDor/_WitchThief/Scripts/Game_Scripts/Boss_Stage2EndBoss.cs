@@ -145,6 +145,7 @@ namespace WitchThief
 
 			//wait a sec
 			yield return bom.StartCoroutine(bom.Order_Wait(0.5f));
+			PreFightTrap.Activate();
 
 			if (debugThis)
 				Debug.Log ("BOSS: Prefight Complete");

@@ -160,6 +160,7 @@ namespace WitchThief
 
             facePlayer = true;
             yield return bom.StartCoroutine(bom.Order_Wait(.5f));
+            PreFightTrap.Activate();
 
             if (debugThis) Debug.Log("BOSS: Prefight Complete");
             yield return null;
