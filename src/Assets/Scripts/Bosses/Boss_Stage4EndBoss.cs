@@ -470,6 +470,7 @@ namespace WitchThief
             bom.StartCoroutine(bom.Order_SpawnEmitter(aTrailTargeted, Vector3.up));
             yield return bom.StartCoroutine(bom.Order_MoveToPositionFlat(stagePositions[5].position, 15f));
             bom.StartCoroutine(bom.Order_SpawnEmitter(aTrailTargeted, Vector3.up));
+            yield return bom.StartCoroutine(bom.Order_Wait(1.0f));
             
 
             bom.ClearOrders();
