@@ -255,7 +255,7 @@ namespace WitchThief
             runningAPattern = false;
 
             //Middle Pattern
-            WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WT2_p1", I2SaP + "PATTERN_SUBTITLE_WT1_p2", I2SaP + "PATTERN_TYPE_WT1_p2", 2f);
+            WitchThiefBehaviour.guiManager.gameUI.DisplayTitle(I2SaP + "PATTERN_TITLE_WT1_p2", I2SaP + "PATTERN_SUBTITLE_WT1_p2", I2SaP + "PATTERN_TYPE_WT1_p2", 2f);
             StartCoroutine(WitchThiefBehaviour.audioController.PlaySFXDelay(WitchThiefBehaviour.audioController.sfx_BossSpellShout, 0.05f, WitchThiefBehaviour.audioController.ssSwordA02, 1f));
             SpellCard(35);
             while (currentBossStage == 1)
