@@ -52,7 +52,7 @@ namespace WitchThief
             Instantiate(FXBigExplosion, transform.position, Quaternion.identity);
             yield return new WaitForSeconds(bigExplosionTime);
 
-            Destroy(this);
+            Destroy(gameObject);
 			yield return null;
 		}
 	}
