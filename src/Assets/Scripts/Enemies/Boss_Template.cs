@@ -123,8 +123,8 @@ public class Boss_Template : Boss {
 			if (runningAPattern == false) {
 				StopCoroutine (pattern01);
 				pattern01 = Pattern01 ();
-				StartCoroutine (pattern01);
 				runningAPattern = true;
+				StartCoroutine (pattern01);
 			}
 			yield return null;
 		}
