@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using GameHost;
 using UnityEngine;
 using UnityEngine.UI;
@@ -240,9 +241,9 @@ namespace WitchThief.Tests
 
         // J23 in a stage as played: the wolf waits on the way and shots do nothing before its fight; the trigger zone begins
         // the fight once, also when walked into again; shots then hurt it; its first spell card runs out (lost), the next is
-        // broken in time (bonus); at its last phase it dies with a sweep of the field, its score and crystal drops; the
-        // angel's death then ends the stage. The HUD's boss bar follows the boss's hit points. On Insane the tally's rank is A+,
-        // and the stage just completed is the one aced.
+        // broken in time (bonus); at its last phase, a spell card too, it dies with a sweep of the field, the card collected and
+        // its timer faded, its score and crystal drops; the angel's death then ends the stage. The HUD's boss bar follows the
+        // boss's hit points. On Insane the tally's rank is A+, and the stage just completed is the one aced.
         [Fact]
         public void TheStageBossesFightFromTheirTriggersToTheStageEnd()
         {
@@ -276,11 +277,16 @@ namespace WitchThief.Tests
             Assert.Equal("Spell Card Collected!", outcome.text);
             Assert.True(WitchThiefBehaviour.spellCardScore > 0);
             Until(() => !wolf.invincible, 6f);
+            Game.Execute("seconds 0.5"); // its timer shown
+            int bonus = WitchThiefBehaviour.spellCardScore;
             Game.Execute("key H");
             Game.Execute("frames 1");
             Assert.Null(WitchThiefBehaviour.currentBoss);
             Assert.NotEmpty(Object.FindObjectsOfType<BulletSphericalSweeper>());
             Game.Execute("seconds 7");
+            Assert.Equal(2, WitchThiefBehaviour.spellCardsCollected);
+            Assert.True(WitchThiefBehaviour.spellCardScore > bonus);
+            Assert.Equal(0f, WitchThiefBehaviour.guiManager.gameUI.stageTimerText.GetComponent<CanvasGroup>().alpha);
             Assert.Equal(10000, WitchThiefBehaviour.enemyScore);
             Assert.True(WitchThiefBehaviour.pickupScore >= 100, "crystals: " + WitchThiefBehaviour.pickupScore);
 
@@ -300,11 +306,35 @@ namespace WitchThief.Tests
             Assert.True(aced);
         }
 
+        // J23: Boss_Stage1's spell card (its second phase) lasts as long as its pattern; survived to the end, it moves the boss on
+        // to its third phase with that phase's hit points, where it attacks again.
+        [Fact]
+        public void ASpellCardSurvivedToItsEndMovesTheBossOnToItsNextPhase()
+        {
+            Play(difficulty: "buttonEasy");
+            Game.Execute("key Backslash");
+            Game.Execute("key T");
+            Game.Execute("spawn Boss_Stage1 0 0 8"); // its trigger zone on the player
+            Boss boss = Find<Boss_Stage1>();
+            Game.Execute("frames 2");
+            Assert.Same(boss, WitchThiefBehaviour.currentBoss);
+            Until(() => !boss.invincible, 5f);
+            Game.Execute("key H");
+            Game.Execute("frames 6");
+            Assert.Equal(1, boss.currentBossStage);
+            Until(() => boss.currentBossStage == 2, 50f); // its pattern's moves across the arena take 35 s at most
+            Assert.Equal(2, boss.currentBossStage);
+            Assert.Equal(Prefabs.PhaseHP, boss.HP);
+            Until(() => boss.emitterList.Count > 0, 8f);
+            Assert.NotEmpty(boss.emitterList);
+        }
+
         // J23 for every boss class, on Easy (half the bullets): each one's fight begins as its trigger zone takes the player
         // in, who then stands at the arena's centre; its phases fall by hit points through its patterns (the game's own cheat
         // H takes 100, a phase's worth, once the boss's invincibility between phases is over), each giving the next phase's
         // hit points; at the last it dies: the fight ends, and after its death sequence its art goes, its score is given and
-        // its crystal dropped at the centre is drawn to the player.
+        // its crystal dropped at the centre is drawn to the player. A boss with a pre-fight trap (where a conversation would
+        // start) has fired it once its pre-fight is over.
         [Fact]
         public void EveryBossFightsItsPhasesAndDies()
         {
@@ -312,6 +342,8 @@ namespace WitchThief.Tests
             Game.Execute("key Backslash");
             Game.Execute("key T"); // the player stays alive through the patterns
             var fought = new System.Collections.Generic.List<Boss>();
+            var silent = new System.Collections.Generic.List<string>();
+            FieldInfo activated = typeof(Trap).GetField("activated", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (string name in Prefabs.Bosses.Keys)
             {
                 Boss[] before = Object.FindObjectsOfType<Boss>();
@@ -331,7 +363,10 @@ namespace WitchThief.Tests
                     Assert.True(boss.HP == Prefabs.PhaseHP || boss.HP <= 0, name);
                 }
                 Walk(-1f, 0.5f);
+                FieldInfo preFight = boss.GetType().GetField("PreFightTrap");
+                if (preFight != null && !(bool)activated.GetValue(preFight.GetValue(boss))) silent.Add(name);
             }
+            Assert.Empty(silent);
             Game.Execute("seconds 7");
             Assert.All(fought, b => Assert.False(b.bossAnim.gameObject.activeSelf, b.name));
             Assert.Equal(fought.Count * 10000, WitchThiefBehaviour.enemyScore);
