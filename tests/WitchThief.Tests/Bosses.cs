@@ -63,12 +63,16 @@ namespace WitchThief.Tests
         // J24 on Easy and on Insane, each emitter off to the side: the rotating one turns out a bullet every few degrees, more
         // of them the higher the difficulty's emit scale; the circle rings five bullets flying outwards; direct fires a stream
         // ahead at the enemy bullet's speed times the difficulty's; the burst pauses between bursts; the trail drops more
-        // bullets per unit it travels the higher the emit scale; the rainbow tints each bullet the next colour.
+        // bullets per unit it travels the higher the emit scale; the rainbow tints each bullet the next colour. Direct, burst
+        // and the arc enemy's repeating circle fire every shot, not just the first, as often as the emit scale asks.
         [Fact]
         public void EmittersFireAsTheirNamesSayScaledByTheDifficulty()
         {
             var turn = new System.Collections.Generic.List<int>();
             var trail = new System.Collections.Generic.List<float>();
+            var direct = new System.Collections.Generic.List<int>();
+            var bursts = new System.Collections.Generic.List<int>();
+            var rings = new System.Collections.Generic.List<int>();
             foreach (string difficulty in new[] { "buttonEasy", "buttonInsane" })
             {
                 Play(difficulty: difficulty);
@@ -94,16 +98,19 @@ namespace WitchThief.Tests
                 Game.Execute("seconds 1");
                 float speed = 8f * WitchThiefBehaviour.currentDiffBulletSpeed;
                 Assert.InRange(shots[0].transform.position.z - from.z, speed - 0.2f, speed + 0.2f);
+                direct.Add(Bullet.allBullets.Count(b => b.transform.position.x == -50f));
 
                 Bullet[] before = Bullet.allBullets.ToArray();
                 Game.Execute("spawn Emitter_DirectBurst -40 1 0");
                 System.Func<int> burst = () => Fired(before).Count(b => b.transform.position.x == -40f);
                 Game.Execute("seconds 1.2");
                 int first = burst();
+                bursts.Add(first);
                 Game.Execute("seconds 0.7");
                 Assert.Equal(first, burst());
                 Game.Execute("seconds 1.2");
-                Assert.InRange(burst(), first + 5, 20);
+                int twice = Mathf.Min(2 * first, 20); // as many again, up to the emitter's twenty (and the shot then on its way)
+                Assert.InRange(burst(), twice, twice + 1);
 
                 shots = Spawned("BulletTrail -10 1 0", 2f).Where(b => b.transform.position.x == -10f).ToArray();
                 float travelled = Object.FindObjectsOfType<Emitter_EmitOverDistance>().Single().transform.position.z;
@@ -115,9 +122,18 @@ namespace WitchThief.Tests
                 Assert.True(shots.Length > colours.Length);
                 for (int i = 0; i < shots.Length; i++)
                     Assert.Equal(colours[i % colours.Length], shots[i].GetComponentInChildren<ParticleSystem>().main.startColor.color);
+
+                // The arc enemy's circle rings at once, then every second over the emit scale of its 1 s bursts, 2 s apart.
+                Game.Execute("spawn Enemy_ArcFire -60 1 20");
+                Game.Execute("seconds 3.3");
+                rings.Add(int.MaxValue - Object.FindObjectsOfType<Emitter_Circle>().Single(e => e.repeatCount > 1000).repeatCount);
             }
             Assert.True(turn[1] > 3 * turn[0], string.Join(" ", turn));
             Assert.True(trail[1] > 2 * trail[0], string.Join(" ", trail));
+            // Each shot after the first keeps the difficulty's emit scale.
+            Assert.True(direct[1] > 3 * direct[0], string.Join(" ", direct));
+            Assert.True(bursts[1] > 2 * bursts[0], string.Join(" ", bursts));
+            Assert.Equal(new[] { 1, 3 }, rings);
         }
 
 

@@ -86,7 +86,7 @@ namespace WitchThief
                     else
                     {
                         EmitAlongCircle();
-                        tt = repeatFrequency;
+                        tt = repeatFrequency / WitchThiefBehaviour.currentDiffBulletEmit;
                     }
 
                     yield return null;

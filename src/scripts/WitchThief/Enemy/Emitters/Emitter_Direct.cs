@@ -52,7 +52,7 @@ namespace WitchThief
                 else
                 {
                     Emit(pos, rot);
-                    tt = emitRate;
+                    tt = emitRate / WitchThiefBehaviour.currentDiffBulletEmit;
                     if (sendAnimTriggers)
                     {
                         targetAnim.SetTrigger(triggerName);

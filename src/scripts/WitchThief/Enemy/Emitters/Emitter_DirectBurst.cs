@@ -57,7 +57,7 @@ namespace WitchThief
                     else
                     {
                         Emit(pos, rot);
-                        tt = emitRate;
+                        tt = emitRate / WitchThiefBehaviour.currentDiffBulletEmit;
                     }
 
                     yield return null;
