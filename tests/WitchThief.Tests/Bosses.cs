@@ -178,6 +178,18 @@ namespace WitchThief.Tests
             Assert.Empty(Object.FindObjectsOfType<BossDeathExplosion>());
         }
 
+        // J23's boss orders: a turn faster than the order's 1 degree mark either side in a frame still ends as far round as asked.
+        [Fact]
+        public void BossOrdersTurnTheBossAsFarAsAsked()
+        {
+            Play();
+            Type("spawn Boss_Stage1 40 0 0");
+            Boss boss = Find<Boss_Stage1>();
+            boss.bom.StartCoroutine(boss.bom.Order_RotateOverTime(15f, 20f));
+            Game.Execute("seconds 1");
+            Assert.Equal(15f, boss.transform.eulerAngles.y, 1);
+        }
+
         // J26: the player walks into the arena shooting, so shots cross its entrance first; the player's entering starts it:
         // the entrance door closes and a wave stands on the spawn lines facing in; each wave shot down brings the next after a
         // moment, three in all, and then the exit door opens.

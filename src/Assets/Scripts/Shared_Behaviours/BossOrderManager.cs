@@ -191,12 +191,12 @@ namespace WitchThief {
 			while (angleDiff > 1 || angleDiff < -1)
 			{
 				angleDiff = targetRot.y - currentRot.y;
-				step = Time.deltaTime * gameTimeScalar * rotateSpeed;
+				step = Mathf.Min (Time.deltaTime * gameTimeScalar * rotateSpeed, Mathf.Abs (angleDiff) / 10f);
 				if (angleDiff > 1)
 				{
 					currentRot.y += step * 10f; ;
 				}
-				else if (angleDiff < 1)
+				else if (angleDiff < -1)
 				{
 					currentRot.y -= step * 10f;
 				}
