@@ -136,7 +136,7 @@ namespace WitchThief {
 			if (debugThis) { Debug.Log ("ORDER: Teleport Boss"); }
 			myBoss.bossAnim.Play ("TeleportStart");
 			yield return StartCoroutine (WaitForGameTime (1));
-			myBoss.transform.position = Vector3.zero - Vector3.down * 50f; 
+			myBoss.transform.position = Vector3.zero + Vector3.down * 50f; 
 			yield return StartCoroutine (WaitForGameTime (teleportHoldDelay)); 
 			myBoss.transform.position = newLocation.position;
 			myBoss.bossAnim.Play ("TeleportEnd");
@@ -208,7 +208,7 @@ namespace WitchThief {
 
 			if (debugThis) {
 				Debug.Log ("ORDER COMPLETED: Rotate Over Time");
-				Debug.Log ("Rotate Time was: " + (startTime - Time.time));
+				Debug.Log ("Rotate Time was: " + (Time.time - startTime));
 			}
 			yield return null;
 		}
