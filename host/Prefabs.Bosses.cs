@@ -280,7 +280,7 @@ namespace GameHost
             Serialized(move, "moveSpeed", 4f);
             Order_RotateOverTime turn = go.AddComponent<Order_RotateOverTime>();
             Serialized(turn, "rotateAmount", 90f);
-            Serialized(turn, "rotateSpeed", 6f); // 10 x 6 degrees a second; above 7.2 a frame's step overshoots the 0.6 degree mark
+            Serialized(turn, "rotateSpeed", 8f); // 10 x 8 degrees a second: a frame's step is wider than the 0.6 degree mark either side
             Order_SpawnEmitter spawn = go.AddComponent<Order_SpawnEmitter>();
             Serialized(spawn, "spawnedObject", EmitterCircle);
             Serialized(spawn, "spawnOffset", Vector3.up);

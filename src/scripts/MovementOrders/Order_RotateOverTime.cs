@@ -46,7 +46,7 @@ namespace WitchThief
             {
                 //First Work out what angle we need to rotate
             angleDiff = targetRot.y - currentRot.y;
-                step = Time.deltaTime * gameTimeScalar * (rotateSpeed);
+                step = Mathf.Min(Time.deltaTime * gameTimeScalar * (rotateSpeed), Mathf.Abs(angleDiff) / 10f);
 
                 if (angleDiff > 0.6f)
                     currentRot.y += step * 10f;
