@@ -139,7 +139,8 @@ namespace WitchThief.Tests
 
         // J25: the ordered enemy waits at its post, walks to a random point on the ground 2 to 7 away, turns a quarter, rings
         // bullets round itself and teleports back to its post facing as the post does, each order marking itself complete so
-        // the next begins, and round again. The boss death explosion sets off its little explosions, then its big one, and goes.
+        // the next begins, and round again; one placed turned walks to its point as well. The boss death explosion sets off its
+        // little explosions, then its big one, and goes.
         [Fact]
         public void MovementOrdersRunInTurnAndTheDeathExplosionGoesOff()
         {
@@ -167,6 +168,13 @@ namespace WitchThief.Tests
                 Assert.Equal(post, enemy.position);
                 Assert.Equal(0f, enemy.eulerAngles.y);
             }
+
+            // Placed turned a quarter, another walks to its random point all the same.
+            Game.Execute("spawn MovementOrders -50 0 0");
+            Transform placed = Object.FindObjectsOfType<Order_TeleportPosition>().Single(o => o.transform.position.x < -40f).transform;
+            placed.rotation = Quaternion.Euler(0f, 90f, 0f);
+            Until(() => placed.eulerAngles.y > 91f, 5f);
+            Assert.InRange(Vector3.Distance(placed.position, new Vector3(-50f, 0f, 0f)), 1.8f, 7.2f);
 
             Game.Execute("spawn BossDeathExplosion 30 1 0");
             Game.Execute("seconds 1.1");

@@ -54,7 +54,7 @@ namespace WitchThief
             while (currentDistanceFromNewPos > 0.1f)
             {
                 currentDistanceFromNewPos = Vector3.Distance(targetEntity.pos, targetPos);
-                targetEntity.transform.Translate(moveDirection.normalized * moveSpeed * (Time.deltaTime * gameTimeScalar));
+                targetEntity.transform.Translate(moveDirection.normalized * moveSpeed * (Time.deltaTime * gameTimeScalar), Space.World);
 
                 //Check if we hit the ground, if not, we fall to our demise!
                 if (!Physics.Raycast(targetEntity.pos + Vector3.up, Vector3.down, 5f))
