@@ -136,7 +136,7 @@ namespace WitchThief
                     //Make sure the entity still has LOS of its spawned location
                     if (mustSeeSpawnPos)
                     {
-                        if (Physics.Linecast(targetEntity.pos + Vector3.up, startPos + Vector3.up, out rayHit))
+                        if (Physics.Linecast(targetPos + Vector3.up, startPos + Vector3.up, out rayHit))
                         {
                             if (rayHit.transform.CompareTag("Props") || rayHit.transform.CompareTag("Player") || rayHit.transform.CompareTag("LevelGeo"))
                             {
