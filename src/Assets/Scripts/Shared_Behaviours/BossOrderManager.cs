@@ -136,7 +136,7 @@ namespace WitchThief {
 			if (debugThis) { Debug.Log ("ORDER: Teleport Boss"); }
 			myBoss.bossAnim.Play ("TeleportStart");
 			yield return StartCoroutine (WaitForGameTime (1));
-			myBoss.transform.position = Vector3.zero - Vector3.down * 50f; 
+			myBoss.transform.position = Vector3.zero + Vector3.down * 50f; 
 			yield return StartCoroutine (WaitForGameTime (teleportHoldDelay)); 
 			myBoss.transform.position = newLocation.position;
 			myBoss.bossAnim.Play ("TeleportEnd");
@@ -191,12 +191,12 @@ namespace WitchThief {
 			while (angleDiff > 1 || angleDiff < -1)
 			{
 				angleDiff = targetRot.y - currentRot.y;
-				step = Time.deltaTime * gameTimeScalar * rotateSpeed;
+				step = Mathf.Min (Time.deltaTime * gameTimeScalar * rotateSpeed, Mathf.Abs (angleDiff) / 10f);
 				if (angleDiff > 1)
 				{
 					currentRot.y += step * 10f; ;
 				}
-				else if (angleDiff < 1)
+				else if (angleDiff < -1)
 				{
 					currentRot.y -= step * 10f;
 				}
@@ -208,7 +208,7 @@ namespace WitchThief {
 
 			if (debugThis) {
 				Debug.Log ("ORDER COMPLETED: Rotate Over Time");
-				Debug.Log ("Rotate Time was: " + (startTime - Time.time));
+				Debug.Log ("Rotate Time was: " + (Time.time - startTime));
 			}
 			yield return null;
 		}
