@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections;
+using System.Collections.Generic;
 using Rewired;
 using I2.Loc;
 
@@ -66,6 +67,7 @@ namespace WitchThief
         public Sprite spellCardDarkSprite;
         public RectTransform cardStartPoint;
         public RectTransform cardSpawnPoint;
+        private List<Image> spellCards = new List<Image>();
 
         private IEnumerator scoreScreenRoutine;
         private int calcuatedScore;
@@ -230,7 +232,7 @@ namespace WitchThief
         {
             StartCoroutine(PanelFade(curtainCanvas, 1, 5));
             yield return new WaitForSeconds(0.5f);
-            StartCoroutine(CheckForSkip());
+            Coroutine skipCheck = StartCoroutine(CheckForSkip());
 
             yield return StartCoroutine(PanelFade(stageNameCanvas, 1, 2));
             yield return StartCoroutine(PanelFade(stageCompleteCanvas, 1, 2));
@@ -291,6 +293,7 @@ namespace WitchThief
             SaveSystem.Save();
 
             yield return new WaitForSeconds(0.25f);
+            StopCoroutine(skipCheck);
             continueButton.gameObject.SetActive(true);
             selection = continueButton.gameObject;
             
@@ -329,6 +332,7 @@ namespace WitchThief
             {
                 Image tempCard = Instantiate(spellCardPrefab, cardSpawnPoint.position, Quaternion.identity);
                 tempCard.transform.parent = cardSpawnPoint.transform.parent;
+                spellCards.Add(tempCard);
 
                 if (i < WitchThiefBehaviour.spellCardsCollected)
                 {
@@ -396,6 +400,10 @@ namespace WitchThief
 
             calcuatedScore = (int)(calcuatedScore * WitchThiefBehaviour.currentDifficultyMultiplier);
 
+            foreach (Image card in spellCards)
+            {
+                Destroy(card.gameObject);
+            }
             float cardGap = 20;
             for (int i = 0; i < WitchThiefBehaviour.spellCardTotal; i++)
             {
