@@ -208,7 +208,7 @@ namespace WitchThief
                 yield return null;
             }
 
-            targetObject.localPosition = targetPosition;
+            targetObject.anchoredPosition = targetPosition;
             yield return null;
         }
 
@@ -360,7 +360,7 @@ namespace WitchThief
                 targetPos = tempVector.y + 100f;
                 tempVector.y = Mathf.Lerp(tempVector.y, targetPos, Time.deltaTime * 5f);
 
-                if (tempVector.y <= maxHeight)
+                if (tempVector.y >= maxHeight)
                 {
                     tempVector.y = maxHeight;
                 }
