@@ -563,6 +563,7 @@ namespace WitchThief.Tests
             Assert.False(free.gameObject.activeSelf);
             Assert.True(WitchThiefBehaviour.camRig.theCamera.activeSelf);
             Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(10f, WitchThiefBehaviour.camRig.theCamera.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().profile.depthOfField.settings.focusDistance);
         }
 
         // J35: a tutorial zone shows its prompt for the controller used last and hides it on leaving; a ForceOff zone puts it

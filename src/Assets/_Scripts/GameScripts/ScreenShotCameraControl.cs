@@ -105,7 +105,8 @@ namespace WitchThief
 		void SetDefaultPostEffects()
 		{
 			ppScreenshot.antialiasing = ppPlayerCam.antialiasing;
-			ppScreenshot.depthOfField = ppPlayerCam.depthOfField;
+			ppScreenshot.depthOfField.enabled = ppPlayerCam.depthOfField.enabled;
+			ppScreenshot.depthOfField.settings = ppPlayerCam.depthOfField.settings;
 			ppScreenshot.eyeAdaptation = ppPlayerCam.eyeAdaptation;
 			ppScreenshot.fog = ppPlayerCam.fog;
 			ppScreenshot.grain = ppPlayerCam.grain;
@@ -380,6 +381,7 @@ namespace WitchThief
 			guiManager.screenshotUI.dofFocusDist.text = currentDOFFocusDist.ToString();
 			guiManager.screenshotUI.dofAperture.text = currentDOFApperture.ToString();
 
+			dofSettings = ppScreenshot.depthOfField.settings;
 			dofSettings.focusDistance = currentDOFFocusDist;
 			dofSettings.focalLength = currentDOFFocalLength;
 			dofSettings.aperture = currentDOFApperture;
