@@ -293,7 +293,7 @@ namespace WitchThief
                 {
                     if (Screen.resolutions[i].height == Screen.currentResolution.height)
                     {
-                        OptionsInterface.resolutionDropdownValue = i;
+                        OptionsInterface.resolutionDropdownValue = resolutionDropdown.options.Count;
                     }
                 }
                 Dropdown.OptionData option = new Dropdown.OptionData(Screen.resolutions[i].width + "x" + Screen.resolutions[i].height);
@@ -1049,17 +1049,29 @@ namespace WitchThief
             }
 
             aem = controllerMapKeyboard.GetFirstElementMapWithAction("Shoot");
-            k_ShootButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            if (aem != null)
+            {
+                k_ShootButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            }
 
             aem = controllerMapKeyboard.GetFirstElementMapWithAction("Focus");
-            k_FocusButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            if (aem != null)
+            {
+                k_FocusButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            }
 
             aem = controllerMapKeyboard.GetFirstElementMapWithAction("Dodge");
-            k_DodgeButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            if (aem != null)
+            {
+                k_DodgeButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            }
 
 
             aem = controllerMapKeyboard.GetFirstElementMapWithAction("Tutorial");
-            k_TutorialButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            if (aem != null)
+            {
+                k_TutorialButton.GetComponentInChildren<Text>().text = aem.keyCode.ToString();
+            }
 
             //Mouse
 
@@ -1142,7 +1154,7 @@ namespace WitchThief
             }
 
             aem = controllerMapKeyboard.GetFirstElementMapWithAction(actionName);
-            action = ReInput.mapping.GetAction(aem.actionId);
+            action = ReInput.mapping.GetAction(actionName);
             
             inputTimeoutTimer = 5;
 
@@ -1150,14 +1162,14 @@ namespace WitchThief
             newInputPanel.gameObject.SetActive(true);
             newInputPanelAction.text = action.name;
 
-            Debug.Log("<b><color=orange>Clicked " + action.name + ", rebinding it now from:</color></b> " + aem.keyCode.ToString());
+            Debug.Log("<b><color=orange>Clicked " + action.name + ", rebinding it now from:</color></b> " + (aem != null ? aem.keyCode.ToString() : "nothing"));
 
             inputMapper.Start(new InputMapper.Context
             {
                 actionId = action.id,
                 controllerMap = controllerMapKeyboard,
                 actionRange = axisRange,
-                actionElementMapToReplace = controllerMapKeyboard.GetElementMap(aem.id)
+                actionElementMapToReplace = aem != null ? controllerMapKeyboard.GetElementMap(aem.id) : null
             });
 
             Debug.Log("Mapper Status " + inputMapper.status.ToString());
@@ -1237,11 +1249,11 @@ namespace WitchThief
 
             if (controllerContentPanel.gameObject.activeInHierarchy)
             {
-                Debug.Log("<b><color=green> " + action.name + " has been remapped too:</color></b> " + aem.elementIdentifierName);
+                Debug.Log("<b><color=green> " + action.name + " has been remapped too:</color></b> " + data.actionElementMap.elementIdentifierName);
             }
             else if (kmContentPanel.gameObject.activeInHierarchy)
             {
-                Debug.Log("<b><color=green> " + action.name + " has been remapped too:</color></b> " + aem.keyCode.ToString());
+                Debug.Log("<b><color=green> " + action.name + " has been remapped too:</color></b> " + data.actionElementMap.keyCode.ToString());
             }
             newInputPanel.gameObject.SetActive(false);
             Debug.Log("Disable Input Panel");
@@ -1357,22 +1369,22 @@ namespace WitchThief
 
             aem = controllerMapX360.GetFirstElementMapWithAction(actionName);
 
-            action = ReInput.mapping.GetAction(aem.actionId);
+            action = ReInput.mapping.GetAction(actionName);
 
             //Start listening for input
             newInputPanel.gameObject.SetActive(true);
             newInputPanelAction.text = action.name;
 
-            inputTimeoutTimer = 50;
+            inputTimeoutTimer = 5;
 
-            Debug.Log("<b><color=orange>Clicked " + action.name + ", rebinding it now from:</color></b> " + aem.elementIdentifierName);
+            Debug.Log("<b><color=orange>Clicked " + action.name + ", rebinding it now from:</color></b> " + (aem != null ? aem.elementIdentifierName : "nothing"));
 
             inputMapper.Start(new InputMapper.Context
             {
                 actionId = action.id,
                 controllerMap = controllerMapX360,
                 actionRange = axisRange,
-                actionElementMapToReplace = controllerMapX360.GetElementMap(aem.id)
+                actionElementMapToReplace = aem != null ? controllerMapX360.GetElementMap(aem.id) : null
             });
 
             Debug.Log("Mapper Status " + inputMapper.status.ToString());

@@ -30,7 +30,11 @@ namespace Rewired
 
         public abstract class EventData { }
 
-        public class InputMappedEventData : EventData { }
+        public class InputMappedEventData : EventData
+        {
+            // The binding the mapping made or changed.
+            public ActionElementMap actionElementMap { get; internal set; }
+        }
 
         // Keyboard keys (no mouse buttons) for a keyboard map, Unity's joystick buttons for a joystick map.
         static readonly KeyCode[] keys = ((KeyCode[])Enum.GetValues(typeof(KeyCode)))
@@ -86,7 +90,7 @@ namespace Rewired
                 foreach (ActionElementMap c in conflicts) map.elementMaps.Remove(c);
 
             Pole pole = context.actionRange == AxisRange.Negative ? Pole.Negative : Pole.Positive;
-            if (target == null) map.AddElementMap(context.actionId, key, pole);
+            if (target == null) target = map.AddElementMap(context.actionId, key, pole);
             else
             {
                 target.actionId = context.actionId;
@@ -94,7 +98,7 @@ namespace Rewired
                 if (context.actionRange != AxisRange.Full) target.axisContribution = pole;
             }
             Stop();
-            try { InputMappedEvent?.Invoke(new InputMappedEventData()); }
+            try { InputMappedEvent?.Invoke(new InputMappedEventData { actionElementMap = target }); }
             catch (Exception e) { Debug.LogException(e); }
         }
     }

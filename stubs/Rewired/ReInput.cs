@@ -128,6 +128,11 @@ namespace Rewired
             {
                 return actionId >= 0 && actionId < actions.Length ? actions[actionId] : null;
             }
+
+            public InputAction GetAction(string actionName)
+            {
+                return FindAction(actionName);
+            }
         }
     }
 }
