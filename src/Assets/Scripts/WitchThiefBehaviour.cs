@@ -325,7 +325,7 @@ namespace WitchThief
         public IEnumerator typewriter(string textToWrite, float characterSpeed)
         {
             guiManager.gameUI.dialogueText.text = string.Empty;
-            typingDiaglogue = true;
+            typingDiaglogue = textToWrite != null;
             if (textToWrite != null)
             {
                 foreach (char letter in textToWrite.ToCharArray())
@@ -358,7 +358,7 @@ namespace WitchThief
         public IEnumerator TypewriterGeneric(string textToWrite, float characterSpeed, Text textObject)
         {
             textObject.text = string.Empty;
-            typingDiaglogue = true;
+            typingDiaglogue = textToWrite != null;
             if (textToWrite != null)
             {
                 foreach (char letter in textToWrite.ToCharArray())
