@@ -121,6 +121,20 @@ namespace WitchThief.Tests
             Assert.True(Showing("[Text] play"));
         }
 
+        // The graphics tab's content, its chosen entry low on the screen (the list's last one, as the controller picks it),
+        // scrolls up no further than its top.
+        [Fact]
+        public void J4_TheOptionsContentScrollsNoFurtherThanItsTop()
+        {
+            Boot(60);
+            Click("options");
+            GUI_Options options = UnityEngine.Object.FindObjectOfType<GUI_Options>();
+            options.applyAllGraphicsButton.transform.position = new Vector3(960f, 50f, 0f);
+            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(options.applyAllGraphicsButton.gameObject);
+            Game.Execute("seconds 1");
+            Assert.Equal(options.graphicsPanelMaxHeight, options.graphicsContentPanel.anchoredPosition.y);
+        }
+
         [Fact]
         public void J3_FirstPlayTellsTheStoryThenCharacterSelectStartsTheStage()
         {
@@ -196,6 +210,30 @@ namespace WitchThief.Tests
             Assert.Equal(0, WitchThiefBehaviour.enemyScore);
             Run("key JoystickButton9", "seconds 1");
             Assert.Equal(100, WitchThiefBehaviour.enemyScore);
+        }
+
+        // A key or button taken from another action leaves that action unbound; it can be bound again.
+        [Fact]
+        public void J5_AnActionLeftUnboundCanBeBoundAgain()
+        {
+            Boot(60);
+            Click("options");
+            Click("controlsTabButton");
+            GUI_Options options = UnityEngine.Object.FindObjectOfType<GUI_Options>();
+            Click("k_DodgeButton");
+            Game.Execute("key J");
+            Assert.Equal("J", options.k_DodgeButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            Click("k_ShootButton");
+            Game.Execute("key K");
+            Assert.False(options.newInputPanel.gameObject.activeSelf);
+            Assert.Equal("K", options.k_ShootButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
+
+            Click("controlsControllerTabButton");
+            Click("c_ShootButton");
+            Game.Execute("key JoystickButton4");
+            Click("c_FocusButton");
+            Game.Execute("key JoystickButton8");
+            Assert.Equal("Left Stick Button", options.c_FocusButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
@@ -346,6 +384,18 @@ namespace WitchThief.Tests
             Assert.Equal("", Click("continueButton"));
             Run("seconds 8");
             Assert.Equal("Stage03-Cathedral", SceneManager.GetActiveScene().name);
+        }
+
+        // A shot after the tally has finished counting, on its own or as continue is clicked, leaves the next stage loading.
+        [Fact]
+        public void J10_AShotAfterTheTallyLeavesContinueLoadingTheNextStage()
+        {
+            Boot(60);
+            Click("play");
+            Run("seconds 7", "press Shoot", "frames 5", "press Shoot", "frames 5", "press Shoot", "frames 5", "press Shoot", "seconds 40");
+            Assert.Equal("", Click("continueButton", "frames 5"));
+            Run("press Shoot", "seconds 8");
+            Assert.Equal("Stage01-Forest", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
