@@ -64,44 +64,44 @@ namespace WitchThief
 
         private void SetupPlayerPrefs()
         {
-            PlayerPrefs.SetInt("ResolutionX", PlayerPrefs.GetInt("ResolutionX", 1920));
-            PlayerPrefs.SetInt("ResolutionY", PlayerPrefs.GetInt("ResolutionY", 1080));
-            PlayerPrefs.SetFloat("RenderScale", PlayerPrefs.GetFloat("RenderScale", 100.0f));
+            PlayerPrefs.GetInt("ResolutionX", 1920);
+            PlayerPrefs.GetInt("ResolutionY", 1080);
+            PlayerPrefs.GetFloat("RenderScale", 100.0f);
 
-            PlayerPrefs.SetInt("ScreenMode", PlayerPrefs.GetInt("ScreenMode", 0));
+            PlayerPrefs.GetInt("ScreenMode", 0);
 
-            PlayerPrefs.SetInt("TargetFPS", PlayerPrefs.GetInt("TargetFPS", 60));
+            PlayerPrefs.GetInt("TargetFPS", 60);
 
-            PlayerPrefs.SetInt("TextureQuality", PlayerPrefs.GetInt("TextureQuality", 0));
-            PlayerPrefs.SetInt("ShadowQuality", PlayerPrefs.GetInt("ShadowQuality", 0));
-            PlayerPrefs.SetInt("AAQuality", PlayerPrefs.GetInt("AAQuality", 0));
-            PlayerPrefs.SetInt("DoFMode", PlayerPrefs.GetInt("DoFMode", 1));
-            PlayerPrefs.SetInt("MotionBlurQuality", PlayerPrefs.GetInt("MotionBlurQuality", 1));
+            PlayerPrefs.GetInt("TextureQuality", 0);
+            PlayerPrefs.GetInt("ShadowQuality", 0);
+            PlayerPrefs.GetInt("AAQuality", 0);
+            PlayerPrefs.GetInt("DoFMode", 1);
+            PlayerPrefs.GetInt("MotionBlurQuality", 1);
 
-            PlayerPrefs.SetInt("BulletDropdown", PlayerPrefs.GetInt("BulletDropdown", 3));
+            PlayerPrefs.GetInt("BulletDropdown", 3);
 
-            PlayerPrefs.SetInt("ToggleFocus", PlayerPrefs.GetInt("ToggleFocus", 0));
-            PlayerPrefs.SetInt("ToggleShooting", PlayerPrefs.GetInt("ToggleShooting", 0));
-            PlayerPrefs.SetInt("ToggleAutobomb", PlayerPrefs.GetInt("ToggleAutobomb", 0));
-            PlayerPrefs.SetInt("ToggleCamShake", PlayerPrefs.GetInt("ToggleCamShake", 1));
-            PlayerPrefs.SetInt("AutoAim", PlayerPrefs.GetInt("AutoAim", 3));
+            PlayerPrefs.GetInt("ToggleFocus", 0);
+            PlayerPrefs.GetInt("ToggleShooting", 0);
+            PlayerPrefs.GetInt("ToggleAutobomb", 0);
+            PlayerPrefs.GetInt("ToggleCamShake", 1);
+            PlayerPrefs.GetInt("AutoAim", 3);
             // 0 - Off, 1 - Light, 2 - Medium, 3 - Strong
 
-            PlayerPrefs.SetInt("DisableFlashes", PlayerPrefs.GetInt("DisableFlashes", 0));
-            PlayerPrefs.SetInt("ShowHitBox", PlayerPrefs.GetInt("ShowHitBox", 0));
+            PlayerPrefs.GetInt("DisableFlashes", 0);
+            PlayerPrefs.GetInt("ShowHitBox", 0);
 
-            PlayerPrefs.SetFloat("VolumeMaster", PlayerPrefs.GetFloat("VolumeMaster", 100.0f));
-            PlayerPrefs.SetFloat("VolumeAmbience", PlayerPrefs.GetFloat("VolumeAmbience", 100.0f));
-            PlayerPrefs.SetFloat("VolumeMusic", PlayerPrefs.GetFloat("VolumeMusic", 100.0f));
-            PlayerPrefs.SetFloat("VolumeSFX", PlayerPrefs.GetFloat("VolumeSFX", 100.0f));
-            PlayerPrefs.SetFloat("VolumeUI", PlayerPrefs.GetFloat("VolumeUI", 100.0f));
-            PlayerPrefs.SetFloat("VolumeVoices", PlayerPrefs.GetFloat("VolumeVoices", 100.0f));
+            PlayerPrefs.GetFloat("VolumeMaster", 100.0f);
+            PlayerPrefs.GetFloat("VolumeAmbience", 100.0f);
+            PlayerPrefs.GetFloat("VolumeMusic", 100.0f);
+            PlayerPrefs.GetFloat("VolumeSFX", 100.0f);
+            PlayerPrefs.GetFloat("VolumeUI", 100.0f);
+            PlayerPrefs.GetFloat("VolumeVoices", 100.0f);
 
-            PlayerPrefs.SetInt("ToggleInvertY", PlayerPrefs.GetInt("ToggleInvertY", 0));
-            PlayerPrefs.SetInt("ToggleInvertH", PlayerPrefs.GetInt("ToggleInvertH", 0));
+            PlayerPrefs.GetInt("ToggleInvertY", 0);
+            PlayerPrefs.GetInt("ToggleInvertH", 0);
 
-            PlayerPrefs.SetFloat("SensitivityMouse", PlayerPrefs.GetFloat("SensitivityMouse", 1.1f));
-            PlayerPrefs.SetFloat("SensitivityCLook", PlayerPrefs.GetFloat("SensitivityCLook", 1.0f));
+            PlayerPrefs.GetFloat("SensitivityMouse", 1.1f);
+            PlayerPrefs.GetFloat("SensitivityCLook", 1.0f);
         }
 
         private void LoadPlayerPrefs()
