@@ -27,7 +27,7 @@ namespace WitchThief
 
         // Turning speed works under the assumption that whatever rotation speed the power has is the max possible speed the entity can rotate.
         public float turnSpeed = 5.0f;
-        private float weaponTurnSpeed;
+        private float weaponTurnSpeed = 1.0f;
 
         [Tooltip("How much time should be spent not moving before seeking a new place to go")]
         public float waitDelay = 1.0f;
@@ -343,7 +343,7 @@ namespace WitchThief
             }
 
             // the player is focused, make the projectile look where we want.
-            if (thePlayer.focused)
+            if (thePlayer.focused && weaponProjectile != null)
             {
                 Transform[] subProjectiles = weaponProjectile.GetComponentsInChildren<Transform>();
                 foreach (Transform t in subProjectiles)
