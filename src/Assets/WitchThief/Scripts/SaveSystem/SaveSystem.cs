@@ -100,7 +100,13 @@ public static class SaveSystem
 				ResetSave ();
 			} else {
 				// Load the save file into this file.
-				saveFile = (SaveFile)bin.Deserialize (file);
+				try {
+					saveFile = (SaveFile)bin.Deserialize (file);
+				} catch (SerializationException) {
+					// A damaged file is filled out anew, as an empty one is.
+					file.Close ();
+					ResetSave ();
+				}
 
 				// Close the file afterwards.
 				file.Close ();
