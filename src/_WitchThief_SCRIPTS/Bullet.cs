@@ -90,7 +90,7 @@ public class Bullet : WitchThiefBehaviour {
 
 	// An enemy's bullet: one that hurts the player.
 	bool IsEnemyBullet {
-		get { return selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps; }
+		get { return selectedTags == TargetTags.Everything || selectedTags == TargetTags.OnlyPlayer || selectedTags == TargetTags.PlayerAndProps; }
 	}
 
 	/// <summary>
