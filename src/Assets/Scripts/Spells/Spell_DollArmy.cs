@@ -15,6 +15,7 @@ namespace WitchThief
         float attackTimer;
         public Renderer[] dollRens;
         IEnumerator dollArmyRoutineTemp;
+        IEnumerator fadeInRoutineTemp;
         MaterialPropertyBlock mbp;
 
         protected override void StartSpell()
@@ -23,7 +24,8 @@ namespace WitchThief
             mbp = new MaterialPropertyBlock();
             mbp.SetFloat("_AlphaMaster", 0f);
             ApplyMaterialBlockToDolls();
-            StartCoroutine(FadeGhostAlpha(1f, 0.2f));
+            fadeInRoutineTemp = FadeGhostAlpha(1f, 0.2f);
+            StartCoroutine(fadeInRoutineTemp);
             dollArmyRoutineTemp = DollArmyRoutine();
             StartCoroutine(dollArmyRoutineTemp);
         }
@@ -32,6 +34,7 @@ namespace WitchThief
         {
             base.EndSpell();
             dollAnim.SetTrigger("Close");
+            StopCoroutine(fadeInRoutineTemp);
             StartCoroutine(FadeGhostAlpha(0f, 8f));
             StopCoroutine(dollArmyRoutineTemp);
         }

@@ -174,6 +174,8 @@ namespace WitchThief
             {
                 if (b == null)
                     continue;
+                if (!b.stealable)
+                    continue;
                 if (b.selectedTags == Bullet.TargetTags.OnlyEnemy || b.selectedTags == Bullet.TargetTags.EnemyAndProps)
                     continue;
                 bulletDistance = Vector3.Distance(b.pos, pos);
