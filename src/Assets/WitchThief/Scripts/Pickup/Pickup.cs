@@ -114,7 +114,7 @@ namespace WitchThief
 
 			sphereCol.radius = suctionDistance / 2;
 
-			vel = Random.Range (0.1f, maxStartVelocity);
+			vel = Random.Range (Mathf.Min (0.1f, maxStartVelocity), maxStartVelocity);
 
 			// Set initial spawn time.
 			spawnTime = Time.time;
@@ -194,7 +194,7 @@ namespace WitchThief
 
 			if(pickupFadesOut && !drawIn)
             {
-				pickupLifeCurrent += Time.deltaTime * WitchThiefBehaviour.gameTimeScalar * pickupLife;
+				pickupLifeCurrent += Time.deltaTime * WitchThiefBehaviour.gameTimeScalar / pickupLife;
 				pickupScaleModifier = shrinkCurve.Evaluate(pickupLifeCurrent);
 				newScale = Vector3.one * pickupScaleModifier;
 				artContainer.transform.localScale = newScale;

@@ -14,7 +14,7 @@ namespace WitchThief
 			audioController.PlaySFX(audioController.sfx_PowerupCollect, 0.1f);
 
 			// Increase lives.
-			if (thePlayer.bombCount <= thePlayer.maxBombCount){
+			if (thePlayer.bombCount < thePlayer.maxBombCount){
 				thePlayer.bombCount += bombIncrease;
 			}
 
