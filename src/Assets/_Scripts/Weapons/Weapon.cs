@@ -83,7 +83,7 @@ namespace WitchThief
         IEnumerator CoolDown()
         {
             coldStartTime = Time.time;
-            while (Time.time - coldStartTime > coolDownTime)
+            while (Time.time - coldStartTime < coolDownTime)
             {
                 yield return null;
             }
