@@ -293,6 +293,7 @@ namespace WitchThief
             {
                 Debug.Log("Duplicate player. Deleting duplicate.");
                 Destroy(gameObject);
+                return;
             }
             shootPoint = weaponPoint; // required by Entity
             muzzleFlash.SetActive(false);
@@ -669,7 +670,7 @@ namespace WitchThief
                 gameTimeScalar = Mathf.Lerp(gameTimeScalar, 0.05f, Time.deltaTime * 4);
             }
 
-            if (Input.GetKey(KeyCode.P))
+            if (cheatsEnabled && Input.GetKey(KeyCode.P))
             {
                 Revive();
             }
@@ -1150,6 +1151,10 @@ namespace WitchThief
                         unengagedTime = 1;
                     }
                     unengagedTime -= Time.deltaTime * 3;
+                    if (unengagedTime < 0)
+                    {
+                        unengagedTime = 0;
+                    }
                     finalMoveSpeed = Mathf.Lerp(finalMoveSpeed, moveSpeed, unengagedTime);
 
                 }
@@ -1723,11 +1728,11 @@ namespace WitchThief
                         Debug.Log("Grazing the player.");
                     }
 
-                    // GRAZE SFX!!!
-                    audioController.PlayGaspSFX();
-
                     if (b.grazed == false)
                     {
+                        // GRAZE SFX!!!
+                        audioController.PlayGaspSFX();
+
                         b.grazed = true;
                         grazeScore += 55;
                         grazeCount += 1;
