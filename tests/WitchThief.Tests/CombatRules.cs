@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -119,6 +120,92 @@ namespace WitchThief.Tests
             Assert.True(P.focused);
             Type("press Focus", "frames 1");
             Assert.False(P.focused);
+        }
+
+        // After a long fight the walk picks up to the travel speed within a second of leaving it, as after a short one.
+        [Fact]
+        public void TheTravelSpeedComesBackSoonAfterALongFight()
+        {
+            Play();
+            Type("spawn EngagedTrap 0 0 0", "seconds 20");
+            Assert.True(WitchThiefBehaviour.playerEngaged);
+            Type("axis MoveVertical -1", "seconds 2", "axis MoveVertical 0");
+            Assert.False(WitchThiefBehaviour.playerEngaged);
+            Assert.True(P.pos.z < -25f, P.pos.ToString());
+        }
+
+        // A bomb pickup at the most bombs adds none, not even for a frame.
+        [Fact]
+        public void ABombPickupAtTheMostBombsAddsNone()
+        {
+            Play();
+            Type("spawn PickupBomb 0 1 3");
+            for (int i = 0; i < 90; i++)
+            {
+                Type("frames 1");
+                Assert.True(P.bombCount <= P.maxBombCount, P.bombCount.ToString());
+            }
+            Assert.Equal(0, Count("PickupBomb"));
+        }
+
+        // A pickup that fades out lives out its life (10 s) before it pops.
+        [Fact]
+        public void AFadingPickupLivesOutItsLife()
+        {
+            Play();
+            Type("spawn Pickup 0 1 -30");
+            One<Pickup>().pickupFadesOut = true;
+            Type("seconds 5");
+            Assert.Equal(1, Count("Pickup"));
+            Type("seconds 6");
+            Assert.Equal(0, Count("Pickup"));
+        }
+
+        // The Witch's bomb leaves an enemy bullet it may not steal as it was when the spell ends, close as it is.
+        [Fact]
+        public void StealBulletsLeavesABulletItMayNotSteal()
+        {
+            Play();
+            Type("spawn EnemyBullet 6 1 -12");
+            Bullet kept = Assert.Single(Bullet.allBullets);
+            kept.stealable = false;
+            Type("press Bomb");
+            for (int i = 0; i < 600 && One<BulletSphericalSweeper>() == null; i++) Type("frames 1");
+            Assert.True(Vector3.Distance(kept.pos, P.pos) < 20f, kept.pos.ToString());
+            Assert.Equal(Bullet.TargetTags.OnlyPlayer, kept.selectedTags);
+            Assert.Equal(1, kept.damageDealt);
+        }
+
+        // The Doll Maker's minions, firing a channelled beam at an enemy beyond its reach while she focuses, end each burst
+        // and begin the next without a fault.
+        [Fact]
+        public void TheMinionsBeamBurstsEndCleanlyWhileFocused()
+        {
+            PlayAs("DollMaker");
+            Type("spawn PickupWeapon_LaserBeam 0 1 3", "seconds 1.5", "spawn EngageAutoTrigger 0 0 0", "spawn SummonedEnemy 16 1 0", "hold Focus", "hold Shoot");
+            TextWriter console = System.Console.Out;
+            StringWriter log = new StringWriter();
+            System.Console.SetOut(log);
+            try { Type("seconds 22"); }
+            finally { System.Console.SetOut(console); }
+            Type("release Shoot", "release Focus");
+            Assert.True(P.focused);
+            Assert.Single(Enemy.allEnemies);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        // A bullet that hurts everything hurts the player: it is counted and tinted as an enemy's.
+        [Fact]
+        public void ABulletThatHurtsEverythingIsAnEnemys()
+        {
+            Play();
+            int enemy = SaveSystem.saveFile.stat_BulletsFiredEnemy, player = SaveSystem.saveFile.stat_BulletsFiredPlayer;
+            GameObject go = GameHost.Prefabs.NewBullet("HazardBullet", Bullet.TargetTags.Everything, PopEffectTypes.enemy, 8f, 10f);
+            go.transform.position = new Vector3(40f, 1f, 0f);
+            Assert.Equal(enemy + 1, SaveSystem.saveFile.stat_BulletsFiredEnemy);
+            Assert.Equal(player, SaveSystem.saveFile.stat_BulletsFiredPlayer);
+            Bullet bullet = go.GetComponent<Bullet>();
+            Assert.Equal(bullet.enemyBulletColour, (Color)UnityEngine.Host.MaterialValues(go.GetComponent<Renderer>())["_TintColor"]);
         }
     }
 }

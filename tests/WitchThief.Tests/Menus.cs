@@ -460,5 +460,21 @@ namespace WitchThief.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("ToggleCamShake"));
             Assert.True(OptionsInterface.camShakeOn);
         }
+
+        // A damaged (cut short) save file starts a fresh save, written over it, as an empty one does.
+        [Fact]
+        public void ADamagedSaveFileStartsAnew()
+        {
+            Boot();
+            SaveSystem.saveFile.StageLock_03 = 1;
+            SaveSystem.Save();
+            string save = Path.Combine(dataPath, "0", "SavedGames.WTsave");
+            long length = new FileInfo(save).Length;
+            using (FileStream file = File.Open(save, FileMode.Open)) file.SetLength(length / 2);
+            Restart();
+            Assert.Equal(0, SaveSystem.saveFile.StageLock_03);
+            Assert.Equal(length, new FileInfo(save).Length);
+            Assert.True(Showing("[Text] play"));
+        }
     }
 }
