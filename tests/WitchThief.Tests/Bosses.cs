@@ -379,14 +379,15 @@ namespace WitchThief.Tests
             Game.Execute("key Backslash");
             Game.Execute("key T");
             Game.Execute("spawn Boss_Stage1 0 0 8"); // its trigger zone on the player
-            Boss boss = Find<Boss_Stage1>();
+            Boss_Stage1 boss = Find<Boss_Stage1>();
+            boss.ArenaRadius = 8f; // the host's arena: its random points keep clear of the player, who would stop a move across her
             Game.Execute("frames 2");
             Assert.Same(boss, WitchThiefBehaviour.currentBoss);
             Until(() => !boss.invincible, 5f);
             Game.Execute("key H");
             Game.Execute("frames 6");
             Assert.Equal(1, boss.currentBossStage);
-            Until(() => boss.currentBossStage == 2, 50f); // its pattern's moves across the arena take 35 s at most
+            Until(() => boss.currentBossStage == 2, 50f); // its pattern's waits and moves take about 12 s
             Assert.Equal(2, boss.currentBossStage);
             Assert.Equal(Prefabs.PhaseHP, boss.HP);
             Until(() => boss.emitterList.Count > 0, 8f);
