@@ -47,6 +47,17 @@ namespace WitchThief.Tests
             foreach (string c in commands) Assert.Equal("", Game.Execute(c));
         }
 
+        // What the game logs while act runs.
+        protected static string Logged(Action act)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { act(); }
+            finally { Console.SetOut(console); }
+            return log.ToString();
+        }
+
         // How many of a prefab's copies are in the scene.
         protected static int Count(string prefab) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == prefab + "(Clone)"); }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GameHost;
 using UnityEngine;
@@ -321,12 +320,7 @@ namespace WitchThief.Tests
             Assert.Empty(All<PropDestructible>());
             Assert.Equal(200, WitchThiefBehaviour.pickupScore);
 
-            TextWriter console = System.Console.Out;
-            StringWriter log = new StringWriter();
-            System.Console.SetOut(log);
-            try { Type("spawn DPSDummy 0 1 8", "hold Shoot", "seconds 2.1", "release Shoot", "seconds 1"); }
-            finally { System.Console.SetOut(console); }
-            Assert.Contains("MagicShot 1 DPS: 4", log.ToString());
+            Assert.Contains("MagicShot 1 DPS: 4", Logged(() => Type("spawn DPSDummy 0 1 8", "hold Shoot", "seconds 2.1", "release Shoot", "seconds 1")));
 
             Type("spawn TargetableObject 4 1 14");
             Assert.Single(WitchThiefBehaviour.targetList);

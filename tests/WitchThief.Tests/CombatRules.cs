@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -183,15 +182,11 @@ namespace WitchThief.Tests
         {
             PlayAs("DollMaker");
             Type("spawn PickupWeapon_LaserBeam 0 1 3", "seconds 1.5", "spawn EngageAutoTrigger 0 0 0", "spawn SummonedEnemy 16 1 0", "hold Focus", "hold Shoot");
-            TextWriter console = System.Console.Out;
-            StringWriter log = new StringWriter();
-            System.Console.SetOut(log);
-            try { Type("seconds 22"); }
-            finally { System.Console.SetOut(console); }
+            string log = Logged(() => Type("seconds 22"));
             Type("release Shoot", "release Focus");
             Assert.True(P.focused);
             Assert.Single(Enemy.allEnemies);
-            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.DoesNotContain("Exception", log);
         }
 
         // A bullet that hurts everything hurts the player: it is counted and tinted as an enemy's.

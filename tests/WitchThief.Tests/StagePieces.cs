@@ -57,17 +57,6 @@ namespace WitchThief.Tests
                 Type("frames 10");
         }
 
-        // What the game logs while act runs.
-        static string Logged(Action act)
-        {
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { act(); }
-            finally { Console.SetOut(console); }
-            return log.ToString();
-        }
-
         static int Count(string log, string line) { return log.Split('\n').Count(l => l.Trim() == line); }
 
         // J28: each trigger fires its traps on its own condition; a tripwire crossed again does nothing, a tile stepped on
