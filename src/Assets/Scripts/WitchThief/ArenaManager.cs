@@ -133,7 +133,7 @@ namespace WitchThief
                     entityCount = spawnLinesHard[spawnLineChoice].maxSpawns;
                 }
 
-                SpawnWave(spawnLinesHard[spawnLineChoice], (int)entityCount, entityChoice, potentialHardEnemies);
+                SpawnWave(spawnLinesHard[spawnLineChoice], entityCount, entityChoice, potentialHardEnemies);
                 Debug.Log("Hard enemy cost: " + entityCount * potentialHardEnemies[entityChoice].difficulty);
                 currentCost -= entityCount * potentialHardEnemies[entityChoice].difficulty;
             }
@@ -153,7 +153,7 @@ namespace WitchThief
                         entityCount = asl.maxSpawns;
                     }
 
-                    SpawnWave(asl, (int)entityCount, entityChoice, potentialEnemies);
+                    SpawnWave(asl, entityCount, entityChoice, potentialEnemies);
                     Debug.Log("Spawn line enemy cost: " + entityCount * potentialEnemies[entityChoice].difficulty);
                     currentCost -= entityCount * potentialEnemies[entityChoice].difficulty;
                 }
