@@ -71,7 +71,7 @@ namespace WitchThief
                 }
                 else
                 {
-                    PotentialEnemies.RemoveAll(Collider => Collider == null);
+                    PotentialEnemies.RemoveAll(enemy => enemy == null);
                     if (PotentialEnemies.Count > 0)
                     {
                         BlinkStrike();
