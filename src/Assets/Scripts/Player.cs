@@ -1364,16 +1364,16 @@ namespace WitchThief
                     {
                         return; // BAD SPACE -- RUN!
                     }
-                    Bullet_Beam serverBullet;
-                    serverBullet = weaponProjectile.GetComponentInChildren<Bullet_Beam>();
-                    serverBullet.hitList.Clear();
-                    if (serverBullet.currentLifePhase > 0.5f)
+                    Bullet_Beam beam;
+                    beam = weaponProjectile.GetComponentInChildren<Bullet_Beam>();
+                    beam.hitList.Clear();
+                    if (beam.currentLifePhase > 0.5f)
                     {
-                        serverBullet.currentLifePhase = 0.5f;
+                        beam.currentLifePhase = 0.5f;
                     }
                     MuzzleFlash(1);
                     guiManager.gameUI.BounceWeaponScale();
-                    serverBullet.CheckCollision();
+                    beam.CheckCollision();
                 }
             }
             else
