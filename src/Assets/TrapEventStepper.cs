@@ -39,13 +39,13 @@ public class TrapEventStepper : Trap
         {
             g.SetActive(false);
         }
-        foreach (Trap history in step.trapsActivate)
+        foreach (Trap trap in step.trapsActivate)
         {
-            history.Activate();
+            trap.Activate();
         }
-        foreach (Trap future in step.trapsDeactivate)
+        foreach (Trap trap in step.trapsDeactivate)
         {
-            future.Deactivate();
+            trap.Deactivate();
         }
     }
 
